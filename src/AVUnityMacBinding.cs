@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Mac binding. Every method returns at once with no effect.
+/// </summary>
+public class AVUnityMacBinding {
+    public static void ShowAlert(string title, string message)
+    {
+
+    }
+
+    public static void RequestInAppPurchase(string purchaseID)
+    {
+
+    }
+
+    public static void RequestRestorePurchases()
+    {
+
+    }
+
+    public static void RequestTestPurchase(string id)
+    {
+
+    }
+
+    public static void FlushPurchases()
+    {
+
+    }
+}

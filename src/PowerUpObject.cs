@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Pairs a power-up mesh with its PowerUpType.
+/// </summary>
+public class PowerUpObject
+{
+    public GameObject mesh;
+    public PowerUpType type;
+
+    public PowerUpObject(GameObject _mesh, PowerUpType _type)
+    {
+        mesh = _mesh;
+        type = _type;
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class ShaderManager : MonoBehaviour
+{
+    public Shader CurvedUnlit;
+    public Shader CurvedTransparent;
+    public Shader CurvedCutout;
+
+    public Shader CurvedLightmappedUnlit;
+    public Shader CurvedLightmappedTransparent;
+    public Shader CurvedLightmappedCutout;
+
+    public Material XmasUnlit;
+    public Material XmasUnlit2;
+    public Material XmasPresentsUnlit;
+    public Material XmasTrans;
+    public Material XmasTrans2;
+
+    public static ShaderManager Manager;
+
+    void Awake()
+    {
+        Manager = this;
+    }
+
+    /// <summary>
+    /// Changes the shared material assets, so every renderer using these materials switches; the
+    /// transparent materials get cutout shaders in both modes.
+    /// </summary>
+    public void SetLightmapping(bool flag)
+    {
+        if (flag)
+        {
+            XmasUnlit.shader = CurvedLightmappedUnlit;
+            XmasUnlit2.shader = CurvedLightmappedUnlit;
+            XmasPresentsUnlit.shader = CurvedLightmappedUnlit;
+            XmasTrans.shader = CurvedLightmappedCutout;
+            XmasTrans2.shader = CurvedLightmappedCutout;
+        }
+        else
+        {
+            XmasUnlit.shader = CurvedUnlit;
+            XmasUnlit2.shader = CurvedUnlit;
+            XmasPresentsUnlit.shader = CurvedUnlit;
+            XmasTrans.shader = CurvedCutout;
+            XmasTrans2.shader = CurvedCutout;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// This behaviour has no logic, and Start and Update do nothing.
+/// </summary>
+public class ShieldPoint : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+
+	void Update ()
+	{
+	}
+}
