@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using SimpleJSON;
 using System.Collections.Generic;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// Consent screen that stores the personalised-ads choice in PlayerPrefs as 1 or 0. Both flags read

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TorriRoWindows;
 
 public class AVGameCenterUnity
 {

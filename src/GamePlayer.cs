@@ -157,9 +157,9 @@ public partial class GamePlayer : MonoBehaviour
 		#region Set our swipe states
 
 		// Set our swipe event delegates
-		m_InputManager.TouchSwipe += new InputManager.TouchSwipeEventHandler(OnSwipeReceived);
-		m_InputManager.TouchBegin += new InputManager.TouchBeginEventHandler(HandleM_InputManagerTouchBegin);
-		m_InputManager.TouchEnded += new InputManager.TouchEndedEventHandler(HandleM_InputManagerTouchEnded);
+		m_InputManager.TouchSwipe += new TouchSwipeEventHandler(OnSwipeReceived);
+		m_InputManager.TouchBegin += new TouchBeginEventHandler(HandleM_InputManagerTouchBegin);
+		m_InputManager.TouchEnded += new TouchEndedEventHandler(HandleM_InputManagerTouchEnded);
 
 		#endregion
 	}
@@ -1676,7 +1676,7 @@ public partial class GamePlayer : MonoBehaviour
 
 			// Collecting any power-up recycles every power-up on the track, so only one can be
 			// taken at a time.
-			for (int i = 0; i < TempleRunClass.m_cells.Length; i++) {
+			for (int i = 0; i < TempleRunClass.m_cells.Count; i++) {
 				if (TempleRunClass.m_cells[i].PowerUp != null) {
 					PoolingManager.Recycle(TempleRunClass.m_cells[i].PowerUp.mesh);
 					TempleRunClass.m_cells[i].PowerUp = null;

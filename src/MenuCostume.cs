@@ -292,7 +292,7 @@ public class MenuCostume : IMenu
         {
             btn_Buy_OnClick_SpecialChar(selectedChar);
         }
-        else if (NMenuManager.Manager.CanSpendAmountAndPurchase(Characters.GetPriceForPrefab(selectedChar.CharacterEnum)) == InAppState.Successfull)
+        else if (NMenuManager.Manager.CanSpendAmountAndPurchase(Characters.GetPriceForPrefab(selectedChar.CharacterEnum)) == NMenuManager.PurchaseResult.SUCCESS)
         {
             Flurry.TrackEvent("CharacterBought", selectedChar.Name, "Costume", PlayerData.NumTimesPlayedBracketed, "Total Runs");
             GA.Event("Purchase", "Character", selectedChar.Name, 0);

@@ -195,7 +195,7 @@ public class MenuDeath : IMenu
         // m_VideoSlot is assigned only for these two adapter types, and DoubleRewardsVideoClick
         // reads it.
         switch (TorriRo.VideoInterstitialManager.Adapter) {
-            case TorriRo.VideoInterstitialManager.AdpaterType.UnityAds:
+            case TorriRo.VideoInterstitialManager.AdpaterType.UNITY_ADS:
                 m_VideoSlot = TorriRo.VideoInterstitialManager.Instance.CreateVideoSlot<TorriRo.UnityAdsVideoSlot>("DoubleCoinsForRun", m_UnityAdsKeys, true);
                 break;
 

@@ -402,7 +402,7 @@ public class MenuMain : IMenu
 	{
 		
 		MenuPromotion promoMenu = NMenuManager.Manager.GetPromoMenu();
-		MenuCostumeSelect menu = NMenuManager.Manager.GetCostumeMenu();
+		MenuCostume menu = NMenuManager.Manager.GetCostumeMenu();
 		
 		AGCharacterData costume = AGCharacterData.GetDataForID(promoMenu.costumeID);
 		

@@ -913,7 +913,7 @@ public class MenuMoreCoins : IMenu
 	{
 		if(PlayerPrefs.GetInt("somegreatkey", 0) == 1)
 			return;
-		(NMenuManager.Manager.GetMainMenu().btn_ResourcePromo as UISprite).gameObject.SetActive(false);
+		NMenuManager.Manager.GetMainMenu().btn_ResourcePromo.gameObject.SetActive(false);
 			
 		TrackPurchaseForUniqueUser(AVInAppUnity.DiamondPurchase);
 		// The reward doubles while the resource pack promo menu still has time left: 300000 coins

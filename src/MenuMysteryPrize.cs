@@ -22,7 +22,7 @@ public class MenuMysteryPrize : IMenu
     /// </summary>
     void BuyTokenClick(object sender, System.EventArgs e)
     {
-        if (NMenuManager.Manager.CanSpendAmountAndPurchase(750) == NMenuManager.BuyEnum.Success)
+        if (NMenuManager.Manager.CanSpendAmountAndPurchase(750) == NMenuManager.PurchaseResult.SUCCESS)
         {
             GA.Event("Gacha", "BoughtToken", "Success");
             NMenuManager.Manager.DisplayMysteryBox();

@@ -61,7 +61,7 @@ public class MenuPause : IMenu
 		AVMsgBox.Show("Main Menu","Are you sure you want to go back to the menu?", AVMsgBoxType.YES_NO,
             response =>
 		{
-            if (response == AVMsgBoxResponse.Yes)
+            if (response == AVMsgBoxResponse.YES)
             {
                 // The pause menu is popped before the main menu is shown, and the player is killed
                 // before EndGame runs.

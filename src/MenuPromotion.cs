@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AVInAppUnity;
-using AVAndroidInterface;
+using static AVAndroidInterface;
 
 /// <summary>
 /// Popup offering one costume, costumeID, either for coins or free once the promoted app is

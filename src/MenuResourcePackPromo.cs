@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using AVInAppUnity;
 
 /// <summary>
 /// Timed resource-pack offer. The deadline is set one day after the first showing and is kept in
@@ -106,7 +105,7 @@ public class MenuResourcePackPromo : IMenu
 
 	public override void Show ()
 	{
-		AVInAppUnity.AVInAppUnity.Instance.RequestPurchasePrices();
+		AVInAppUnity.Instance.RequestPurchasePrices();
 		base.Show ();
 		this.menuShown = true;
 		

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using AVInAppUnity;
 
 /// <summary>
 /// Revive popup. The cost is 1 gem doubled for each revive bought this run, with a 3-second
@@ -31,7 +30,7 @@ public class MenuResurrection : IMenu
     {
         this.ButtonSaveMe.onTouchUpInside += ButtonSaveMeOnClick;
         this.yourMother = FindObjectOfType(typeof(GamePlayer)) as GamePlayer;
-        AVInAppUnity.AVInAppUnity.Instance.PurchaseFailedHandle += OnPurchaseFailed;
+        AVInAppUnity.Instance.PurchaseFailedHandle += OnPurchaseFailed;
 		this.ButtonAreaCancel.onTouchUpInside += ButtonAreaCancelOnClick;
 	}
 
@@ -39,8 +38,8 @@ public class MenuResurrection : IMenu
     {
         // Only a failed gem purchase closes the menu, and only while it is showing. Other
         // products' failures are ignored.
-        if ( id == AVInAppUnity.AVInAppUnity.GemPurchase1 || id == AVInAppUnity.AVInAppUnity.GemPurchase2 || 
-             id == AVInAppUnity.AVInAppUnity.GemPurchase3 || id == AVInAppUnity.AVInAppUnity.GemPurchase4)
+        if ( id == AVInAppUnity.GemPurchase1 || id == AVInAppUnity.GemPurchase2 || 
+             id == AVInAppUnity.GemPurchase3 || id == AVInAppUnity.GemPurchase4)
         {
             if (this.m_Showing)
             {
@@ -105,22 +104,22 @@ public class MenuResurrection : IMenu
             if (gemsNeeded < 1500)
             {
                 amount = 1500;
-                purchaseID = AVInAppUnity.AVInAppUnity.GemPurchase4;
+                purchaseID = AVInAppUnity.GemPurchase4;
             }
             if (gemsNeeded < 450)
             {
                 amount = 450;
-                purchaseID = AVInAppUnity.AVInAppUnity.GemPurchase3;
+                purchaseID = AVInAppUnity.GemPurchase3;
             }
             if (gemsNeeded < 150)
             {
                 amount = 150;
-                purchaseID = AVInAppUnity.AVInAppUnity.GemPurchase2;
+                purchaseID = AVInAppUnity.GemPurchase2;
             }
             if (gemsNeeded < 30)
             {
                 amount = 30;
-                purchaseID = AVInAppUnity.AVInAppUnity.GemPurchase1;
+                purchaseID = AVInAppUnity.GemPurchase1;
             }
 
             if (purchaseID != null && amount != 0)
@@ -133,7 +132,7 @@ public class MenuResurrection : IMenu
      if (response == AVMsgBoxResponse.YES)
      {
          Flurry.TrackEvent("ResBuyGems", gemsNeeded.ToString(), "Cost");
-         AVInAppUnity.AVInAppUnity.Instance.RequestPurchase(purchaseID); 
+         AVInAppUnity.Instance.RequestPurchase(purchaseID); 
      }
      else
      {

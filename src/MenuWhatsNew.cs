@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using IxsaRia;
 
 /// <summary>
 /// Slide-in screen showing the current version and the update text held in whatsNew.

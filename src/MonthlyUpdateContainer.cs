@@ -1,5 +1,5 @@
 using UnityEngine;
-using csGranRun;
+using static csGranRun;
 
 /// <summary>
 /// Holds the per-theme assets for one monthly content update, selected by theme.

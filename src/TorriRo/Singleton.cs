@@ -26,6 +26,16 @@ namespace TorriRo
 
 		protected static T instance;
 
+		public static T Instance
+		{
+			get
+			{
+				if (!HasInstance())
+					instance = new GameObject(typeof(T).Name).AddComponent<T>();
+				return instance;
+			}
+		}
+
 		public static bool HasInstance()
 		{
 			// Looks up the first active object of type T and caches it. The search repeats while

@@ -11,7 +11,7 @@ namespace TorriRo
 		public bool ShouldCacheImmediately;
 		public string Name;
 		public string[] Keys;
-		public VideoAdapterType Type;
+		public VideoInterstitialManager.AdpaterType Type;
 
 		bool m_ShouldAutoShow;
 		
