@@ -116,6 +116,7 @@ public partial class GamePlayer : MonoBehaviour
 
 	private bool m_Playing = false;
 	private float PlayerUpdateTimeMultiplier = 1.0f;
+	private float m_BoostDistanceFraction;
 	private enCellDir newDirection = enCellDir.None;
 	private bool hasDoubleSlid = false;
 	private float yRotation;
@@ -1795,7 +1796,9 @@ public partial class GamePlayer : MonoBehaviour
 				m_ShieldInstance.renderer.enabled = false;
 				GameData.PlayerRunSpeed = 0.65000004f;
 			} else {
-				GameData.AddDistanceToRun((int)(25f * dt));
+				m_BoostDistanceFraction += 25f * dt;
+				GameData.AddDistanceToRun((int)m_BoostDistanceFraction);
+				m_BoostDistanceFraction -= (int)m_BoostDistanceFraction;
 				GameData.PlayerRunSpeed = GameData.PlayerRunSpeed;
 			}
 

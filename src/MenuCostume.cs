@@ -284,7 +284,7 @@ public class MenuCostume : IMenu
             DetectCurrentSkinForCharacterSelect();
         }
         else if (NMenuManager.Manager.GetPromoMenu().isSpecialEnabled &&
-           CurrentSelectedOrderSkin == NMenuManager.Manager.GetPromoMenu().costumeID)
+           selectedChar.ID == NMenuManager.Manager.GetPromoMenu().costumeID)
         {
             NMenuManager.Manager.DisplayPromotionMenu();
         }

@@ -594,7 +594,7 @@ public class MenuDayPromo : IMenu
 		Vector3[] array = new Vector3[2]{LabelTags[0].transform.localPosition, LabelTags[1].transform.localPosition};
 		
 		// Label 01
-		while (current.y < 1000f)
+		while (current.y > -1000f)
 		{
 			// Tag 01
 			current += increaseInSpeed * Time.deltaTime;

@@ -126,6 +126,8 @@ public class MenuDeath : IMenu
 
     public void OnVideoGivenReward()
     {
+        // The reward is shared by every screen's video; only the screen showing takes it.
+        if (!IsPanelShowing()) return;
         SetCanWatchAdForDoubleCoins(false);
         AudioManager.ResumeAllAudio();
         _hasWatchedVideoAdThisRun = true;

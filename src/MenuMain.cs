@@ -553,6 +553,8 @@ public class MenuMain : IMenu
 	
 	public void OnVideoGivenReward()
 	{
+		// The reward is shared by every screen's video; only the screen showing takes it.
+		if (!IsPanelShowing()) return;
 		btn_GemVideo.gameObject.SetActive(false);
 		
 		// The date is stamped only while the reward is still available, so a second reward on the

@@ -346,14 +346,15 @@ public class MenuMoreCoins : IMenu
 	
 	/// <summary>
 	/// Rebuilds the resource button after the "somegreatkey" flag changes. The normal handler is
-	/// removed first so the button never fires both handlers. The Pro handler is never removed
-	/// here, so calling this twice while the flag is 1 subscribes it twice.
+	/// removed first so the button never fires both handlers, and so is the Pro handler, so that
+	/// it is subscribed once however often this runs.
 	/// </summary>
 	public void ChangeResourcePack()
 	{
 		SetIAPIDs();
 		SetUpResourcePack();
 		ResourceButton.ButtonHandler.onTouchUpInside -= ResourcesButtonOnClick;
+		ResourceButton.ButtonHandler.onTouchUpInside -= ResourcesProButtonOnClick;
 		if(PlayerPrefs.GetInt("somegreatkey", 0) == 1)
 			ResourceButton.ButtonHandler.onTouchUpInside += ResourcesProButtonOnClick;
 		else

@@ -188,6 +188,7 @@ public class MenuMysteryBox : IMenu
         switch (currentReward)
         {
             case RewardType.Coins:
+            case RewardType.Coins2:
                 PlayerData.Coins += currentRewardValue;
                 rewardLabel.text = currentRewardValue.ToString() + "x Coins";
                 break;

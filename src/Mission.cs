@@ -149,7 +149,7 @@ public class Mission
             new Mission("Mission 42", (5 * 1000), 3500, MissionType.CollectCoins)
         ),
         new MissionSet(
-            new Mission("Mission 42", (5 * 1000 * 1000), 3700, MissionType.GainPoints),
+            new Mission("Mission 132", (5 * 1000 * 1000), 3700, MissionType.GainPoints),
             new Mission("Mission 43", 500, 3700, MissionType.CollectCoins, true),
             new Mission("Mission 44", 2, 3700, MissionType.BeatFriend)
         ),

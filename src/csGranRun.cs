@@ -206,6 +206,8 @@ public class csGranRun : MonoBehaviour
 		DrawingSettings.DetectDimensions();
 		
 		Mission.LoadAll();
+		AchievementData.LoadAchievements();
+		GameData.LoadSavedData();
 		
 		AVHouseAdManager.Manager.GetXMLFromServer(false);
 		
