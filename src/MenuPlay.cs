@@ -994,6 +994,7 @@ public class MenuPlay : IMenu
                 // the label shows how many points are still needed.
                 if (GameData.ScoreThisRun >= toBeatFriend.Score)
                 {
+                    Mission.AddProgressToMissions(MissionType.BeatFriend, 1);
                     // calculate the next friend to beat
                     CalculateNextFriend();
                 }

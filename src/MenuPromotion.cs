@@ -78,7 +78,7 @@ public class MenuPromotion : IMenu
 			AGCharacterData data = AGCharacterData.GetDataForID(costumeID);
 			if(!data.IsUnlocked)
 			{
-				if(NMenuManager.Manager.CanSpendAmountAndPurchase(data.Price) == NMenuManager.PurchaseResult.HAS_ENOUGH_AMOUNT)
+				if(NMenuManager.Manager.CanSpendAmountAndPurchase(data.Price) == NMenuManager.PurchaseResult.SUCCESS)
 				{
 					Flurry.TrackEvent("PromotionBuyCoinPressed");
 					data.UnlockAndSelect();

@@ -62,7 +62,7 @@ public class MenuResurrection : IMenu
 			NMenuManager.Manager.PopMenu();
 			Flurry.TrackEvent("Resurrected","Arabian Prince Ability (1)","Cost");
 		}
-        else if (NMenuManager.Manager.CanSpendGemAmountAndPurchase(this.resurrectionCost) == NMenuManager.PurchaseResult.HAS_ENOUGH_GEMS)
+        else if (NMenuManager.Manager.CanSpendGemAmountAndPurchase(this.resurrectionCost) == NMenuManager.PurchaseResult.SUCCESS)
         {
             this.m_Showing = false;
             GameData.BoughtResurrectionsThisRun++;

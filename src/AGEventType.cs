@@ -1,0 +1,9 @@
+public enum AGEventType
+{
+	IAPSale,
+	IncreaseGachaTokenChance,
+	DoubleGachaCharacterTokens,
+	CharacterMultiplierOffset,
+	JackpotChanceIncrease,
+	PastCharacterPurchase
+}

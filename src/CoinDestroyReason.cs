@@ -1,0 +1,6 @@
+public enum CoinDestroyReason
+{
+	DELETE_ALL,
+	PLAYER_PICKUP,
+	RECYCLING_TILE
+}

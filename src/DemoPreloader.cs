@@ -1,0 +1,4 @@
+public static class DemoPreloader
+{
+	public static bool isPreloading = false;
+}

@@ -1,0 +1,12 @@
+public enum PowerUpType
+{
+	SlowTime,
+	Sprint,
+	Invincibility,
+	CoinMultiplier,
+	Magnet,
+	TripleValue,
+	DailyTaskLetter,
+	MysteryBoxToken,
+	CollectablesCharacter
+}

@@ -1,0 +1,111 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The start: registers the game's two scenes with the engine's player, loads the loading scene
+/// and runs the player loop on the typed commands of standard input.
+/// </summary>
+public static class Program
+{
+	public static void Main()
+	{
+		RegisterScenes();
+		Application.LoadLevel("Loading");
+		Player.Run(Console.In, Console.Out);
+	}
+
+	public static void RegisterScenes()
+	{
+		Player.RegisterScene("Loading", BuildLoadingScene);
+		Player.RegisterScene("Demo", BuildGameScene);
+	}
+
+	static void BuildLoadingScene()
+	{
+		Add<LoadGame>("LoadGame");
+	}
+
+	/// <summary>
+	/// What the game's scene holds, in the order the objects wake.
+	/// </summary>
+	static void BuildGameScene()
+	{
+		Add<PoolingManager>("PoolingManager");
+		Add<InputManager>("InputManager");
+		csGranRun run = Add<csGranRun>("csGranRun");
+		// The monthly collectables run until this cut-off; month 0 would not be a date.
+		run.monthlyCutOff = new csGranRun.AGDate { year = 2099, month = 12, day = 31 };
+		run.monthlyArt = Add<MonthlyUpdateContainer>("MonthlyArt");
+		// The art set with obstacle tiles is the one that brings corners, junctions, punks and ledges.
+		run.monthlyArt.ArtSets = new csGranRun.AGArtSet[] { new csGranRun.AGArtSet { Name = "Default", UseObstacleTiles = true } };
+		run.monthlyArt.StartTile = new GameObject("StartTile");
+		new GameObject("CutsceneAnimationObject").AddComponent<CutsceneAnimationObject>().transform.SetParent(run.monthlyArt.StartTile.transform);
+		Add<GamePlayer>("GamePlayer");
+		Add<GameCoinManager>("GameCoinManager");
+		Add<ChavManager>("ChavManager");
+
+		Camera camera = Add<Camera>("Main Camera");
+		camera.gameObject.tag = "MainCamera";
+		camera.gameObject.AddComponent<AudioSource>();
+		camera.gameObject.AddComponent<csSmoothFollow>();
+		Add<CameraManager>("CameraManager");
+		Add<AudioManager>("AudioManager");
+
+		Add<NGUIResolutionManager>("UI Root");
+		Add<NMenuManager>("NMenuManager");
+		Add<DailyTaskManager>("DailyTaskManager");
+		Add<AVFacebookManager>("AVFacebookManager");
+		Add<AVHouseAdManager>("AVHouseAdManager");
+		Add<GranRunCharacters>("GranRunCharacters");
+		Add<MysterySpreadsheet>("MysterySpreadsheet");
+
+		Menu<MenuMain>("MainMenu");
+		Menu<MenuPlay>("PlayMenu");
+		Menu<MenuPause>("PauseMenu");
+		Menu<MenuDeath>("DeathMenu");
+		Menu<MenuResurrection>("ResurrectionMenu");
+		Menu<MenuOptions>("OptionsMenu");
+		Menu<MenuStore>("StoreMenu");
+		Menu<MenuCostume>("CostumeMenu");
+		Menu<MenuMissions>("MissionsMenu");
+		Menu<MenuAchievements>("AchievementsMenu");
+		Menu<MenuDailyTask>("DailyTaskMenu");
+		Menu<MenuCollectables>("CollectablesMenu");
+		Menu<MenuMoreCoins>("MoreCoinsMenu");
+		Menu<MenuOfferWall>("OfferWallMenu");
+		Menu<MenuGetJar>("GetJarMenu");
+		Menu<MenuMysteryBox>("MysteryBoxMenu");
+		Menu<MenuMysteryPrize>("MysteryPrizeMenu");
+		Menu<MenuPromotion>("PromotionMenu");
+		Menu<MenuResourcePackPromo>("ResourcePackPromoMenu");
+		Menu<MenuDayPromo>("XmasMenu");
+		Menu<MenuBunnyPromo>("EasterBunnyMenu");
+		Menu<MenuComingSoon>("ComingSoonMenu");
+		Menu<MenuDebug>("DebugMenu");
+		Menu<MenuDynamicAd>("DynamicAdMenu");
+		Menu<MenuWhatsNew>("WhatsNewMenu");
+		Menu<MenuWebPopup>("WebPopupMenu");
+		Menu<MenuWebBranding>("WebBrandingMenu");
+		Menu<BarbarianInfoPanel>("BarbarianInfoPanel");
+		Menu<MenuFreeGemsInfoPanel>("FreeGemsInfoPanel");
+		Menu<AVConsentForm>("ConsentForm");
+		Add<DailyEventPopup>("DailyEventPopup");
+	}
+
+	static T Add<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A menu sits on an always-active object; its Panel child is shown and hidden with it.
+	/// </summary>
+	static T Menu<T>(string name) where T : IMenu
+	{
+		T menu = Add<T>(name);
+		menu.Panel = new GameObject("Panel");
+		menu.Panel.transform.SetParent(menu.transform);
+		menu.Panel.SetActive(false);
+		return menu;
+	}
+}

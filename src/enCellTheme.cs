@@ -1,0 +1,4 @@
+public enum enCellTheme
+{
+	CurrentPack
+}

@@ -1,0 +1,379 @@
+// Stand-in for the Unity engine's player (not part of Unity's API): the scene list, the frame loop
+// and the typed commands that stand in for the device's screen and sensors (DESIGN.md).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Runs the game headless: frames of 1/60 s of game time, driven by commands read one a line.
+	/// No frames pass between commands; every command runs at least one frame.
+	/// </summary>
+	public static class Player
+	{
+		private const int TapFrames = 5;
+		private const int SwipeSteps = 5;
+		private const float SwipeStepPixels = 40f;
+		private const float DoubleTapSeconds = 0.3f;
+		private const int BootFrameLimit = 600;
+
+		private static double s_LastTouchEnd = double.NegativeInfinity;
+		private static int s_TapCount;
+		private static double s_BackgroundSeconds;
+
+		/// <summary>Adds a scene to the engine's scene list: Application.LoadLevel(name) runs build.</summary>
+		public static void RegisterScene(string name, Action build)
+		{
+			EngineCore.s_Scenes[name] = build;
+		}
+
+		/// <summary>
+		/// Seconds the app has spent in the background (the "background" command). The stand-in
+		/// cannot move the system clock, so code reading DateTime.Now does not see this time pass.
+		/// </summary>
+		public static double BackgroundSeconds
+		{
+			get { return s_BackgroundSeconds; }
+		}
+
+		/// <summary>Where the game's log lines go (standard output unless a run says otherwise).</summary>
+		public static TextWriter Output
+		{
+			get { return EngineCore.Out; }
+			set { EngineCore.Out = value; }
+		}
+
+		/// <summary>
+		/// Reads commands until "quit", the end of input or Application.Quit, printing what the game
+		/// logs. First runs the frames a pending scene load needs, and one frame after it so the
+		/// scene's Start methods have run. PlayerPrefs are saved at the end.
+		/// </summary>
+		public static void Run(TextReader input, TextWriter output)
+		{
+			TextWriter saved = EngineCore.Out;
+			EngineCore.Out = output;
+			EngineCore.s_QuitRequested = false;
+			try
+			{
+				Boot();
+				while (!EngineCore.s_QuitRequested)
+				{
+					string line = input.ReadLine();
+					if (line == null)
+						break;
+					line = line.Trim();
+					if (line.Length == 0 || line.StartsWith("#"))
+						continue;
+					if (!Execute(line))
+						break;
+				}
+				PlayerPrefs.Save();
+			}
+			finally
+			{
+				output.Flush();
+				EngineCore.Out = saved;
+			}
+		}
+
+		/// <summary>For tests: runs the same loop on these commands and returns everything printed.</summary>
+		public static string Drive(params string[] commands)
+		{
+			StringWriter output = new StringWriter();
+			output.NewLine = "\n";
+			Run(new StringReader(string.Join("\n", commands)), output);
+			return output.ToString();
+		}
+
+		/// <summary>Runs n frames (stops early when the game quits).</summary>
+		public static void RunFrames(int n)
+		{
+			for (int i = 0; i < n && !EngineCore.s_QuitRequested; i++)
+				EngineCore.RunFrame();
+		}
+
+		/// <summary>
+		/// For tests: destroys every object at once and sets back the clock (time scale 1), input,
+		/// message box, log callback and quit flag. The registered scenes stay.
+		/// </summary>
+		public static void Reset()
+		{
+			EngineCore.Reset();
+			Input.Reset();
+			NativeMessageBox.Reset();
+			Application.s_LogCallback = null;
+			s_LastTouchEnd = double.NegativeInfinity;
+			s_TapCount = 0;
+			s_BackgroundSeconds = 0;
+		}
+
+		private static void Boot()
+		{
+			int frames = 0;
+			while (EngineCore.LoadPending && frames < BootFrameLimit && !EngineCore.s_QuitRequested)
+			{
+				EngineCore.RunFrame();
+				frames++;
+			}
+			if (EngineCore.s_FramesSinceLoad == 0 && !EngineCore.s_QuitRequested)
+				EngineCore.RunFrame();
+		}
+
+		#region Commands
+		/// <summary>Runs one command line; false when it was "quit".</summary>
+		internal static bool Execute(string line)
+		{
+			string[] parts = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			string command = parts[0].ToLowerInvariant();
+			string rest = line.Substring(parts[0].Length).Trim();
+			float number;
+			switch (command)
+			{
+				case "quit":
+					return false;
+				case "wait":
+					if (!TryNumber(rest, out number) || number < 0f)
+						return Usage("wait S");
+					RunFrames(Math.Max(1, (int)Math.Round(number * 60.0)));
+					return true;
+				case "tap":
+					Tap(rest);
+					return true;
+				case "swipe":
+					Swipe(rest.ToLowerInvariant());
+					return true;
+				case "touch":
+					float x, y;
+					if (parts.Length != 3 || !TryNumber(parts[1], out x) || !TryNumber(parts[2], out y))
+						return Usage("touch X Y");
+					TouchAt(x, y);
+					return true;
+				case "tilt":
+					if (!TryNumber(rest, out number))
+						return Usage("tilt X");
+					Input.SetTilt(Mathf.Clamp(number, -1f, 1f));
+					RunFrames(1);
+					return true;
+				case "key":
+					Key(rest);
+					return true;
+				case "answer":
+					string answer = rest.ToLowerInvariant();
+					if (answer != "yes" && answer != "no")
+						return Usage("answer yes|no");
+					if (!NativeMessageBox.Answer(answer == "yes"))
+						EngineCore.WriteLine("no message box");
+					RunFrames(1);
+					return true;
+				case "background":
+					if (!TryNumber(rest, out number) || number < 0f)
+						return Usage("background S");
+					Background(number);
+					return true;
+				case "screen":
+					RunFrames(1);
+					PrintScreen();
+					return true;
+				default:
+					EngineCore.WriteLine("unknown command");
+					return true;
+			}
+		}
+
+		private static bool Usage(string usage)
+		{
+			EngineCore.WriteLine("usage: " + usage);
+			RunFrames(1);
+			return true;
+		}
+
+		private static bool TryNumber(string text, out float value)
+		{
+			return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+		}
+
+		private static void Tap(string name)
+		{
+			GameObject button = FindButton(name);
+			if ((object)button == null)
+			{
+				EngineCore.WriteLine("no button " + name);
+				RunFrames(1);
+				return;
+			}
+			EngineCore.SendMessage(button, "OnClick", null, false);
+			RunFrames(TapFrames);
+		}
+
+		/// <summary>The first active object named so (or whose path ends so) that takes OnClick.</summary>
+		private static GameObject FindButton(string name)
+		{
+			if (string.IsNullOrEmpty(name))
+				return null;
+			foreach (GameObject go in EngineCore.HierarchyOrder())
+			{
+				if (!go.activeInHierarchy || !IsButton(go))
+					continue;
+				if (go.name == name)
+					return go;
+				string path = EngineCore.PathOf(go);
+				if (path == name || path.EndsWith("/" + name))
+					return go;
+			}
+			return null;
+		}
+
+		private static bool IsButton(GameObject go)
+		{
+			foreach (Component c in go.m_Components)
+			{
+				if (!c.m_Destroyed && EngineCore.HasMethod(c, "OnClick"))
+					return true;
+			}
+			return false;
+		}
+
+		private static void Swipe(string direction)
+		{
+			Vector2 step;
+			switch (direction)
+			{
+				case "left": step = new Vector2(-SwipeStepPixels, 0f); break;
+				case "right": step = new Vector2(SwipeStepPixels, 0f); break;
+				case "up": step = new Vector2(0f, SwipeStepPixels); break;
+				case "down": step = new Vector2(0f, -SwipeStepPixels); break;
+				default:
+					Usage("swipe left|right|up|down");
+					return;
+			}
+			Vector2 position = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			int taps = NextTapCount();
+			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Began, taps));
+			for (int i = 0; i < SwipeSteps && !EngineCore.s_QuitRequested; i++)
+			{
+				position += step;
+				Frame(new Touch(0, position, step, TouchPhase.Moved, taps));
+			}
+			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Ended, taps));
+			EndTouch();
+		}
+
+		private static void TouchAt(float x, float y)
+		{
+			Vector2 position = new Vector2(x, y);
+			int taps = NextTapCount();
+			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Began, taps));
+			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Ended, taps));
+			EndTouch();
+		}
+
+		private static int NextTapCount()
+		{
+			s_TapCount = EngineCore.s_RealTime + EngineCore.FrameSeconds - s_LastTouchEnd <= DoubleTapSeconds + 1e-6 ? s_TapCount + 1 : 1;
+			return s_TapCount;
+		}
+
+		private static void Frame(Touch touch)
+		{
+			if (EngineCore.s_QuitRequested)
+				return;
+			Input.SetTouches(touch);
+			EngineCore.RunFrame();
+		}
+
+		private static void EndTouch()
+		{
+			s_LastTouchEnd = EngineCore.s_RealTime;
+			Input.SetTouches();
+		}
+
+		private static void Key(string name)
+		{
+			KeyCode key;
+			if (!Enum.TryParse(name, true, out key) || !Enum.IsDefined(typeof(KeyCode), key))
+			{
+				EngineCore.WriteLine("unknown key " + name);
+				RunFrames(1);
+				return;
+			}
+			Input.PressKey(key);
+			RunFrames(1);
+			Input.ReleaseKeys();
+			RunFrames(1);
+			Input.ClearKeyUps();
+		}
+
+		/// <summary>
+		/// OnApplicationPause(true), S seconds away (Time.realtimeSinceStartup and
+		/// Player.BackgroundSeconds move on; game time does not), OnApplicationPause(false), a frame.
+		/// </summary>
+		private static void Background(float seconds)
+		{
+			EngineCore.SendApplicationPause(true);
+			EngineCore.s_RealTime += seconds;
+			s_BackgroundSeconds += seconds;
+			EngineCore.SendApplicationPause(false);
+			RunFrames(1);
+		}
+
+		/// <summary>
+		/// Prints, in hierarchy order, each visible label as "label NAME: TEXT" (line breaks shown
+		/// as \n) and each visible button as "button NAME".
+		/// </summary>
+		private static void PrintScreen()
+		{
+			foreach (GameObject go in EngineCore.HierarchyOrder())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				foreach (Component c in go.m_Components)
+				{
+					if (c.m_Destroyed || !IsLabel(c.GetType()))
+						continue;
+					Behaviour b = c as Behaviour;
+					if (b != null && !b.m_Enabled)
+						continue;
+					string text = LabelText(c) ?? "";
+					text = text.Replace("\r", "").Replace("\n", "\\n");
+					EngineCore.WriteLine("label " + go.name + ": " + text);
+				}
+				if (IsButton(go))
+					EngineCore.WriteLine("button " + go.name);
+			}
+		}
+
+		private static bool IsLabel(Type t)
+		{
+			for (; t != null; t = t.BaseType)
+			{
+				if (t.Name == "UILabel")
+					return true;
+			}
+			return false;
+		}
+
+		private static string LabelText(Component label)
+		{
+			Type t = label.GetType();
+			PropertyInfo p = t.GetProperty("text", BindingFlags.Instance | BindingFlags.Public);
+			if (p != null && p.GetIndexParameters().Length == 0)
+			{
+				try
+				{
+					return p.GetValue(label) as string;
+				}
+				catch (Exception)
+				{
+					return null;
+				}
+			}
+			FieldInfo f = t.GetField("text", BindingFlags.Instance | BindingFlags.Public);
+			return f != null ? f.GetValue(label) as string : null;
+		}
+		#endregion
+	}
+}
