@@ -40,7 +40,11 @@ public static class Program
 		run.monthlyArt.ArtSets = new csGranRun.AGArtSet[] { new csGranRun.AGArtSet { Name = "Default", UseObstacleTiles = true } };
 		run.monthlyArt.StartTile = new GameObject("StartTile");
 		new GameObject("CutsceneAnimationObject").AddComponent<CutsceneAnimationObject>().transform.SetParent(run.monthlyArt.StartTile.transform);
-		Add<GamePlayer>("GamePlayer");
+		GamePlayer player = Add<GamePlayer>("GamePlayer");
+		// Skins without a resource path find their mesh prefab by ID (the art itself is blank).
+		player.PlayerMeshPrefabNames = new string[38];
+		foreach (AGCharacterData c in AGCharacterData.GetOrderedCharacters())
+			player.PlayerMeshPrefabNames[c.ID] = c.PrefabName;
 		Add<GameCoinManager>("GameCoinManager");
 		Add<ChavManager>("ChavManager");
 

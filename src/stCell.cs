@@ -69,10 +69,16 @@ public class stCell
 		{
 			List<CellCollisionArea> areas = null;
 
-			AddCollisionAreas(CellModel, ref areas);
+			if (CellModel != null)
+			{
+				AddCollisionAreas(CellModel.transform, ref areas);
+			}
 			for (int i = 0; i < m_deco.Count; ++i)
 			{
-				AddCollisionAreas(m_deco[i], ref areas);
+				if (m_deco[i] != null)
+				{
+					AddCollisionAreas(m_deco[i].transform, ref areas);
+				}
 			}
 
 			return areas;
@@ -123,14 +129,17 @@ public class stCell
 		return direction == CellDirection || direction == CellDirectionSecondary;
 	}
 
-	static void AddCollisionAreas(GameObject owner, ref List<CellCollisionArea> areas)
+	/// <summary>
+	/// Collects the areas of the collision managers on the object and its active children.
+	/// </summary>
+	static void AddCollisionAreas(Transform owner, ref List<CellCollisionArea> areas)
 	{
-		if (owner == null)
+		if (owner == null || !owner.gameObject.activeSelf)
 		{
 			return;
 		}
 
-		CellCollisionManager[] managers = owner.GetComponentsInChildren<CellCollisionManager>();
+		CellCollisionManager[] managers = owner.GetComponents<CellCollisionManager>();
 		for (int i = 0; i < managers.Length; ++i)
 		{
 			if (managers[i].CollisionAreas == null)
@@ -143,6 +152,11 @@ public class stCell
 				areas = new List<CellCollisionArea>();
 			}
 			areas.AddRange(managers[i].CollisionAreas);
+		}
+
+		for (int i = 0; i < owner.childCount; ++i)
+		{
+			AddCollisionAreas(owner.GetChild(i), ref areas);
 		}
 	}
 }

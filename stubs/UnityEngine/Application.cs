@@ -88,9 +88,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		/// <summary>The setting naming the folder of saved data (PlayerPrefs); default $HOME/.granrun.</summary>
-		public const string DataDirVariable = "GAME_DATA_DIR";
+		internal const string DataDirVariable = "GAME_DATA_DIR";
 		/// <summary>The setting giving the base address (e.g. http://127.0.0.1:8080) all web requests go to.</summary>
-		public const string HttpBaseVariable = "GAME_HTTP_BASE";
+		internal const string HttpBaseVariable = "GAME_HTTP_BASE";
 
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 

@@ -116,7 +116,18 @@ namespace UnityEngine
 			string trace = e.StackTrace;
 			if (!string.IsNullOrEmpty(trace))
 			{
-				string first = trace.Split('\n')[0].Trim();
+				// The first frame in the game's own code, else the first frame.
+				string[] lines = trace.Split('\n');
+				string first = lines[0].Trim();
+				foreach (string l in lines)
+				{
+					string candidate = l.Trim();
+					if (candidate.StartsWith("at ") && !candidate.StartsWith("at System.") && !candidate.StartsWith("at Microsoft."))
+					{
+						first = candidate;
+						break;
+					}
+				}
 				if (first.StartsWith("at "))
 					first = first.Substring(3);
 				int inIndex = first.IndexOf(" in ", StringComparison.Ordinal);

@@ -1,4 +1,4 @@
-// Stand-in for the device's native message box (not part of Unity): shown as printed lines, answered by the typed command "answer yes|no".
+// Stand-in for the Unity engine (the device side, not part of Unity): the native message box, shown as printed lines and answered by the typed command "answer yes|no".
 using System;
 using System.Collections.Generic;
 

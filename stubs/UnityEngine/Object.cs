@@ -74,12 +74,13 @@ namespace UnityEngine
 			return (object)o == null || o.m_Destroyed;
 		}
 
+		/// <summary>Two live references compare by identity; null equals null and every destroyed object.</summary>
 		public static bool operator ==(Object a, Object b)
 		{
-			bool aNull = IsNull(a);
-			bool bNull = IsNull(b);
-			if (aNull || bNull)
-				return aNull && bNull;
+			if ((object)a == null)
+				return (object)b == null || b.m_Destroyed;
+			if ((object)b == null)
+				return a.m_Destroyed;
 			return ReferenceEquals(a, b);
 		}
 
