@@ -63,18 +63,25 @@ public static class Program
 		Add<GranRunCharacters>("GranRunCharacters");
 		Add<MysterySpreadsheet>("MysterySpreadsheet");
 
-		Menu<MenuMain>("MainMenu");
+		MenuMain main = Menu<MenuMain>("MainMenu");
+		main.wobbleTween = Idle<TweenScale>(main.Panel, "wobbleTween");
 		Menu<MenuPlay>("PlayMenu");
 		Menu<MenuPause>("PauseMenu");
-		Menu<MenuDeath>("DeathMenu");
+		MenuDeath death = Menu<MenuDeath>("DeathMenu");
+		// The death screen picks one of these costumes to show (their art is blank).
+		death.costumeNames = new string[] { "DefaultGran" };
+		death.SocialTabPositionTween = Idle<TweenPosition>(death.Panel, "SocialTab");
 		Menu<MenuResurrection>("ResurrectionMenu");
 		Menu<MenuOptions>("OptionsMenu");
 		Menu<MenuStore>("StoreMenu");
-		Menu<MenuCostume>("CostumeMenu");
+		MenuCostume costume = Menu<MenuCostume>("CostumeMenu");
+		// The row of selection dots starts with one, which the menu copies for each costume.
+		costume.SelectionDots.Add(Child<UISprite>(costume.Panel, "SelectionDot"));
 		Menu<MenuMissions>("MissionsMenu");
 		Menu<MenuAchievements>("AchievementsMenu");
 		Menu<MenuDailyTask>("DailyTaskMenu");
-		Menu<MenuCollectables>("CollectablesMenu");
+		MenuCollectables collectables = Menu<MenuCollectables>("CollectablesMenu");
+		collectables.wonTierTween = Idle<TweenPosition>(collectables.Panel, "wonTierTween");
 		Menu<MenuMoreCoins>("MoreCoinsMenu");
 		Menu<MenuOfferWall>("OfferWallMenu");
 		Menu<MenuGetJar>("GetJarMenu");
@@ -93,7 +100,8 @@ public static class Program
 		Menu<BarbarianInfoPanel>("BarbarianInfoPanel");
 		Menu<MenuFreeGemsInfoPanel>("FreeGemsInfoPanel");
 		Menu<AVConsentForm>("ConsentForm");
-		Add<DailyEventPopup>("DailyEventPopup");
+		DailyEventPopup popup = Add<DailyEventPopup>("DailyEventPopup");
+		popup.PanelParent = Hidden(popup.gameObject, "PanelParent");
 	}
 
 	static T Add<T>(string name) where T : Component
@@ -101,15 +109,38 @@ public static class Program
 		return new GameObject(name).AddComponent<T>();
 	}
 
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		T child = Add<T>(name);
+		child.transform.SetParent(parent.transform);
+		return child;
+	}
+
 	/// <summary>
-	/// A menu sits on an always-active object; its Panel child is shown and hidden with it.
+	/// The scene's tweens wait, disabled, until the code plays them.
+	/// </summary>
+	static T Idle<T>(GameObject parent, string name) where T : UITweener
+	{
+		T tween = Child<T>(parent, name);
+		tween.enabled = false;
+		return tween;
+	}
+
+	/// <summary>
+	/// A menu sits on an always-active object; its Panel child, hidden at first, is shown with it.
 	/// </summary>
 	static T Menu<T>(string name) where T : IMenu
 	{
 		T menu = Add<T>(name);
-		menu.Panel = new GameObject("Panel");
-		menu.Panel.transform.SetParent(menu.transform);
-		menu.Panel.SetActive(false);
+		menu.Panel = Hidden(menu.gameObject, "Panel");
 		return menu;
+	}
+
+	static GameObject Hidden(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform);
+		child.SetActive(false);
+		return child;
 	}
 }

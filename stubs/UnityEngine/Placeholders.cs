@@ -160,7 +160,7 @@ namespace UnityEngine
 		#region Filling
 		/// <summary>
 		/// Gives every serialized field of the component still null its placeholder. New blank
-		/// children go under the component's object, or under its Panel when it has one.
+		/// children go under the component's object, or under its Panel (or PanelParent) when it has one.
 		/// </summary>
 		internal static void FillComponent(Component c)
 		{
@@ -174,16 +174,15 @@ namespace UnityEngine
 				Holder holder = new Holder(c.m_GameObject);
 				FieldInfo[] fields = SerializedFields(c.GetType());
 				HashSet<object> path = new HashSet<object>(ReferenceEqualityComparer.Instance);
-				foreach (FieldInfo f in fields)
+				// A menu's widgets live under its Panel; a dialog's under its PanelParent.
+				FieldInfo panelField = Array.Find(fields, f => f.Name == "Panel" && f.FieldType == typeof(GameObject))
+					?? Array.Find(fields, f => f.Name == "PanelParent" && f.FieldType == typeof(GameObject));
+				if (panelField != null)
 				{
-					if (f.Name == "Panel" && f.FieldType == typeof(GameObject))
-					{
-						FillField(c, f, holder, path);
-						GameObject panel = f.GetValue(c) as GameObject;
-						if (!Object.IsNull(panel))
-							holder = new Holder(panel);
-						break;
-					}
+					FillField(c, panelField, holder, path);
+					GameObject panel = panelField.GetValue(c) as GameObject;
+					if (!Object.IsNull(panel))
+						holder = new Holder(panel);
 				}
 				foreach (FieldInfo f in fields)
 					FillField(c, f, holder, path);

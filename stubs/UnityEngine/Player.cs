@@ -23,21 +23,11 @@ namespace UnityEngine
 
 		private static double s_LastTouchEnd = double.NegativeInfinity;
 		private static int s_TapCount;
-		private static double s_BackgroundSeconds;
 
 		/// <summary>Adds a scene to the engine's scene list: Application.LoadLevel(name) runs build.</summary>
 		public static void RegisterScene(string name, Action build)
 		{
 			EngineCore.s_Scenes[name] = build;
-		}
-
-		/// <summary>
-		/// Seconds the app has spent in the background (the "background" command). The stand-in
-		/// cannot move the system clock, so code reading DateTime.Now does not see this time pass.
-		/// </summary>
-		public static double BackgroundSeconds
-		{
-			get { return s_BackgroundSeconds; }
 		}
 
 		/// <summary>Where the game's log lines go (standard output unless a run says otherwise).</summary>
@@ -108,7 +98,6 @@ namespace UnityEngine
 			Application.s_LogCallback = null;
 			s_LastTouchEnd = double.NegativeInfinity;
 			s_TapCount = 0;
-			s_BackgroundSeconds = 0;
 		}
 
 		private static void Boot()
@@ -308,14 +297,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// OnApplicationPause(true), S seconds away (Time.realtimeSinceStartup and
-		/// Player.BackgroundSeconds move on; game time does not), OnApplicationPause(false), a frame.
+		/// OnApplicationPause(true), S seconds of real time away (game time does not move),
+		/// OnApplicationPause(false), a frame.
 		/// </summary>
 		private static void Background(float seconds)
 		{
 			EngineCore.SendApplicationPause(true);
+			// The device's clock goes on while the app is away: the game reads it with DateTime.
+			System.Threading.Thread.Sleep(TimeSpan.FromSeconds(seconds));
 			EngineCore.s_RealTime += seconds;
-			s_BackgroundSeconds += seconds;
 			EngineCore.SendApplicationPause(false);
 			RunFrames(1);
 		}
