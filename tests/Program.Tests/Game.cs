@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the player does, on a fresh save in a folder of its own, and drives it with
+/// the typed commands.
+/// </summary>
+public static class Game
+{
+	public static string Start(params string[] commands)
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "granrun-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
+		return Restart(commands);
+	}
+
+	/// <summary>Quits and starts again on the same save.</summary>
+	public static string Restart(params string[] commands)
+	{
+		Player.Reset();
+		PlayerPrefs.Reload();
+		UnityEngine.Random.InitState(1);
+		Program.RegisterScenes();
+		Application.LoadLevel("Loading");
+		return Player.Drive(commands);
+	}
+
+	/// <summary>Goes on with the running game.</summary>
+	public static string Play(params string[] commands)
+	{
+		return Player.Drive(commands);
+	}
+}
