@@ -33,8 +33,9 @@ public static class Program
 		Add<PoolingManager>("PoolingManager");
 		Add<InputManager>("InputManager");
 		csGranRun run = Add<csGranRun>("csGranRun");
-		// The monthly collectables run until this cut-off; month 0 would not be a date.
-		run.monthlyCutOff = new csGranRun.AGDate { year = 2099, month = 12, day = 31 };
+		// The monthly collectables run until the end of this month's update; month 0 is no date.
+		DateTime nextMonth = DateTime.Now.AddMonths(1);
+		run.monthlyCutOff = new csGranRun.AGDate { year = nextMonth.Year, month = nextMonth.Month, day = 1 };
 		run.monthlyArt = Add<MonthlyUpdateContainer>("MonthlyArt");
 		// The art set with obstacle tiles is the one that brings corners, junctions, punks and ledges.
 		run.monthlyArt.ArtSets = new csGranRun.AGArtSet[] { new csGranRun.AGArtSet { Name = "Default", UseObstacleTiles = true } };

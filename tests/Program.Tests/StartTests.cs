@@ -11,4 +11,12 @@ public class StartTests
 		Assert.Equal(GameState.Playing, GameData.GameState);
 		Assert.True(GameData.IsInTutorial);
 	}
+
+	[Fact]
+	public void LaterStartsShowTheMainMenu()
+	{
+		string screen = Game.StartOnMainMenu("wait 2", "tap closeScreen", "wait 1", "screen");
+		Assert.Contains("button btn_Store", screen);
+		Assert.Equal(GameState.Menu, GameData.GameState);
+	}
 }
