@@ -299,6 +299,7 @@ public class MenuStore : IMenu
 
 	void UpdateSlowTimeProduct()
 	{
+		GameData.TimeSlowlevel = PlayerData.TimeSlow;
 		int level = PlayerData.TimeSlow;
 		// The price is indexed by the current level. At the cap this reads one slot past the last
 		// purchasable level, so the array must also hold an entry at index UpgradeMaxLevel.
@@ -319,6 +320,7 @@ public class MenuStore : IMenu
 
 	void UpdateSprintProduct()
 	{
+		GameData.SprintLevel = PlayerData.Sprint;
 		int level = PlayerData.Sprint;
 		SprintProduct.SetPrice(PlayerData.SprintPrices[level]);
 		if (level == 0)
@@ -336,6 +338,7 @@ public class MenuStore : IMenu
 
 	void UpdateInvincibilityProduct()
 	{
+		GameData.InvincibilityLevel = PlayerData.Invincibility;
 		int level = PlayerData.Invincibility;
 		InvincibilityProduct.SetPrice(PlayerData.InvincibilityPrices[level]);
 		if (level == 0)
@@ -354,6 +357,7 @@ public class MenuStore : IMenu
 
 	void UpdateCoinMultiplierProduct()
 	{
+		GameData.CoinMultiplierLevel = PlayerData.CoinMultiplier;
 		int level = PlayerData.CoinMultiplier;
 		CoinMultiplierProduct.SetPrice(PlayerData.CoinMultiplierPrices[level]);
 		if (level == 0)
@@ -373,6 +377,7 @@ public class MenuStore : IMenu
 
 	void UpdateMagnetProduct()
 	{
+		GameData.MagnetLevel = PlayerData.Magnet;
 		int level = PlayerData.Magnet;
 		MagnetProduct.SetPrice(PlayerData.MagnetPrices[level]);
 		if (level == 0)

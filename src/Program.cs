@@ -86,8 +86,16 @@ public static class Program
 		Menu<MenuMoreCoins>("MoreCoinsMenu");
 		Menu<MenuOfferWall>("OfferWallMenu");
 		Menu<MenuGetJar>("GetJarMenu");
-		Menu<MenuMysteryBox>("MysteryBoxMenu");
-		Menu<MenuMysteryPrize>("MysteryPrizeMenu");
+		MenuMysteryBox box = Menu<MenuMysteryBox>("MysteryBoxMenu");
+		// One reward object per RewardType (Coins2 too) and one token object per token character.
+		box.rewardObject = new GameObject[9];
+		box.characterTokenObjects = new GameObject[4];
+		MenuMysteryPrize prize = Menu<MenuMysteryPrize>("MysteryPrizeMenu");
+		// The prize screen opens from its corner button on the main menu (MenuMain lays it out); a copy
+		// of a blank prefab, so the other button fields don't take it as the scene's one button.
+		prize.openPopup = UnityEngine.Object.Instantiate(Resources.Load<ButtonEventHandler>("openPopup"));
+		prize.openPopup.name = "openPopup";
+		prize.openPopup.transform.SetParent(main.Panel.transform);
 		Menu<MenuPromotion>("PromotionMenu");
 		Menu<MenuResourcePackPromo>("ResourcePackPromoMenu");
 		Menu<MenuDayPromo>("XmasMenu");

@@ -1,0 +1,201 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 9: the store, the mystery box and the mystery prize screen, played from the main menu.
+/// </summary>
+public class StoreTests
+{
+	/// <summary>Closes the month's collectables and the day's event that greet the main menu.</summary>
+	static readonly string[] ToMainMenu = { "wait 2", "tap CollectablesMenu/Panel/closeScreen", "wait 2", "tap btn_Cancel", "wait 1" };
+
+	/// <summary>
+	/// A fresh save past the tutorial, the consent form and the gem tutorial, holding these coins
+	/// (and these other saved ints, given as key, value, ...).
+	/// </summary>
+	public static void NewSave(int coins, params object[] ints)
+	{
+		Game.Start();
+		PlayerPrefs.SetInt("FinishedTutorial", 1);
+		PlayerPrefs.SetInt("InitalPlay", 1);
+		PlayerPrefs.SetInt("hasPickedConsent", 1);
+		PlayerPrefs.SetInt("GemTutorial", 1);
+		PlayerPrefs.SetInt("Coins", coins);
+		for (int i = 0; i < ints.Length; i += 2)
+			PlayerPrefs.SetInt((string)ints[i], (int)ints[i + 1]);
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>Starts the save on the main menu, then runs the commands.</summary>
+	public static string OnMainMenu(params string[] commands)
+	{
+		Game.Restart(ToMainMenu);
+		return Game.Play(commands);
+	}
+
+	/// <summary>Like Game.Restart with another seed, so the run's track differs.</summary>
+	static void RestartSeeded(int seed)
+	{
+		Player.Reset();
+		PlayerPrefs.Reload();
+		UnityEngine.Random.InitState(seed);
+		Program.RegisterScenes();
+		Application.LoadLevel("Loading");
+		Player.Drive(ToMainMenu);
+	}
+
+	/// <summary>
+	/// From the death menu to the main menu: a run's end state is static and would outlive the test.
+	/// </summary>
+	static void GoHome()
+	{
+		Game.Play("tap HomeButton", "wait 2");
+	}
+
+	[Fact]
+	public void AnUpgradeTakesItsPriceAndShowsTheNewLevel()
+	{
+		NewSave(1000, "Magnet", 4);
+		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap SlowTimeProduct/ParentObject", "wait 1",
+			"tap SlowTimeProduct/ParentObject", "answer no", "tap MagnetProduct/ParentObject", "wait 1", "screen");
+
+		Assert.Equal(1, PlayerData.TimeSlow);
+		Assert.Equal(500, PlayerData.Coins);
+		Assert.Contains("Slows time for 6 seconds.", screen);
+		Assert.Contains("label PriceLabel: 1,000", screen);
+		Assert.Contains("NOT ENOUGH COINS!", screen);
+		Assert.Equal(4, PlayerData.Magnet);
+	}
+
+	[Fact]
+	public void AnUpgradeStopsAtItsMaximum()
+	{
+		NewSave(100000, "Sprint", 4);
+		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap SprintProduct/ParentObject", "wait 1",
+			"tap SprintProduct/ParentObject", "wait 1", "screen");
+
+		Assert.Equal(GameConstants.UpgradeMaxLevel, PlayerData.Sprint);
+		Assert.Equal(100000 - PlayerData.SprintPrices[4], PlayerData.Coins);
+		Assert.Contains("Lasts for 600 meters.", screen);
+	}
+
+	[Fact]
+	public void ConsumablesAddOneAndPermanentItemsSellOnce()
+	{
+		NewSave(20500);
+		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleJumpProduct/ParentObject", "wait 1",
+			"tap PermaDoubleJumpProduct/ParentObject", "wait 1", "tap PermaDoubleJumpProduct/ParentObject", "wait 1",
+			"tap DoubleJumpProduct/ParentObject", "wait 1", "tap ResurrectionProduct/ParentObject", "wait 1", "screen");
+
+		Assert.Equal(1, PlayerData.DoubleJump);
+		Assert.Equal(1, PlayerData.PermaDoubleJump);
+		Assert.Equal(1, PlayerData.Resurrection);
+		Assert.Equal(20500 - 200 - 10000 - 2000, PlayerData.Coins);
+		Assert.Contains("QUANTITY: UNLIMITED", screen);
+		Assert.Contains("QUANTITY: 1", screen);
+	}
+
+	[Fact]
+	public void TheDeathMenuBadgeCountsTheUpgradesNowAffordable()
+	{
+		NewSave(1000);
+		string screen = OnMainMenu("tap btn_Screen", "wait 60", "tap StoreButton", "wait 1",
+			"tap SlowTimeProduct/ParentObject", "wait 1", "tap BackButton", "wait 3", "screen");
+		GoHome();
+
+		// About 510 coins left: Sprint, Invincibility and Magnet (500 each) are affordable; Time
+		// Slow's next level (1,000), Coin Multiplier (800) and Multi Coins (750) are not.
+		Assert.InRange(PlayerData.Coins, 500, 749);
+		Assert.Contains("label StoreItemsAvailableLabel: 3", screen);
+	}
+
+	[Fact]
+	public void DoubleCoinsIsRefusedByBillingAndDoublesCoinsOnceDelivered()
+	{
+		NewSave(0);
+		string refused = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleCoinsProduct/ParentObject", "wait 1");
+		// Two runs on one track: the save's first run goes its own way, the second is the measure.
+		RestartSeeded(6);
+		Game.Play("tap btn_Screen", "wait 30");
+		RestartSeeded(6);
+		Game.Play("tap btn_Screen", "wait 30");
+		int single = GameData.CoinsCollectedOnRun;
+
+		Assert.True(AVAndroidInterface.InAppBilling.DeliverPurchaseForTest(AVInAppUnity.DoubleCoinsPurchase.AndroidID));
+		string bought = Game.Play("wait 1", "answer yes", "answer yes", "tap StoreButton", "wait 1", "screen");
+		RestartSeeded(6);
+		Game.Play("tap btn_Screen", "wait 30");
+		GoHome();
+
+		Assert.Contains("Purchase failed for: Double Coins", refused);
+		Assert.Contains("label PriceLabel: Bought", bought);
+		Assert.True(single > 0);
+		Assert.Equal(2 * single, GameData.CoinsCollectedOnRun);
+	}
+
+	[Fact]
+	public void ATokenOpensOneBallWithTheFirstFixedPrize()
+	{
+		NewSave(1000);
+		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
+			"tap tokenButton", "wait 8", "screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
+
+		Assert.Contains("label rewardLabel: 250x Coins", screen);
+		Assert.Equal(1000 - 750 + 250, PlayerData.Coins);
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentMysteryBox"));
+		// Closed after its one ball: the store is back.
+		Assert.Contains("button CostumesButtonHandler", screen.Substring(screen.LastIndexOf("250x Coins")));
+	}
+
+	[Fact]
+	public void TenTokensOpenTenBallsThenTheBoxCloses()
+	{
+		NewSave(7000);
+		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProductMore/ParentObject", "wait 1",
+			"tap tokenButton", "wait 8");
+		for (int ball = 2; ball <= 10; ball++)
+			screen += Game.Play("screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 3");
+		screen += Game.Play("screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
+
+		string[] prizes = Regex.Matches(screen, "label rewardLabel: (.*)").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(10, prizes.Length);
+		// The fixed first prizes, in order; then the tiers' draws.
+		Assert.Equal(new[] { "250x Coins", "1x Zapper", "1x Gem", "1x Resurrection", "1x Boost" }, prizes.Take(5));
+		Assert.Equal(5, PlayerPrefs.GetInt("CurrentMysteryBox"));
+		Assert.True(PlayerData.Gems >= 1 && PlayerData.Resurrection >= 1 && PlayerData.Boost >= 1);
+		// Closed after the tenth ball: the store is back.
+		Assert.Contains("button CostumesButtonHandler", screen.Substring(screen.LastIndexOf("rewardLabel")));
+	}
+
+	[Fact]
+	public void TheLastTokenOfACharacterUnlocksItsCostume()
+	{
+		NewSave(1000, "CurrentMysteryBox", 1, "CharacterToken1", 24);
+		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
+			"tap tokenButton", "wait 8", "screen");
+
+		Assert.Contains("Rozz Unlocked!", screen);
+		Assert.Equal(25, PlayerPrefs.GetInt("CharacterToken1"));
+		Assert.True(AGCharacterData.Rozz_Alien.IsUnlocked);
+		Assert.Equal(AGCharacterData.Rozz_Alien.ID, PlayerData.SkinSelected);
+	}
+
+	[Fact]
+	public void ThePrizeScreenSellsATokenAndClosesWithBackOrClose()
+	{
+		NewSave(1000);
+		string afterBox = OnMainMenu("tap openPopup", "wait 1", "tap buyToken", "wait 1", "tap tokenButton", "wait 8",
+			"tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
+		string afterBack = Game.Play("key Escape", "wait 1", "screen");
+		string afterClose = Game.Play("tap openPopup", "wait 1", "tap MysteryPrizeMenu/Panel/closeScreen", "wait 1", "screen");
+
+		Assert.Equal(1000 - 750 + 250, PlayerData.Coins);
+		Assert.Contains("button buyToken", afterBox);
+		Assert.DoesNotContain("button buyToken", afterBack);
+		Assert.Contains("button btn_Store", afterBack);
+		Assert.DoesNotContain("button buyToken", afterClose);
+		Assert.Contains("button btn_Store", afterClose);
+	}
+}
