@@ -77,12 +77,15 @@ public static class Program
 		Menu<MenuStore>("StoreMenu");
 		MenuCostume costume = Menu<MenuCostume>("CostumeMenu");
 		// The row of selection dots starts with one, which the menu copies for each costume.
-		costume.SelectionDots.Add(Child<UISprite>(costume.Panel, "SelectionDot"));
+		costume.SelectionDots.Add(Blank<UISprite>(costume.Panel, "SelectionDot"));
 		Menu<MenuMissions>("MissionsMenu");
 		Menu<MenuAchievements>("AchievementsMenu");
 		Menu<MenuDailyTask>("DailyTaskMenu");
 		MenuCollectables collectables = Menu<MenuCollectables>("CollectablesMenu");
 		collectables.wonTierTween = Idle<TweenPosition>(collectables.Panel, "wonTierTween");
+		// One backdrop and one prize button per reward tier.
+		collectables.prizeBackdrops = new UISprite[4];
+		collectables.prizeButtons = new GameObject[4];
 		Menu<MenuMoreCoins>("MoreCoinsMenu");
 		Menu<MenuOfferWall>("OfferWallMenu");
 		Menu<MenuGetJar>("GetJarMenu");
@@ -91,11 +94,8 @@ public static class Program
 		box.rewardObject = new GameObject[9];
 		box.characterTokenObjects = new GameObject[4];
 		MenuMysteryPrize prize = Menu<MenuMysteryPrize>("MysteryPrizeMenu");
-		// The prize screen opens from its corner button on the main menu (MenuMain lays it out); a copy
-		// of a blank prefab, so the other button fields don't take it as the scene's one button.
-		prize.openPopup = UnityEngine.Object.Instantiate(Resources.Load<ButtonEventHandler>("openPopup"));
-		prize.openPopup.name = "openPopup";
-		prize.openPopup.transform.SetParent(main.Panel.transform);
+		// The prize screen opens from its corner button on the main menu (MenuMain lays it out).
+		prize.openPopup = Blank<ButtonEventHandler>(main.Panel, "openPopup");
 		Menu<MenuPromotion>("PromotionMenu");
 		Menu<MenuResourcePackPromo>("ResourcePackPromoMenu");
 		Menu<MenuDayPromo>("XmasMenu");
@@ -123,6 +123,18 @@ public static class Program
 		T child = Add<T>(name);
 		child.transform.SetParent(parent.transform);
 		return child;
+	}
+
+	/// <summary>
+	/// A widget copied from a blank prefab: unlike a scene object of its own, other fields of its
+	/// type don't take it for the scene's one.
+	/// </summary>
+	static T Blank<T>(GameObject parent, string name) where T : Component
+	{
+		T blank = UnityEngine.Object.Instantiate(Resources.Load<T>(name));
+		blank.name = name;
+		blank.transform.SetParent(parent.transform);
+		return blank;
 	}
 
 	/// <summary>

@@ -25,6 +25,8 @@ public class StoreTests
 		PlayerPrefs.SetInt("Coins", coins);
 		for (int i = 0; i < ints.Length; i += 2)
 			PlayerPrefs.SetInt((string)ints[i], (int)ints[i + 1]);
+		// A new start reads the selected costume anew; the statics keep the last test's.
+		PlayerData.SkinSelected = PlayerPrefs.GetInt("SkinSelected");
 		PlayerPrefs.Save();
 	}
 

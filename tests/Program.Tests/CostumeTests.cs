@@ -1,0 +1,128 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 10: the costume screen and the monthly collectables, played from the main menu.
+/// </summary>
+public class CostumeTests
+{
+	static string[] Names(string screen)
+	{
+		return Regex.Matches(screen, "label NameLabel: (.+)").Select(m => m.Groups[1].Value).ToArray();
+	}
+
+	static string[] Repeat(int times, params string[] commands)
+	{
+		return Enumerable.Repeat(commands, times).SelectMany(c => c).ToArray();
+	}
+
+	/// <summary>
+	/// Goes to the main menu from the run (paused) or from its death menu: a run's state is static
+	/// and would outlive the test.
+	/// </summary>
+	static void LeaveRun()
+	{
+		Game.Play("tap PauseButton", "wait 1", "tap MainMenuButton", "answer yes", "wait 2", "tap HomeButton", "wait 2");
+	}
+
+	[Fact]
+	public void TheCostumesShowInTheirOrderWithNameDescriptionAndPrice()
+	{
+		StoreTests.NewSave(0);
+		string[] ordered = AGCharacterData.GetOrderedCharacters().Select(c => c.Name).ToArray();
+		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "screen", "tap LeftArrowHandler", "wait 1", "screen");
+		screen += Game.Play(Repeat(ordered.Length - 1, "swipe right", "wait 1", "screen"));
+		screen += Game.Play("tap RightArrowHandler", "wait 1", "screen", "swipe left", "wait 1", "screen");
+
+		string[] shown = Names(screen);
+		// Left arrow and a right swipe go on, right arrow and a left swipe go back, round the ends.
+		Assert.Equal(ordered.Concat(new[] { ordered[0], ordered[ordered.Length - 1], ordered[ordered.Length - 2] }), shown);
+		Assert.Contains("label DescLabel: Increases your score multiplier by 1.", screen);
+		Assert.Contains("label CoinLabel: 15,000", screen);
+		Assert.Contains("label ButtonLabel: BUY", screen);
+	}
+
+	[Fact]
+	public void AnOwnedCostumeIsEquippedAndTheNextRunWearsItWithItsPerk()
+	{
+		StoreTests.NewSave(0, "SkinCUnlocked", 1);
+		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
+			"tap LeftArrowHandler", "wait 1", "screen", "tap BuyButtonHandler", "wait 1", "screen", "tap PlayGameHandle", "wait 2", "screen");
+
+		Assert.Contains("label ButtonLabel: EQUIP", screen);
+		Assert.Contains("label ButtonLabel: EQUIPPED", screen);
+		Assert.Equal(AGCharacterData.Zombie.ID, PlayerPrefs.GetInt("SkinSelected"));
+		Assert.Contains("ZombieGran", screen);
+		// Thriller Gran adds 2 to the multiplier.
+		Assert.Contains("label MultiplierBarLabel: 3x", screen);
+		LeaveRun();
+	}
+
+	[Fact]
+	public void ACoinCostumeIsBoughtWhenTheCoinsSufficeAndRefusedOtherwise()
+	{
+		StoreTests.NewSave(20000);
+		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
+			"tap BuyButtonHandler", "wait 1", "tap LeftArrowHandler", "wait 1", "tap BuyButtonHandler", "wait 1", "screen");
+
+		Assert.Equal(5000, PlayerData.Coins);
+		Assert.True(AGCharacterData.Wonder.IsUnlocked);
+		Assert.Equal(AGCharacterData.Wonder.ID, PlayerPrefs.GetInt("SkinSelected"));
+		Assert.Contains("NOT ENOUGH COINS!", screen);
+		Assert.False(AGCharacterData.Zombie.IsUnlocked);
+	}
+
+	[Fact]
+	public void ARealMoneyCostumeGoesToBillingWhichRefuses()
+	{
+		StoreTests.NewSave(0);
+		AGCharacterData last = AGCharacterData.GetOrderedCharacters().Last();
+		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap RightArrowHandler", "wait 1",
+			"tap BuyButtonHandler", "wait 1", "screen");
+
+		Assert.Contains("label NameLabel: " + last.Name, screen);
+		Assert.Contains("Purchase failed for: " + last.Name, screen);
+		Assert.False(last.IsUnlocked);
+	}
+
+	[Fact]
+	public void ATokenCostumeShowsItsTokenCount()
+	{
+		StoreTests.NewSave(0, "CharacterToken1", 7);
+		int rozz = System.Array.IndexOf(AGCharacterData.GetOrderedCharacters(), AGCharacterData.Rozz_Alien);
+		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1");
+		screen = Game.Play(Repeat(rozz, "tap LeftArrowHandler", "wait 0.5").Concat(new[] { "screen", "tap BuyButtonHandler", "wait 1" }).ToArray());
+
+		Assert.Contains("label NameLabel: Rozz", screen);
+		Assert.Contains("7 / 25", screen);
+		Assert.Contains("Not Enough Objects", screen);
+	}
+
+	[Fact]
+	public void PlayFromTheCostumesOfTheDeathMenuPlaysAgain()
+	{
+		StoreTests.NewSave(0);
+		StoreTests.OnMainMenu("tap btn_Screen", "wait 60", "tap CostumeButtonHandler", "wait 2");
+		string screen = Game.Play("tap PlayGameHandle", "wait 2", "screen");
+
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		Assert.Contains("button PauseButton", screen);
+		LeaveRun();
+	}
+
+	[Fact]
+	public void TheCollectablesScreenShowsCountTiersAndTimeLeftAndBillingRefusesTheBuy()
+	{
+		StoreTests.NewSave(0, AGTheme.CurrentTheme.CollectableSaveDataKey, 30);
+		string screen = StoreTests.OnMainMenu("tap btn_CollectableCharacter", "wait 1", "screen", "tap buyCharacter", "wait 1");
+
+		Assert.Contains("label progressLabel: 30 / 100", screen);
+		Assert.Matches("label dayRemaining: .*Remaining", screen);
+		Assert.Contains("Purchase failed for: " + AGTheme.CurrentTheme.CollectableCharacter.Name, screen);
+		// Tiers at 10 and 25 are passed (their prize buttons give way to a tick), 50 and 75 not.
+		GameObject[] prizes = NMenuManager.Manager.GetCollectablesMenu().prizeButtons;
+		Assert.Equal(new[] { true, true, false, false }, prizes.Select(p => p.activeSelf));
+	}
+}
