@@ -118,13 +118,6 @@ public static class Program
 		return new GameObject(name).AddComponent<T>();
 	}
 
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		T child = Add<T>(name);
-		child.transform.SetParent(parent.transform);
-		return child;
-	}
-
 	/// <summary>
 	/// A widget copied from a blank prefab: unlike a scene object of its own, other fields of its
 	/// type don't take it for the scene's one.
@@ -142,7 +135,7 @@ public static class Program
 	/// </summary>
 	static T Idle<T>(GameObject parent, string name) where T : UITweener
 	{
-		T tween = Child<T>(parent, name);
+		T tween = Blank<T>(parent, name);
 		tween.enabled = false;
 		return tween;
 	}
