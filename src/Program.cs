@@ -78,7 +78,8 @@ public static class Program
 		MenuCostume costume = Menu<MenuCostume>("CostumeMenu");
 		// The row of selection dots starts with one, which the menu copies for each costume.
 		costume.SelectionDots.Add(Child<UISprite>(costume.Panel, "SelectionDot"));
-		Menu<MenuMissions>("MissionsMenu");
+		// The missions screen shows the current set on the manager's mission tabs.
+		Menu<MenuMissions>("MissionsMenu").RequiresMissionPanel = true;
 		Menu<MenuAchievements>("AchievementsMenu");
 		Menu<MenuDailyTask>("DailyTaskMenu");
 		MenuCollectables collectables = Menu<MenuCollectables>("CollectablesMenu");

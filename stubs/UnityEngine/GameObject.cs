@@ -121,9 +121,10 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
+		/// <summary>As in Unity, a component the code adds starts with its fields' defaults.</summary>
 		public Component AddComponent(Type componentType)
 		{
-			return EngineCore.AddComponent(this, componentType, true);
+			return EngineCore.AddComponent(this, componentType, false);
 		}
 
 		/// <summary>The first component of the type, without the blank object's adding.</summary>

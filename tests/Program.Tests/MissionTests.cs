@@ -1,0 +1,251 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 11: missions, achievements, the daily word and the daily events, played from the main menu.
+/// </summary>
+public class MissionTests
+{
+	/// <summary>
+	/// A save that has finished the tutorial, answered the consent form and seen the gem tutorial,
+	/// as a new process starts it: no tutorial track or achievement left over from an earlier test.
+	/// The caller may write more to the save before starting.
+	/// </summary>
+	internal static void NewSave()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "granrun-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
+		PlayerPrefs.Reload();
+		PlayerPrefs.SetInt("FinishedTutorial", 1);
+		PlayerPrefs.SetInt("InitalPlay", 1);
+		PlayerPrefs.SetInt("hasPickedConsent", 1);
+		PlayerPrefs.SetInt("GemTutorial", 1);
+		PlayerPrefs.Save();
+		GameData.IsInTutorial = false;
+		GameData.TileForceSpawnList.Clear();
+		FieldInfo progress = typeof(AchievementData.Achievement).GetField("_Progress", BindingFlags.NonPublic | BindingFlags.Instance);
+		foreach (AchievementData.Achievement a in AchievementData.Achievements)
+		{
+			progress.SetValue(a, 0);
+		}
+	}
+
+	/// <summary>
+	/// Starts on the save and closes the collectables screen and today's event popup.
+	/// </summary>
+	internal static string ToMainMenu(params string[] commands)
+	{
+		string shown = Game.Restart("wait 2", "tap closeScreen", "wait 1", "tap btn_Cancel");
+		return shown + Game.Play(commands);
+	}
+
+	/// <summary>
+	/// Plays a run as a player watching the track: jumps the obstacles and the pickups, slides under
+	/// the bars, turns at the corners, and looks at the screen every second. Stops steering after
+	/// the given seconds and returns all that was printed once the player is dead.
+	/// </summary>
+	internal static string Run(float seconds)
+	{
+		StringBuilder shown = new StringBuilder(Game.Play("tap btn_Screen", "wait 2"));
+		stCell acted = null;
+		stCell jumped = null;
+		for (int frame = 0; GameData.GameState == GameState.Playing && frame < 60 * 90; frame++)
+		{
+			stCell cell = GameData.PlayerCurrentCell;
+			string command = "wait 0.0167";
+			if (cell != null && frame < seconds * 60)
+			{
+				stCell next = Ahead(cell);
+				float t = GameData.PlayerTimer;
+				if (cell.PowerUp != null && t > 0.28f && cell != jumped)
+				{
+					command = "swipe up";
+					jumped = cell;
+				}
+				else if (cell != acted && t > 0.3f && (cell.CellType == enCellType.JumpObstacle || cell.CellType == enCellType.JumpGap || cell.CellType == enCellType.DuckJump))
+				{
+					command = "swipe up";
+					acted = cell;
+				}
+				else if (cell != acted && t > 0.3f && cell.CellType == enCellType.DuckObstacle)
+				{
+					command = "swipe down";
+					acted = cell;
+				}
+				else if (cell != acted && t > 0.2f && next != null && next.CellDirection != cell.CellDirection)
+				{
+					command = ((int)next.CellDirection - (int)cell.CellDirection + 4) % 4 == 1 ? "swipe right" : "swipe left";
+					acted = cell;
+				}
+			}
+			shown.Append(Game.Play(command));
+			if (frame % 60 == 0)
+			{
+				shown.Append(Game.Play("screen"));
+			}
+		}
+		shown.Append(Game.Play("wait 3"));
+		return shown.ToString();
+	}
+
+	/// <summary>
+	/// From the death screen to the main menu: the first tap skips the counting up.
+	/// </summary>
+	internal static void Home()
+	{
+		Game.Play("tap HomeButton", "wait 1", "tap HomeButton", "wait 2");
+		Assert.Equal(GameState.Menu, GameData.GameState);
+	}
+
+	private static stCell Ahead(stCell cell)
+	{
+		switch (cell.CellDirection)
+		{
+			case enCellDir.North: return cell.NeighbourN;
+			case enCellDir.East: return cell.NeighbourE;
+			case enCellDir.South: return cell.NeighbourS;
+			case enCellDir.West: return cell.NeighbourW;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void FinishingTheLastMissionOfASetMovesOnToTheNextSet()
+	{
+		NewSave();
+		PlayerData.SetIntSecure("MMission 1", 495);
+		PlayerData.SetIntSecure("MMission 2", 2000);
+		PlayerData.SetIntSecure("MMission 3", 50000);
+		PlayerPrefs.Save();
+		ToMainMenu();
+
+		string run = Run(10);
+		Assert.Contains("label AchievementSubTitleLabel: Collect 500  coins.", run);
+		Assert.Contains("label AchievementSubTitleLabel: Set Complete", run);
+
+		Home();
+		string missions = Game.Play("tap btn_Missions", "wait 2", "screen");
+		Assert.Contains("label DescriptionLabel: Hit 75  punks.", missions);
+		Assert.Contains("label DescriptionLabel: Jump 20  times.", missions);
+		Assert.Contains("label MissionLabel: 1", missions);
+
+		string again = ToMainMenu("tap btn_Missions", "wait 2", "screen");
+		Assert.Contains("label DescriptionLabel: Collect 200  coins in one run.", again);
+		Assert.Equal(1, Mission.CurrentMissionIndex);
+		Assert.Equal(500, PlayerData.GetIntSecure("MMission 1"));
+	}
+
+	[Fact]
+	public void ARunPast500MetresEarnsBabyStepsAndTheRecordsShow()
+	{
+		NewSave();
+		ToMainMenu();
+
+		string run = Run(40);
+		Assert.Contains("label AchievementTitleLabel: Achievement Unlocked", run);
+		Assert.Contains("label AchievementSubTitleLabel: Baby Steps", run);
+		Assert.True(PlayerData.FurthestDistance >= 500);
+
+		Home();
+		string screen = ToMainMenu("tap btn_Missions", "wait 2", "tap AchievementsButton", "wait 2", "screen");
+		Assert.Contains("label BestScore: " + PlayerData.BestScore.ToString("N0"), screen);
+		Assert.Contains("label FarthestDistance: " + PlayerData.FurthestDistance.ToString("N0") + "m", screen);
+		Assert.Contains("label TotalCoins: " + PlayerData.TotalCoins.ToString("N0"), screen);
+		Assert.Equal("achievement-icon2", UnityEngine.Object.FindObjectOfType<MenuAchievements>().Achievements[0].Icon.spriteName);
+		Assert.Equal(1, PlayerPrefs.GetInt("0xB16B00B50"));
+	}
+
+	[Fact]
+	public void PickingUpTheLastLettersSpellsTheWordAndPaysTheStreaksDay()
+	{
+		NewSave();
+		int today = (int)(DateTime.Today - new DateTime(2000, 1, 1)).TotalDays;
+		PlayerPrefs.SetInt("DailyTaskWordDay", today);
+		PlayerPrefs.SetInt("DailyTaskDaysCompleted", 1);
+		PlayerPrefs.SetInt("DailyTaskLastCompletedDay", today - 1);
+		PlayerPrefs.Save();
+		ToMainMenu();
+		string word = DailyTaskManager.Manager.GetCurrentWord();
+		PlayerPrefs.SetInt("DailyTaskLetters", word.Length - 2);
+		PlayerPrefs.Save();
+		ToMainMenu();
+
+		string run = Run(30);
+		Assert.Contains("label LettersLabel: [FFBA00]" + word.Substring(0, word.Length - 1) + "[888888]" + word.Substring(word.Length - 1), run);
+		Assert.Contains("label AchievementTitleLabel: Daily Task Complete", run);
+		Assert.Contains("label AchievementSubTitleLabel: You earned 500 coins!", run);
+		Assert.Equal(2, PlayerPrefs.GetInt("DailyTaskDaysCompleted"));
+		Assert.True(PlayerData.Coins >= 500);
+
+		Home();
+		string screen = Game.Play("tap btn_DailyTask", "wait 2", "screen");
+		Assert.Contains("label ReturnTomorrowAmountLabel: 1,000", screen);
+		Assert.Contains("label TimeRemainingLabel: Time Remaining: ", screen);
+	}
+
+	[Fact]
+	public void ANewDayBringsANewWordAndKeepsTheStreak()
+	{
+		NewSave();
+		int yesterday = (int)(DateTime.Today - new DateTime(2000, 1, 1)).TotalDays - 1;
+		PlayerPrefs.SetInt("DailyTaskWordDay", yesterday);
+		PlayerPrefs.SetInt("DailyTaskLetters", 4);
+		PlayerPrefs.SetInt("DailyTaskDaysCompleted", 1);
+		PlayerPrefs.SetInt("DailyTaskLastCompletedDay", yesterday);
+		PlayerPrefs.Save();
+
+		string screen = ToMainMenu("tap btn_DailyTask", "wait 2", "screen");
+		string word = DailyTaskManager.Manager.GetCurrentWord();
+		Assert.Contains("label LettersLabel: [555555]" + word, screen);
+		Assert.Contains("label TabDayLabel: DAY 1", screen);
+		Assert.Contains("label TabDayLabel: TODAY", screen);
+		Assert.Contains("label TabCostLabel: 5,000", screen);
+	}
+
+	[Fact]
+	public void TodaysEventShowsOnceADayAndItsButtonsWork()
+	{
+		NewSave();
+		string shown = Game.Restart("wait 2", "tap closeScreen", "wait 1", "screen");
+		AGEvent today = AGDailyEvents.Instance.CurrentEvent;
+		Assert.Contains("label lbl_Title: " + today.Name.ToUpper(), shown);
+
+		string proceeded = Game.Play("tap btn_Proceed", "wait 1", "screen");
+		switch (today.Type)
+		{
+			case AGEventType.IAPSale:
+				Assert.IsType<MenuMoreCoins>(NMenuManager.Manager.MenuStack.Peek());
+				break;
+			case AGEventType.DoubleGachaCharacterTokens:
+			case AGEventType.JackpotChanceIncrease:
+				Assert.IsType<MenuMysteryPrize>(NMenuManager.Manager.MenuStack.Peek());
+				break;
+			case AGEventType.IncreaseGachaTokenChance:
+				Assert.Equal(GameState.Playing, GameData.GameState);
+				break;
+			case AGEventType.CharacterMultiplierOffset:
+				if (!AGCharacterData.GetDataForID(today.ID).IsUnlocked)
+				{
+					Assert.IsType<MenuCostume>(NMenuManager.Manager.MenuStack.Peek());
+				}
+				break;
+		}
+		// Only a locked throwback character keeps the popup open, while billing is asked.
+		Assert.Equal(today.Type == AGEventType.PastCharacterPurchase && !AGCharacterData.GetDataForID(today.ID).IsUnlocked, proceeded.Contains("button btn_Proceed"));
+		if (GameData.GameState == GameState.Playing)
+		{
+			Game.Play("wait 3", "tap PauseButton", "wait 1", "tap MainMenuButton", "answer yes", "wait 2");
+		}
+
+		string later = Game.Restart("wait 2", "tap closeScreen", "wait 1", "screen");
+		Assert.DoesNotContain("button btn_Proceed", later);
+		string reopened = Game.Play("tap btn_DailyEvents", "wait 1", "tap btn_Cancel", "wait 1", "screen");
+		Assert.Contains("button btn_Store", reopened);
+		Assert.DoesNotContain("button btn_Cancel", reopened);
+	}
+}
