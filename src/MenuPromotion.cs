@@ -186,6 +186,11 @@ public class MenuPromotion : IMenu
 	{
 		ButtonLaterOnClick(sender, e);
 	}
+
+	public override void OnBackButtonPressed()
+	{
+		BackButtonOnClick(null, null);
+	}
 	
 	public override string ToString()
 	{

@@ -84,14 +84,24 @@ public static class Program
 		Menu<MenuDailyTask>("DailyTaskMenu");
 		MenuCollectables collectables = Menu<MenuCollectables>("CollectablesMenu");
 		collectables.wonTierTween = Idle<TweenPosition>(collectables.Panel, "wonTierTween");
-		Menu<MenuMoreCoins>("MoreCoinsMenu");
+		// The coins menu sells coins and gems, so it shows the coin and gem bar.
+		Menu<MenuMoreCoins>("MoreCoinsMenu").RequiresCoinsGemsShown = true;
 		Menu<MenuOfferWall>("OfferWallMenu");
 		Menu<MenuGetJar>("GetJarMenu");
 		Menu<MenuMysteryBox>("MysteryBoxMenu");
 		Menu<MenuMysteryPrize>("MysteryPrizeMenu");
 		Menu<MenuPromotion>("PromotionMenu");
 		Menu<MenuResourcePackPromo>("ResourcePackPromoMenu");
-		Menu<MenuDayPromo>("XmasMenu");
+		MenuDayPromo xmas = Menu<MenuDayPromo>("XmasMenu");
+		// The twelve days of Christmas: a stamp a calendar day on twelve day tiles, then the Snowman.
+		xmas.characterPromo = MenuDayPromo.CharacterPromo.Xmas;
+		xmas.promoDays = 12;
+		xmas.dayPromoData = Add<DayPromoData>("XmasPromoData");
+		xmas.dayPromoData.promoName = "Xmas";
+		xmas.dayPromoData.dayAmount = 12;
+		xmas.DayObjects = Pieces(xmas.Panel, "Day", 12, "Tick", "Number", "CoinStar");
+		xmas.LabelTags = Pieces(xmas.Panel, "LabelTag", 2);
+		xmas.DaysRemainingTextPieces = Pieces(xmas.Panel, "DaysRemainingText", 2);
 		Menu<MenuBunnyPromo>("EasterBunnyMenu");
 		Menu<MenuComingSoon>("ComingSoonMenu");
 		Menu<MenuDebug>("DebugMenu");
@@ -136,6 +146,22 @@ public static class Program
 		T menu = Add<T>(name);
 		menu.Panel = Hidden(menu.gameObject, "Panel");
 		return menu;
+	}
+
+	/// <summary>
+	/// Count numbered pieces of a picture, each holding the named parts.
+	/// </summary>
+	static GameObject[] Pieces(GameObject parent, string name, int count, params string[] parts)
+	{
+		GameObject[] pieces = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			pieces[i] = new GameObject(name + (i + 1));
+			pieces[i].transform.SetParent(parent.transform);
+			foreach (string part in parts)
+				new GameObject(part).transform.SetParent(pieces[i].transform);
+		}
+		return pieces;
 	}
 
 	static GameObject Hidden(GameObject parent, string name)
