@@ -78,7 +78,8 @@ public static class Program
 		MenuCostume costume = Menu<MenuCostume>("CostumeMenu");
 		// The row of selection dots starts with one, which the menu copies for each costume.
 		costume.SelectionDots.Add(Blank<UISprite>(costume.Panel, "SelectionDot"));
-		Menu<MenuMissions>("MissionsMenu");
+		// The missions screen shows the current set on the manager's mission tabs.
+		Menu<MenuMissions>("MissionsMenu").RequiresMissionPanel = true;
 		Menu<MenuAchievements>("AchievementsMenu");
 		Menu<MenuDailyTask>("DailyTaskMenu");
 		MenuCollectables collectables = Menu<MenuCollectables>("CollectablesMenu");
@@ -86,7 +87,8 @@ public static class Program
 		// One backdrop and one prize button per reward tier.
 		collectables.prizeBackdrops = new UISprite[4];
 		collectables.prizeButtons = new GameObject[4];
-		Menu<MenuMoreCoins>("MoreCoinsMenu");
+		// The coins menu sells coins and gems, so it shows the coin and gem bar.
+		Menu<MenuMoreCoins>("MoreCoinsMenu").RequiresCoinsGemsShown = true;
 		Menu<MenuOfferWall>("OfferWallMenu");
 		Menu<MenuGetJar>("GetJarMenu");
 		MenuMysteryBox box = Menu<MenuMysteryBox>("MysteryBoxMenu");
@@ -98,7 +100,16 @@ public static class Program
 		prize.openPopup = Blank<ButtonEventHandler>(main.Panel, "openPopup");
 		Menu<MenuPromotion>("PromotionMenu");
 		Menu<MenuResourcePackPromo>("ResourcePackPromoMenu");
-		Menu<MenuDayPromo>("XmasMenu");
+		MenuDayPromo xmas = Menu<MenuDayPromo>("XmasMenu");
+		// The twelve days of Christmas: a stamp a calendar day on twelve day tiles, then the Snowman.
+		xmas.characterPromo = MenuDayPromo.CharacterPromo.Xmas;
+		xmas.promoDays = 12;
+		xmas.dayPromoData = Add<DayPromoData>("XmasPromoData");
+		xmas.dayPromoData.promoName = "Xmas";
+		xmas.dayPromoData.dayAmount = 12;
+		xmas.DayObjects = Pieces(xmas.Panel, "Day", 12, "Tick", "Number", "CoinStar");
+		xmas.LabelTags = Pieces(xmas.Panel, "LabelTag", 2);
+		xmas.DaysRemainingTextPieces = Pieces(xmas.Panel, "DaysRemainingText", 2);
 		Menu<MenuBunnyPromo>("EasterBunnyMenu");
 		Menu<MenuComingSoon>("ComingSoonMenu");
 		Menu<MenuDebug>("DebugMenu");
@@ -148,6 +159,22 @@ public static class Program
 		T menu = Add<T>(name);
 		menu.Panel = Hidden(menu.gameObject, "Panel");
 		return menu;
+	}
+
+	/// <summary>
+	/// Count numbered pieces of a picture, each holding the named parts.
+	/// </summary>
+	static GameObject[] Pieces(GameObject parent, string name, int count, params string[] parts)
+	{
+		GameObject[] pieces = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			pieces[i] = new GameObject(name + (i + 1));
+			pieces[i].transform.SetParent(parent.transform);
+			foreach (string part in parts)
+				new GameObject(part).transform.SetParent(pieces[i].transform);
+		}
+		return pieces;
 	}
 
 	static GameObject Hidden(GameObject parent, string name)
