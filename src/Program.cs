@@ -112,7 +112,8 @@ public static class Program
 		xmas.DaysRemainingTextPieces = Pieces(xmas.Panel, "DaysRemainingText", 2);
 		Menu<MenuBunnyPromo>("EasterBunnyMenu");
 		Menu<MenuComingSoon>("ComingSoonMenu");
-		Menu<MenuDebug>("DebugMenu");
+		// The debug screen has one button a product.
+		Menu<MenuDebug>("DebugMenu").btn_IAPs = new ButtonEventHandler[AVInAppUnity.PurchaseList.Length];
 		Menu<MenuDynamicAd>("DynamicAdMenu");
 		Menu<MenuWhatsNew>("WhatsNewMenu");
 		Menu<MenuWebPopup>("WebPopupMenu");
