@@ -78,6 +78,8 @@ public static class Program
 		MenuCostume costume = Menu<MenuCostume>("CostumeMenu");
 		// The row of selection dots starts with one, which the menu copies for each costume.
 		costume.SelectionDots.Add(Blank<UISprite>(costume.Panel, "SelectionDot"));
+		// One token picture per token costume.
+		costume.tokenObjects = new GameObject[4];
 		// The missions screen shows the current set on the manager's mission tabs.
 		Menu<MenuMissions>("MissionsMenu").RequiresMissionPanel = true;
 		Menu<MenuAchievements>("AchievementsMenu");
