@@ -50,7 +50,9 @@ public class MenuResurrection : IMenu
 
     private void ButtonSaveMeOnClick(object sender, EventArgs e)
     {
+        // A tap during the show stops AnimatedShow before it clears the flag.
         this.StopAllCoroutines();
+        this.m_Animating = false;
 
 		// The first revive of a run is free with this skin selected, and no gems are charged.
 		if(resurrectionCost == 1 && PlayerData.SkinSelected == AGCharacterData.ArabPrince.ID)

@@ -1,0 +1,172 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 8: death, the resurrection offer, the death menu and pause, played from the main menu.
+/// </summary>
+public class DeathTests
+{
+	/// <summary>
+	/// A save past the tutorial, the consent form and the gem tutorial, holding gems; the run is
+	/// started from the main menu with a tap.
+	/// </summary>
+	static string StartRun(int gems, params string[] commands)
+	{
+		Game.Start();
+		PlayerPrefs.SetInt("FinishedTutorial", 1);
+		PlayerPrefs.SetInt("InitalPlay", 1);
+		PlayerPrefs.SetInt("hasPickedConsent", 1);
+		PlayerPrefs.SetInt("GemTutorial", 1);
+		PlayerData.Gems = gems;
+		PlayerPrefs.Save();
+		// A new process starts out of the tutorial; the fresh start above left it set.
+		GameData.IsInTutorial = false;
+		// The month's collectables screen and the day's event come up over the main menu first.
+		Game.Restart("wait 3", "tap closeScreen", "wait 1", "tap btn_Cancel", "wait 1", "tap btn_Screen");
+		return Game.Play(commands);
+	}
+
+	/// <summary>Plays on until the screen shows what is asked for (or a minute passes).</summary>
+	static string WaitFor(string shown, float step = 0.5f)
+	{
+		for (float t = 0; t < 60; t += step)
+		{
+			string screen = Game.Play("wait " + step.ToString(System.Globalization.CultureInfo.InvariantCulture), "screen");
+			if (screen.Contains(shown))
+				return screen;
+		}
+		Assert.Fail("never shown: " + shown);
+		return null;
+	}
+
+	[Fact]
+	public void SaveMeTakesAGemAndRevives()
+	{
+		StartRun(3);
+		string offer = WaitFor("button ButtonSaveMe");
+		Assert.Contains("label GemsRequiredLabel: 1", offer);
+		string screen = Game.Play("wait 0.5", "tap ButtonSaveMe", "wait 2", "screen");
+		Assert.DoesNotContain("ButtonSaveMe", screen);
+		Assert.Contains("button PauseButton", screen);
+		Assert.Equal(2, PlayerData.Gems);
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		Assert.False(Object.FindObjectOfType<GamePlayer>().IsDead);
+	}
+
+	[Fact]
+	public void TooFewGemsOffersAPackAndTheRefusalClosesTheOffer()
+	{
+		StartRun(0);
+		WaitFor("button ButtonSaveMe");
+		string asked = Game.Play("wait 0.5", "tap ButtonSaveMe");
+		Assert.Contains("[MessageBox] NOT ENOUGH GEMS!", asked);
+		string refused = Game.Play("answer yes", "wait 1", "screen");
+		Assert.Contains("Purchase failed", refused);
+		Assert.Contains("button PlayAgainButton", refused);
+		Assert.DoesNotContain("ButtonSaveMe", refused);
+		Assert.Equal(0, PlayerData.Gems);
+	}
+
+	[Fact]
+	public void ARefusedPackClosesAnOfferTappedAsItOpens()
+	{
+		StartRun(0);
+		WaitFor("button ButtonSaveMe", 0.1f);
+		string refused = Game.Play("tap ButtonSaveMe", "answer yes", "wait 1", "screen");
+		Assert.Contains("Purchase failed", refused);
+		Assert.Contains("button PlayAgainButton", refused);
+	}
+
+	[Fact]
+	public void DeathMenuCountsUpSavesTheRunAndPlaysAgain()
+	{
+		StartRun(0);
+		int coinsBefore = PlayerData.Coins;
+		WaitFor("button ButtonSaveMe");
+		// The offer runs out and the death menu counts up; a tap finishes the count.
+		string counting = WaitFor("button PlayAgainButton");
+		string score = "label ScoreValueLabel: " + ((int)GameData.ScoreThisRun).ToString("N0");
+		Assert.DoesNotContain(score, counting);
+		// The tap puts up the distance and coins at once; the score's own count runs out.
+		string done = Game.Play("tap PlayAgainButton", "screen");
+		Assert.Contains("label DistanceValueLabel: " + GameData.DistanceThisRun.ToString("N0") + "m", done);
+		Assert.Contains(score, Game.Play("wait 1", "screen"));
+		Assert.True(GameData.ScoreThisRun > 0);
+		Assert.Equal((int)GameData.ScoreThisRun, (int)PlayerData.BestScore);
+		Assert.Equal(coinsBefore + GameData.CoinsCollectedOnRun, PlayerData.Coins);
+		Assert.DoesNotContain("rating prompt", done);
+
+		// Play Again starts a run; the second death asks for a rating, once.
+		Assert.Contains("button PauseButton", Game.Play("tap PlayAgainButton", "wait 1", "screen"));
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		string second = WaitFor("button PlayAgainButton") + Game.Play("wait 3");
+		Assert.Contains("rating prompt", second);
+		Assert.Contains("button PauseButton", Game.Play("tap PlayAgainButton", "wait 1", "screen"));
+		string third = WaitFor("button PlayAgainButton") + Game.Play("wait 3");
+		Assert.DoesNotContain("rating prompt", third);
+	}
+
+	[Fact]
+	public void DeathMenuButtonsOpenTheirScreensAndComeBack()
+	{
+		StartRun(0);
+		// A save that owns the resource pack: the death menu offers the video, then More Coins.
+		PlayerPrefs.SetInt("somegreatkey", 1);
+		WaitFor("button ButtonSaveMe");
+		Game.Play("wait 7");
+		string social = Game.Play("tap FacebookButton", "answer yes", "tap TwitterButton", "tap SocialTabOpenButton", "wait 1", "tap SocialTabCloseButton", "wait 1");
+		Assert.Contains("No Internet", social);
+		Assert.DoesNotContain("Exception", social);
+
+		Assert.Contains("button FreeCoinsButton", Game.Play("tap StoreButton", "wait 1", "screen"));
+		Assert.Contains("button PlayAgainButton", Game.Play("key Escape", "wait 1", "screen"));
+		Assert.Contains("button BuyButtonHandler", Game.Play("tap CostumeButtonHandler", "wait 1", "screen"));
+		Assert.Contains("button PlayAgainButton", Game.Play("key Escape", "wait 1", "screen"));
+		// More Coins takes the video button's place once the video has been watched.
+		GalriTraUtils.THIS.RewardVideoForTest();
+		Assert.Contains("Offer_btn", Game.Play("wait 1", "tap MoreCoinsButton", "wait 1", "screen"));
+		Assert.Contains("button PlayAgainButton", Game.Play("key Escape", "wait 1", "screen"));
+
+		string home = Game.Play("tap HomeButton", "wait 1", "screen");
+		Assert.Contains("button btn_Store", home);
+		Assert.Equal(GameState.Menu, GameData.GameState);
+	}
+
+	[Fact]
+	public void PauseShowsTheRunResumesAfterACountdownAndGoesHome()
+	{
+		StartRun(0, "wait 4");
+		string paused = Game.Play("tap PauseButton", "wait 1", "screen");
+		Assert.Contains("label ScoreLabel: " + GameData.ScoreThisRun.ToString("N0"), paused);
+		Assert.Contains("button ResumeButton", paused);
+		float score = GameData.ScoreThisRun;
+		Assert.Equal(score, GameData.ScoreThisRun);
+
+		string countdown = Game.Play("tap ResumeButton", "wait 0.1", "screen", "wait 1", "screen", "wait 1", "screen");
+		Assert.Contains("ResumeCountdownLabel: 3", countdown);
+		Assert.Contains("ResumeCountdownLabel: 2", countdown);
+		Assert.Contains("ResumeCountdownLabel: 1", countdown);
+		Assert.Equal(score, GameData.ScoreThisRun);
+		Game.Play("wait 1.5");
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		Assert.True(GameData.ScoreThisRun > score);
+
+		Assert.Contains("button MainMenuButton", Game.Play("key Escape", "wait 1", "screen"));
+		Assert.Contains("[MessageBox] Main Menu", Game.Play("tap MainMenuButton"));
+		Assert.Contains("button btn_Store", Game.Play("answer yes", "wait 1", "screen"));
+		Assert.Equal(GameState.Menu, GameData.GameState);
+	}
+
+	[Fact]
+	public void ALongAbsenceEndsTheRunAndAShortOnePausesIt()
+	{
+		StartRun(0, "wait 4");
+		// The scene's limit is 6 s; a tenth of it keeps the test quick.
+		Object.FindObjectOfType<MenuPlay>().resetTimeInMin = 0.01;
+		Assert.Contains("button ResumeButton", Game.Play("background 0.1", "wait 0.5", "screen"));
+		Game.Play("tap ResumeButton", "wait 3.5");
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		Assert.Contains("button btn_Store", Game.Play("background 1", "wait 1", "screen"));
+		Assert.Equal(GameState.Menu, GameData.GameState);
+	}
+}
