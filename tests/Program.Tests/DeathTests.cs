@@ -140,6 +140,7 @@ public class DeathTests
 		Assert.Contains("label ScoreLabel: " + GameData.ScoreThisRun.ToString("N0"), paused);
 		Assert.Contains("button ResumeButton", paused);
 		float score = GameData.ScoreThisRun;
+		Game.Play("wait 1");
 		Assert.Equal(score, GameData.ScoreThisRun);
 
 		string countdown = Game.Play("tap ResumeButton", "wait 0.1", "screen", "wait 1", "screen", "wait 1", "screen");
