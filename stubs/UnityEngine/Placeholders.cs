@@ -278,8 +278,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A component field: a same-named child's, else the scene's own object of that type (not a
-		/// placeholder), else a new blank child carrying it.
+		/// A component field: a same-named child's, else the scene's own top-level object of that type
+		/// (not a placeholder; a widget inside another object belongs to that one), else a new blank
+		/// child carrying it.
 		/// </summary>
 		private static Component ComponentFor(Type t, string name, Holder holder)
 		{
@@ -299,7 +300,7 @@ namespace UnityEngine
 			{
 				foreach (Component c in EngineCore.s_Components)
 				{
-					if (!c.m_Destroyed && t.IsInstanceOfType(c) && !c.m_GameObject.m_Blank)
+					if (!c.m_Destroyed && t.IsInstanceOfType(c) && !c.m_GameObject.m_Blank && (object)c.m_GameObject.m_Transform.m_Parent == null)
 						return c;
 				}
 			}
