@@ -87,7 +87,9 @@ public static class Program
 		Menu<MenuOfferWall>("OfferWallMenu");
 		Menu<MenuGetJar>("GetJarMenu");
 		Menu<MenuMysteryBox>("MysteryBoxMenu");
-		Menu<MenuMysteryPrize>("MysteryPrizeMenu");
+		MenuMysteryPrize prize = Menu<MenuMysteryPrize>("MysteryPrizeMenu");
+		// The prize menu's open button is one of the main menu's corner buttons (MenuMain lays it out).
+		prize.openPopup = Child<ButtonEventHandler>(main.Panel, "openPopup");
 		Menu<MenuPromotion>("PromotionMenu");
 		Menu<MenuResourcePackPromo>("ResourcePackPromoMenu");
 		Menu<MenuDayPromo>("XmasMenu");
