@@ -19,8 +19,6 @@ public class DeathTests
 		PlayerPrefs.SetInt("GemTutorial", 1);
 		PlayerData.Gems = gems;
 		PlayerPrefs.Save();
-		// A new process starts out of the tutorial; the fresh start above left it set.
-		GameData.IsInTutorial = false;
 		// The month's collectables screen and the day's event come up over the main menu first.
 		Game.Restart("wait 3", "tap closeScreen", "wait 1", "tap btn_Cancel", "wait 1", "tap btn_Screen");
 		return Game.Play(commands);
@@ -29,13 +27,14 @@ public class DeathTests
 	/// <summary>Plays on until the screen shows what is asked for (or a minute passes).</summary>
 	static string WaitFor(string shown, float step = 0.5f)
 	{
+		string screen = null;
 		for (float t = 0; t < 60; t += step)
 		{
-			string screen = Game.Play("wait " + step.ToString(System.Globalization.CultureInfo.InvariantCulture), "screen");
+			screen = Game.Play("wait " + step.ToString(System.Globalization.CultureInfo.InvariantCulture), "screen");
 			if (screen.Contains(shown))
 				return screen;
 		}
-		Assert.Fail("never shown: " + shown);
+		Assert.Fail("never shown: " + shown + " in:\n" + screen);
 		return null;
 	}
 

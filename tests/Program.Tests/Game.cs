@@ -37,6 +37,9 @@ public static class Game
 	public static string Restart(params string[] commands)
 	{
 		Player.Reset();
+		// A new start is a new process: out of the tutorial, at the menu.
+		GameData.IsInTutorial = false;
+		GameData.GameState = GameState.Menu;
 		PlayerPrefs.Reload();
 		UnityEngine.Random.InitState(1);
 		Program.RegisterScenes();

@@ -1,0 +1,133 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 13: options, the consent form, the main menu's own buttons, the back button and the
+/// loading screen.
+/// </summary>
+public class MenuTests
+{
+	/// <summary>A save past the tutorial, started on the main menu.</summary>
+	static string StartOnMainMenu(bool consentPicked, params string[] commands)
+	{
+		Game.Start();
+		PlayerPrefs.SetInt("FinishedTutorial", 1);
+		PlayerPrefs.SetInt("InitalPlay", 1);
+		if (consentPicked)
+			PlayerPrefs.SetInt("hasPickedConsent", 1);
+		PlayerPrefs.Save();
+		return Game.Restart(commands);
+	}
+
+	/// <summary>The month's collectables screen and the day's event come up first; both are closed.</summary>
+	static readonly string[] CloseStartPopups = { "wait 3", "tap closeScreen", "wait 1", "tap btn_Cancel", "wait 1" };
+
+	[Fact]
+	public void OptionsSaveTheSlidersOnBackAndOpenTheirAddresses()
+	{
+		StartOnMainMenu(true, CloseStartPopups);
+		Game.Play("tap btn_Options", "wait 1");
+		string links = Game.Play("tap PrivacyPolicyButton", "tap SendFeedbackButton");
+		Assert.Contains("OpenURL: https://", links);
+		Assert.Contains("OpenURL: mailto:", links);
+		Assert.Contains("button YesButton", Game.Play("tap ConsentFormButton", "wait 1", "screen"));
+		Assert.Contains("button PrivacyPolicyButton", Game.Play("tap YesButton", "wait 1", "screen"));
+
+		// No typed command drags a slider: the values are set as a drag sets them.
+		MenuOptions options = UnityEngine.Object.FindObjectOfType<MenuOptions>();
+		options.MusicSlider.sliderValue = 0.25f;
+		Assert.Equal(0.25f, CameraManager.Instance.MainCamera.audio.volume);
+		options.SoundSlider.sliderValue = 0.5f;
+		options.SensitivitySlider.sliderValue = 0.75f;
+		Assert.Equal(0.5f, GameData.OptionSensitivity);
+
+		Assert.Contains("button btn_Store", Game.Play("tap BackButton", "wait 1", "screen"));
+		Assert.Equal(0.25f, PlayerData.Music);
+		Assert.Equal(0.5f, PlayerData.Sound);
+		Assert.Equal(0.75f, PlayerData.Sensitivity);
+		Assert.Equal(0.5f, GameData.OptionSoundVolume);
+		Game.Play("tap btn_Screen", "wait 1");
+		Assert.Equal(0.75f, GameData.OptionSensitivity);
+	}
+
+	[Fact]
+	public void ConsentFormShowsUntilAnsweredAndNotAgain()
+	{
+		StartOnMainMenu(false, CloseStartPopups);
+		string form = Game.Play("key Escape", "wait 1", "screen");
+		Assert.Contains("Debug.Break", form);
+		Assert.Contains("button YesButton", form);
+		Assert.DoesNotContain("button btn_Store", form);
+
+		Assert.Contains("button btn_Store", Game.Play("tap NoButton", "wait 1", "screen"));
+		Assert.Equal(1, PlayerPrefs.GetInt("hasPickedConsent"));
+		Assert.Equal(0, PlayerPrefs.GetInt("personalisedAdsAllowed"));
+		string again = Game.Restart(CloseStartPopups) + Game.Play("screen");
+		Assert.DoesNotContain("button YesButton", again);
+		Assert.Contains("button btn_Store", again);
+	}
+
+	[Fact]
+	public void MainMenuButtonsOpenTheirScreensAndBackReturns()
+	{
+		string menu = StartOnMainMenu(true, CloseStartPopups) + Game.Play("screen");
+		MenuMain main = NMenuManager.Manager.GetMainMenu();
+		Assert.DoesNotContain("btn_GemVideo", menu);
+		Assert.Equal(DateTime.Now.Month == 3, menu.Contains("button btn_EasterPromo"));
+		Assert.True(main.MissionAlert.gameObject.activeSelf);
+		Assert.True(main.DailyTaskAlert.gameObject.activeSelf);
+
+		string[][] screens =
+		{
+			new[] { "btn_Store", "button FreeCoinsButton" },
+			new[] { "btn_Options", "button PrivacyPolicyButton" },
+			new[] { "btn_Costumes", "button BuyButtonHandler" },
+			new[] { "btn_Missions", "button AchievementsButton" },
+			new[] { "btn_DailyTask", "label TabDayLabel: TODAY" },
+			new[] { "btn_CollectableCharacter", "button buyCharacter" },
+			new[] { "btn_ComingSoon", "button closeScreen" },
+			new[] { "openPopup", "button buyToken" },
+			new[] { "btn_DailyEvents", "button btn_Proceed" },
+		};
+		foreach (string[] s in screens)
+		{
+			string opened = Game.Play("tap " + s[0], "wait 1", "screen");
+			Assert.Contains(s[1], opened);
+			string back = Game.Play("key Escape", "wait 1", "screen");
+			Assert.DoesNotContain(s[1], back);
+			Assert.Contains("button btn_Store", back);
+		}
+		Assert.False(main.MissionAlert.gameObject.activeSelf);
+		Assert.False(main.DailyTaskAlert.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void BackOnTheMainMenuAsksToQuit()
+	{
+		StartOnMainMenu(true, CloseStartPopups);
+		Assert.Contains("[MessageBox] Are You Sure?", Game.Play("key Escape"));
+		Assert.Contains("button btn_Store", Game.Play("answer no", "wait 1", "screen"));
+		string quit = Game.Play("key Escape", "answer yes", "wait 1", "screen");
+		Assert.DoesNotContain("button btn_Store", quit);
+	}
+
+	[Fact]
+	public void LoadingScreenTurnsItsSpinnersAndGivesWayToTheMainMenu()
+	{
+		StartOnMainMenu(true);
+		LoadGame loader = null;
+		Player.Reset();
+		Program.RegisterScenes();
+		// The loading scene as the start builds it, keeping hold of its loader.
+		Player.RegisterScene("Loading", () => loader = new GameObject("LoadGame").AddComponent<LoadGame>());
+		Application.LoadLevel("Loading");
+		string screen = Player.Drive(CloseStartPopups) + Player.Drive("screen");
+		Assert.Contains("button btn_Store", screen);
+		Assert.Equal("Demo", Application.loadedLevelName);
+		float one = loader.loadingRotationSpriteOne.transform.eulerAngles.z;
+		float two = loader.loadingRotationSpriteTwo.transform.eulerAngles.z;
+		Assert.InRange(one, 0.01f, 180f);
+		Assert.InRange(two, 180f, 359.99f);
+	}
+}
