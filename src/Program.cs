@@ -77,7 +77,7 @@ public static class Program
 		Menu<MenuStore>("StoreMenu");
 		MenuCostume costume = Menu<MenuCostume>("CostumeMenu");
 		// The row of selection dots starts with one, which the menu copies for each costume.
-		costume.SelectionDots.Add(Blank<UISprite>(costume.Panel, "SelectionDot"));
+		costume.SelectionDots.Add(Child<UISprite>(costume.Panel, "SelectionDot"));
 		// One token picture per token costume.
 		costume.tokenObjects = new GameObject[4];
 		// The missions screen shows the current set on the manager's mission tabs.
@@ -99,7 +99,7 @@ public static class Program
 		box.characterTokenObjects = new GameObject[4];
 		MenuMysteryPrize prize = Menu<MenuMysteryPrize>("MysteryPrizeMenu");
 		// The prize screen opens from its corner button on the main menu (MenuMain lays it out).
-		prize.openPopup = Blank<ButtonEventHandler>(main.Panel, "openPopup");
+		prize.openPopup = Child<ButtonEventHandler>(main.Panel, "openPopup");
 		Menu<MenuPromotion>("PromotionMenu");
 		Menu<MenuResourcePackPromo>("ResourcePackPromoMenu");
 		MenuDayPromo xmas = Menu<MenuDayPromo>("XmasMenu");
@@ -132,16 +132,11 @@ public static class Program
 		return new GameObject(name).AddComponent<T>();
 	}
 
-	/// <summary>
-	/// A widget copied from a blank prefab: unlike a scene object of its own, other fields of its
-	/// type don't take it for the scene's one.
-	/// </summary>
-	static T Blank<T>(GameObject parent, string name) where T : Component
+	static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		T blank = UnityEngine.Object.Instantiate(Resources.Load<T>(name));
-		blank.name = name;
-		blank.transform.SetParent(parent.transform);
-		return blank;
+		T child = Add<T>(name);
+		child.transform.SetParent(parent.transform);
+		return child;
 	}
 
 	/// <summary>
@@ -149,7 +144,7 @@ public static class Program
 	/// </summary>
 	static T Idle<T>(GameObject parent, string name) where T : UITweener
 	{
-		T tween = Blank<T>(parent, name);
+		T tween = Child<T>(parent, name);
 		tween.enabled = false;
 		return tween;
 	}
