@@ -121,9 +121,10 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
+		/// <summary>A new component keeps its code's field values, as in Unity, even on a blank object.</summary>
 		public Component AddComponent(Type componentType)
 		{
-			return EngineCore.AddComponent(this, componentType, true);
+			return EngineCore.AddComponent(this, componentType, false);
 		}
 
 		/// <summary>The first component of the type, without the blank object's adding.</summary>
