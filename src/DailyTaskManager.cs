@@ -86,6 +86,13 @@ public class DailyTaskManager : MonoBehaviour
 
 	public void OnUpdate()
 	{
+		// Picking up any power-up clears every pickup off the track, this letter too.
+		if (m_Letter != null && m_LetterCell != null && m_LetterCell.PowerUp != m_Letter)
+		{
+			m_Letter = null;
+			m_LetterCell = null;
+		}
+
 		UpdateTimer();
 	}
 
