@@ -121,6 +121,7 @@ public class DailyTaskManager : MonoBehaviour
 
 		m_WordDay = today;
 		m_LettersCollected = 0;
+		PlayerData.ShowingNewDailyMissionTag = true;
 
 		// A day without a finished word breaks the streak.
 		if (m_LastCompletedDay < today - 1)

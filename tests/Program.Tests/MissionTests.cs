@@ -197,9 +197,14 @@ public class MissionTests
 		PlayerPrefs.SetInt("DailyTaskLetters", 4);
 		PlayerPrefs.SetInt("DailyTaskDaysCompleted", 1);
 		PlayerPrefs.SetInt("DailyTaskLastCompletedDay", yesterday);
+		PlayerData.ShowingNewDailyMissionTag = false;
 		PlayerPrefs.Save();
 
-		string screen = ToMainMenu("tap btn_DailyTask", "wait 2", "screen");
+		ToMainMenu();
+		// The new word brings the main menu's alert back; seeing the word clears it.
+		Assert.True(PlayerData.ShowingNewDailyMissionTag);
+		string screen = Game.Play("tap btn_DailyTask", "wait 2", "screen");
+		Assert.False(PlayerData.ShowingNewDailyMissionTag);
 		string word = DailyTaskManager.Manager.GetCurrentWord();
 		Assert.Contains("label LettersLabel: [555555]" + word, screen);
 		Assert.Contains("label TabDayLabel: DAY 1", screen);
