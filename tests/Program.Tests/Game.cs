@@ -36,12 +36,20 @@ public static class Game
 	/// <summary>Quits and starts again on the same save.</summary>
 	public static string Restart(params string[] commands)
 	{
+		return RestartSeeded(1, commands);
+	}
+
+	/// <summary>Like Restart, with another seed for the track.</summary>
+	public static string RestartSeeded(int seed, params string[] commands)
+	{
 		Player.Reset();
 		// A new start is a new process: out of the tutorial, at the menu.
 		GameData.IsInTutorial = false;
 		GameData.GameState = GameState.Menu;
 		PlayerPrefs.Reload();
-		UnityEngine.Random.InitState(1);
+		// ...and reads the saved costume anew, which the game caches.
+		PlayerData.SkinSelected = PlayerPrefs.GetInt("SkinSelected");
+		UnityEngine.Random.InitState(seed);
 		Program.RegisterScenes();
 		Application.LoadLevel("Loading");
 		return Player.Drive(commands);

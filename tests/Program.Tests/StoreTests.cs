@@ -25,8 +25,6 @@ public class StoreTests
 		PlayerPrefs.SetInt("Coins", coins);
 		for (int i = 0; i < ints.Length; i += 2)
 			PlayerPrefs.SetInt((string)ints[i], (int)ints[i + 1]);
-		// A new start reads the selected costume anew; the statics keep the last test's.
-		PlayerData.SkinSelected = PlayerPrefs.GetInt("SkinSelected");
 		PlayerPrefs.Save();
 	}
 
@@ -35,17 +33,6 @@ public class StoreTests
 	{
 		Game.Restart(ToMainMenu);
 		return Game.Play(commands);
-	}
-
-	/// <summary>Like Game.Restart with another seed, so the run's track differs.</summary>
-	static void RestartSeeded(int seed)
-	{
-		Player.Reset();
-		PlayerPrefs.Reload();
-		UnityEngine.Random.InitState(seed);
-		Program.RegisterScenes();
-		Application.LoadLevel("Loading");
-		Player.Drive(ToMainMenu);
 	}
 
 	/// <summary>
@@ -119,15 +106,15 @@ public class StoreTests
 		NewSave(0);
 		string refused = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleCoinsProduct/ParentObject", "wait 1");
 		// Two runs on one track: the save's first run goes its own way, the second is the measure.
-		RestartSeeded(6);
+		Game.RestartSeeded(6, ToMainMenu);
 		Game.Play("tap btn_Screen", "wait 30");
-		RestartSeeded(6);
+		Game.RestartSeeded(6, ToMainMenu);
 		Game.Play("tap btn_Screen", "wait 30");
 		int single = GameData.CoinsCollectedOnRun;
 
 		Assert.True(AVAndroidInterface.InAppBilling.DeliverPurchaseForTest(AVInAppUnity.DoubleCoinsPurchase.AndroidID));
 		string bought = Game.Play("wait 1", "answer yes", "answer yes", "tap StoreButton", "wait 1", "screen");
-		RestartSeeded(6);
+		Game.RestartSeeded(6, ToMainMenu);
 		Game.Play("tap btn_Screen", "wait 30");
 		GoHome();
 
