@@ -241,10 +241,11 @@ public class RunTests : IDisposable
 	[Fact]
 	public void CollectableAndDailyLettersArePickedUp()
 	{
-		// One letter of today's word is left to find.
+		// One letter of today's word is left to find, and one of the month's collectables.
 		Game.Start();
 		int letters = DailyTaskManager.Manager.GetCurrentWord().Length;
-		StartRun(WordDay, "DailyTaskLetters=" + (letters - 1));
+		string key = AGTheme.CurrentTheme.CollectableSaveDataKey;
+		StartRun(WordDay, "DailyTaskLetters=" + (letters - 1), key + "=" + (MenuCollectables.characterAmount - 1));
 		int coins = PlayerData.Coins;
 
 		// A letter taken off the track with another pickup comes again later.
@@ -252,7 +253,10 @@ public class RunTests : IDisposable
 		string screen = Game.Play("screen");
 
 		Assert.True(GameData.hasGotCollectableThisRun);
-		Assert.Contains("label CollectPanelLabel: 1 / ", screen);
+		// The last collectable of the month is saved and unlocks its costume.
+		Assert.Contains("label CollectPanelLabel: " + MenuCollectables.characterAmount + " / ", screen);
+		Assert.Equal(MenuCollectables.characterAmount, PlayerPrefs.GetInt(key));
+		Assert.True(AGTheme.CurrentTheme.CollectableCharacter.IsUnlocked);
 		Assert.False(DailyTaskManager.Manager.WordAvailable);
 		Assert.Equal(coins + DailyTaskManager.Rewards[0], PlayerData.Coins);
 	}
