@@ -14,34 +14,6 @@ public static class NGUITools
 		}
 		go.SetActive(state);
 	}
-
-	/// <summary>
-	/// A new empty child of parent, at the parent's origin with unit scale.
-	/// </summary>
-	public static GameObject AddChild(GameObject parent)
-	{
-		return Attach(parent, new GameObject());
-	}
-
-	/// <summary>
-	/// A copy of prefab as a child of parent, at the parent's origin with unit scale.
-	/// </summary>
-	public static GameObject AddChild(GameObject parent, GameObject prefab)
-	{
-		return Attach(parent, Object.Instantiate(prefab) as GameObject);
-	}
-
-	private static GameObject Attach(GameObject parent, GameObject go)
-	{
-		if (go != null && parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localScale = Vector3.one;
-		}
-		return go;
-	}
 }
 
 public static class NGUIMath

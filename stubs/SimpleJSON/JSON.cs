@@ -1,7 +1,6 @@
 // Stand-in for the SimpleJSON library: JSON.Parse reads text with System.Text.Json into JSONNode trees; a missing key gives an empty node that compares equal to null, as SimpleJSON's lazy node does.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -131,47 +130,11 @@ namespace SimpleJSON
 		}
 
 		/// <summary>
-		/// The element aIndex of an array, or of an object's members in order; an empty node
-		/// (== null) when out of range.
-		/// </summary>
-		public JSONNode this[int aIndex]
-		{
-			get
-			{
-				if (m_Kind == Kind.Array && aIndex >= 0 && aIndex < m_Items.Count)
-				{
-					return m_Items[aIndex];
-				}
-				if (m_Kind == Kind.Object && aIndex >= 0 && aIndex < m_Members.Count)
-				{
-					return m_Members[aIndex].Value;
-				}
-				return new JSONNode(Kind.Missing);
-			}
-		}
-
-		/// <summary>
 		/// The text of a plain value ("" for an object, an array or a missing node).
 		/// </summary>
 		public string Value
 		{
 			get { return m_Data; }
-		}
-
-		public int Count
-		{
-			get
-			{
-				if (m_Kind == Kind.Object)
-				{
-					return m_Members.Count;
-				}
-				if (m_Kind == Kind.Array)
-				{
-					return m_Items.Count;
-				}
-				return 0;
-			}
 		}
 
 		/// <summary>
@@ -187,24 +150,6 @@ namespace SimpleJSON
 					return v;
 				}
 				return !string.IsNullOrEmpty(Value);
-			}
-		}
-
-		public int AsInt
-		{
-			get
-			{
-				int v;
-				return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0;
-			}
-		}
-
-		public float AsFloat
-		{
-			get
-			{
-				float v;
-				return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0f;
 			}
 		}
 

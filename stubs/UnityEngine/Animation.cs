@@ -27,18 +27,9 @@ namespace UnityEngine
 		PlayNow = 2
 	}
 
-	public enum AnimationBlendMode
-	{
-		Blend = 0,
-		Additive = 1
-	}
-
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public float frameRate = 30f;
-		public WrapMode wrapMode;
-		public bool legacy = true;
 	}
 
 	/// <summary>One clip of an Animation; its clock runs in game time while it plays.</summary>
@@ -56,37 +47,14 @@ namespace UnityEngine
 		{
 			m_Animation = animation;
 			m_Name = name;
-			this.clip = clip;
 			length = (object)clip != null && clip.length > 0f ? clip.length : 1f;
 		}
 
 		public string name { get { return m_Name; } set { m_Name = value; } }
-		public AnimationClip clip { get; private set; }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public float length { get; internal set; } = 1f;
 		public WrapMode wrapMode { get; set; } = WrapMode.Default;
-		public float weight { get; set; } = 1f;
-		public int layer { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
-
-		public bool enabled
-		{
-			get { return m_Playing; }
-			set { m_Playing = value; }
-		}
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
-
-		public float normalizedSpeed
-		{
-			get { return length > 0f ? speed / length : 0f; }
-			set { speed = value * length; }
-		}
 
 		internal WrapMode EffectiveWrap
 		{
@@ -110,25 +78,19 @@ namespace UnityEngine
 
 	/// <summary>
 	/// The legacy animation player. A clip plays for its length (1 s of game time for a stand-in
-	/// clip) unless it loops. An Animation to which no clip was ever added knows every clip name it
-	/// is asked for (as the art would have held it); once AddClip was called it knows only the added
-	/// clips and answers null for others.
+	/// clip) unless it loops. An Animation knows every clip name it is asked for (as the art would
+	/// have held it).
 	/// </summary>
 	public class Animation : Behaviour, IEnumerable, ICloneHook
 	{
 		private List<AnimationState> m_States = new List<AnimationState>();
 		private List<string> m_Queue = new List<string>();
-		private bool m_Closed;
 
-		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode = WrapMode.Default;
-		public bool animatePhysics;
-		public AnimationCullingType cullingType;
 
 		public AnimationState this[string name]
 		{
-			get { return GetState(name, !m_Closed); }
+			get { return GetState(name, true); }
 		}
 
 		private AnimationState GetState(string name, bool create)
@@ -145,38 +107,6 @@ namespace UnityEngine
 			AnimationState state = new AnimationState(this, name, null);
 			m_States.Add(state);
 			return state;
-		}
-
-		public int GetClipCount()
-		{
-			return m_States.Count;
-		}
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			m_Closed = true;
-			AnimationState old = GetState(newName, false);
-			if (old != null)
-				m_States.Remove(old);
-			m_States.Add(new AnimationState(this, newName, clip));
-		}
-
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
-		{
-			AddClip(clip, newName);
-		}
-
-		public void RemoveClip(string clipName)
-		{
-			AnimationState old = GetState(clipName, false);
-			if (old != null)
-				m_States.Remove(old);
-		}
-
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState s = this[name];
-			return s == null ? null : s.clip;
 		}
 
 		public bool isPlaying
@@ -196,17 +126,6 @@ namespace UnityEngine
 		{
 			AnimationState s = GetState(name, false);
 			return s != null && s.m_Playing;
-		}
-
-		public bool Play()
-		{
-			string name = (object)clip != null ? clip.name : (m_States.Count > 0 ? m_States[0].name : null);
-			return name != null && Play(name);
-		}
-
-		public bool Play(PlayMode mode)
-		{
-			return Play();
 		}
 
 		public bool Play(string animation)
@@ -230,19 +149,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation)
-		{
-			Play(animation);
-		}
-
 		public void CrossFade(string animation, float fadeLength)
 		{
 			Play(animation);
-		}
-
-		public void CrossFade(string animation, float fadeLength, PlayMode mode)
-		{
-			Play(animation, mode);
 		}
 
 		public void Blend(string animation)
@@ -250,17 +159,11 @@ namespace UnityEngine
 			Blend(animation, 1f, 0.3f);
 		}
 
-		public void Blend(string animation, float targetWeight)
-		{
-			Blend(animation, targetWeight, 0.3f);
-		}
-
 		public void Blend(string animation, float targetWeight, float fadeLength)
 		{
 			AnimationState s = this[animation];
 			if (s == null)
 				return;
-			s.weight = targetWeight;
 			if (!s.m_Playing)
 			{
 				s.time = 0f;
@@ -271,11 +174,6 @@ namespace UnityEngine
 		public AnimationState PlayQueued(string animation)
 		{
 			return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
-		}
-
-		public AnimationState PlayQueued(string animation, QueueMode queue)
-		{
-			return PlayQueued(animation, queue, PlayMode.StopSameLayer);
 		}
 
 		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
@@ -290,21 +188,6 @@ namespace UnityEngine
 			return s;
 		}
 
-		public AnimationState CrossFadeQueued(string animation)
-		{
-			return PlayQueued(animation);
-		}
-
-		public AnimationState CrossFadeQueued(string animation, float fadeLength)
-		{
-			return PlayQueued(animation);
-		}
-
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue)
-		{
-			return PlayQueued(animation, queue);
-		}
-
 		public void Stop()
 		{
 			foreach (AnimationState s in m_States)
@@ -313,33 +196,6 @@ namespace UnityEngine
 				s.time = 0f;
 			}
 			m_Queue.Clear();
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = GetState(name, false);
-			if (s != null)
-			{
-				s.m_Playing = false;
-				s.time = 0f;
-			}
-		}
-
-		public void Rewind()
-		{
-			foreach (AnimationState s in m_States)
-				s.time = 0f;
-		}
-
-		public void Rewind(string name)
-		{
-			AnimationState s = GetState(name, false);
-			if (s != null)
-				s.time = 0f;
-		}
-
-		public void Sample()
-		{
 		}
 
 		public IEnumerator GetEnumerator()
@@ -386,73 +242,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum AnimationCullingType
-	{
-		AlwaysAnimate = 0,
-		BasedOnRenderers = 1
-	}
-
-	public class RuntimeAnimatorController : Object
-	{
-	}
-
 	public class Animator : Behaviour
 	{
-		private string m_State = "";
-		private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
-
-		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
-		public bool applyRootMotion;
-
-		/// <summary>The state last asked for by Play (stand-in addition, for tests).</summary>
-		internal string CurrentState
-		{
-			get { return m_State; }
-		}
-
 		public void Play(string stateName)
 		{
-			m_State = stateName ?? "";
-		}
-
-		public void Play(string stateName, int layer)
-		{
-			Play(stateName);
-		}
-
-		public void Play(string stateName, int layer, float normalizedTime)
-		{
-			Play(stateName);
-		}
-
-		public void CrossFade(string stateName, float transitionDuration)
-		{
-			Play(stateName);
-		}
-
-		public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-		public void SetFloat(string name, float value) { m_Parameters[name] = value; }
-		public void SetInteger(string name, int value) { m_Parameters[name] = value; }
-		public void SetTrigger(string name) { m_Parameters[name] = true; }
-		public void ResetTrigger(string name) { m_Parameters.Remove(name); }
-
-		public bool GetBool(string name)
-		{
-			object v;
-			return m_Parameters.TryGetValue(name, out v) && v is bool && (bool)v;
-		}
-
-		public float GetFloat(string name)
-		{
-			object v;
-			return m_Parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f;
-		}
-
-		public int GetInteger(string name)
-		{
-			object v;
-			return m_Parameters.TryGetValue(name, out v) && v is int ? (int)v : 0;
 		}
 	}
 
@@ -463,14 +256,6 @@ namespace UnityEngine
 		private float m_Value;
 		private float m_InTangent;
 		private float m_OutTangent;
-
-		public Keyframe(float time, float value)
-		{
-			m_Time = time;
-			m_Value = value;
-			m_InTangent = 0f;
-			m_OutTangent = 0f;
-		}
 
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
@@ -492,48 +277,14 @@ namespace UnityEngine
 	{
 		private List<Keyframe> m_Keys = new List<Keyframe>();
 
-		public WrapMode preWrapMode;
-		public WrapMode postWrapMode;
-
 		public AnimationCurve()
 		{
 		}
 
 		public AnimationCurve(params Keyframe[] keys)
 		{
-			this.keys = keys;
-		}
-
-		public Keyframe[] keys
-		{
-			get { return m_Keys.ToArray(); }
-			set
-			{
-				m_Keys = new List<Keyframe>(value ?? new Keyframe[0]);
-				m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
-			}
-		}
-
-		public int length
-		{
-			get { return m_Keys.Count; }
-		}
-
-		public Keyframe this[int index]
-		{
-			get { return m_Keys[index]; }
-		}
-
-		public int AddKey(float time, float value)
-		{
-			return AddKey(new Keyframe(time, value));
-		}
-
-		public int AddKey(Keyframe key)
-		{
-			m_Keys.Add(key);
+			m_Keys = new List<Keyframe>(keys ?? new Keyframe[0]);
 			m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
-			return m_Keys.IndexOf(key);
 		}
 
 		public float Evaluate(float time)
@@ -563,17 +314,6 @@ namespace UnityEngine
 				return h00 * a.value + h10 * dt * a.outTangent + h01 * b.value + h11 * dt * b.inTangent;
 			}
 			return last.value;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float tangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 	}
 }

@@ -12,32 +12,6 @@ namespace UnityEngine
 		{
 			get { return m_Length; }
 		}
-
-		public int samples
-		{
-			get { return (int)(m_Length * frequency); }
-		}
-
-		public int frequency
-		{
-			get { return 44100; }
-		}
-
-		public int channels
-		{
-			get { return 2; }
-		}
-
-		public bool isReadyToPlay
-		{
-			get { return true; }
-		}
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	/// <summary>
@@ -54,11 +28,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
-		public float panStereo;
-		public int priority = 128;
-		public bool ignoreListenerVolume;
 
 		public AudioClip clip
 		{
@@ -87,25 +56,10 @@ namespace UnityEngine
 			m_Playing = true;
 		}
 
-		public void Play(ulong delay)
-		{
-			Play();
-		}
-
-		public void PlayDelayed(float delay)
-		{
-			Play();
-		}
-
 		public void Pause()
 		{
 			if (m_Playing)
 				m_Paused = true;
-		}
-
-		public void UnPause()
-		{
-			m_Paused = false;
 		}
 
 		public void Stop()
@@ -115,19 +69,7 @@ namespace UnityEngine
 			m_Time = 0f;
 		}
 
-		public void PlayOneShot(AudioClip clip)
-		{
-		}
-
 		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-		{
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
 		{
 		}
 

@@ -24,7 +24,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		private static readonly List<KeyValuePair<string, AsyncOperation>> s_PendingLoads = new List<KeyValuePair<string, AsyncOperation>>();
 		internal static string s_LoadedLevelName = "";
-		internal static int s_LoadedLevel = -1;
 		internal static int s_FramesSinceLoad;
 
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -153,15 +152,6 @@ namespace UnityEngine
 				s_Objects.Add(go);
 		}
 
-		internal static IEnumerable<GameObject> SceneObjects()
-		{
-			foreach (GameObject go in s_Objects.ToArray())
-			{
-				if (!go.m_Destroyed)
-					yield return go;
-			}
-		}
-
 		/// <summary>Scene objects in hierarchy order: roots in creation order, each followed by its children.</summary>
 		internal static List<GameObject> HierarchyOrder()
 		{
@@ -288,11 +278,9 @@ namespace UnityEngine
 				return go.m_Transform;
 			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type needed in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-				{
-					if (needed != null && !needed.IsAbstract && !needed.IsInterface && (object)go.FindComponent(needed) == null)
-						AddComponent(go, needed, fillIfBlank);
-				}
+				Type needed = require.m_Type0;
+				if (needed != null && !needed.IsAbstract && !needed.IsInterface && (object)go.FindComponent(needed) == null)
+					AddComponent(go, needed, fillIfBlank);
 			}
 			Component c = (Component)CreateInstance(type);
 			Attach(go, c);
@@ -691,13 +679,11 @@ namespace UnityEngine
 				Finish(c.m_Child);
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, Coroutine handle, IEnumerator routine, string methodName)
+		internal static void StopCoroutine(Coroutine handle)
 		{
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
-				if ((handle != null && c == handle)
-					|| (routine != null && c.m_Routine == routine)
-					|| (methodName != null && c.m_Owner == owner && c.m_MethodName == methodName))
+				if (handle != null && c == handle)
 					Finish(c);
 			}
 		}
@@ -770,11 +756,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			s_Invokes.RemoveAll(e => e.Owner == (object)owner && (method == null || e.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Exists(e => e.Owner == (object)owner && (method == null || e.Method == method));
 		}
 
 		private static void RunInvokes()
@@ -1023,7 +1004,6 @@ namespace UnityEngine
 				s_Building = false;
 			}
 			s_LoadedLevelName = name;
-			s_LoadedLevel = new List<string>(s_Scenes.Keys).IndexOf(name);
 			s_FramesSinceLoad = 0;
 			foreach (Component c in made)
 			{
@@ -1067,7 +1047,6 @@ namespace UnityEngine
 			s_InFrame = false;
 			s_QuitRequested = false;
 			s_LoadedLevelName = "";
-			s_LoadedLevel = -1;
 			s_FramesSinceLoad = 0;
 			Resources.ClearCache();
 		}

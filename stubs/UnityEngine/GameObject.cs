@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions
-	{
-		RequireReceiver = 0,
-		DontRequireReceiver = 1
-	}
-
 	public sealed class GameObject : Object
 	{
 		internal List<Component> m_Components = new List<Component>();
@@ -30,12 +24,6 @@ namespace UnityEngine
 
 		public GameObject(string name) : this(name, true)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		internal GameObject(string name, bool inScene)
@@ -79,13 +67,6 @@ namespace UnityEngine
 			get { return m_InScene && ChainActive; }
 		}
 
-		/// <summary>Old name of activeSelf/SetActive.</summary>
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		internal bool ChainActive
 		{
 			get
@@ -106,13 +87,6 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			m_ActiveSelf = value;
 			EngineCore.ActiveChanged(this, was);
-		}
-
-		public void SetActiveRecursively(bool state)
-		{
-			SetActive(state);
-			foreach (Transform child in m_Transform.m_Children.ToArray())
-				child.m_GameObject.SetActiveRecursively(state);
 		}
 
 		#region Components
@@ -157,16 +131,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (!c.m_Destroyed && c.GetType().Name == type)
-					return c;
-			}
-			return null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> list = new List<Component>();
@@ -183,11 +147,6 @@ namespace UnityEngine
 			return Cast<T>(GetComponents(typeof(T)));
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
-		}
-
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			Component c = FindInChildren(this, type, includeInactive);
@@ -199,11 +158,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>()
 		{
 			return (T)(object)GetComponentInChildren(typeof(T), false);
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 		}
 
 		private static Component FindInChildren(GameObject go, Type type, bool includeInactive)
@@ -254,22 +208,6 @@ namespace UnityEngine
 				CollectInChildren(child.m_GameObject, type, includeInactive, list);
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-			{
-				Component c = t.m_GameObject.FindComponent(type);
-				if ((object)c != null)
-					return c;
-			}
-			return null;
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return (T)(object)GetComponentInParent(typeof(T));
-		}
-
 		internal static T[] Cast<T>(Component[] components)
 		{
 			T[] result = new T[components.Length];
@@ -284,54 +222,12 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider collider { get { return (Collider)FindComponent(typeof(Collider)); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		#endregion
 
 		#region Messages
-		public void SendMessage(string methodName)
-		{
-			EngineCore.SendMessage(this, methodName, null, false);
-		}
-
 		public void SendMessage(string methodName, object value)
 		{
 			EngineCore.SendMessage(this, methodName, value, true);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			EngineCore.SendMessage(this, methodName, value, true);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			EngineCore.SendMessage(this, methodName, null, false);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!activeInHierarchy && m_InScene)
-				return;
-			EngineCore.SendMessage(this, methodName, parameter, parameter != null);
-			foreach (Transform child in m_Transform.m_Children.ToArray())
-				child.m_GameObject.BroadcastMessage(methodName, parameter, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null)
-		{
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-				EngineCore.SendMessage(t.m_GameObject, methodName, value, value != null);
 		}
 		#endregion
 
@@ -355,32 +251,6 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			return EngineCore.FindGameObject(name);
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in EngineCore.SceneObjects())
-			{
-				if (go.activeInHierarchy && go.tag == tag)
-					return go;
-			}
-			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in EngineCore.SceneObjects())
-			{
-				if (go.activeInHierarchy && go.tag == tag)
-					list.Add(go);
-			}
-			return list.ToArray();
 		}
 		#endregion
 	}

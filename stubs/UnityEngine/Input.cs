@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		Began = 0,
 		Moved = 1,
-		Stationary = 2,
 		Ended = 3,
 		Canceled = 4
 	}
@@ -17,26 +16,19 @@ namespace UnityEngine
 	{
 		private int m_FingerId;
 		private Vector2 m_Position;
-		private Vector2 m_DeltaPosition;
-		private float m_DeltaTime;
 		private int m_TapCount;
 		private TouchPhase m_Phase;
 
-		internal Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase, int tapCount)
+		internal Touch(int fingerId, Vector2 position, TouchPhase phase, int tapCount)
 		{
 			m_FingerId = fingerId;
 			m_Position = position;
-			m_DeltaPosition = deltaPosition;
-			m_DeltaTime = EngineCore.FrameSeconds;
 			m_TapCount = tapCount;
 			m_Phase = phase;
 		}
 
 		public int fingerId { get { return m_FingerId; } set { m_FingerId = value; } }
 		public Vector2 position { get { return m_Position; } set { m_Position = value; } }
-		public Vector2 rawPosition { get { return m_Position; } }
-		public Vector2 deltaPosition { get { return m_DeltaPosition; } set { m_DeltaPosition = value; } }
-		public float deltaTime { get { return m_DeltaTime; } set { m_DeltaTime = value; } }
 		public int tapCount { get { return m_TapCount; } set { m_TapCount = value; } }
 		public TouchPhase phase { get { return m_Phase; } set { m_Phase = value; } }
 	}
@@ -107,12 +99,7 @@ namespace UnityEngine
 		private static readonly bool[] s_MouseDown = new bool[3];
 		private static readonly bool[] s_MouseHeld = new bool[3];
 		private static readonly bool[] s_MouseUp = new bool[3];
-		private static Vector3 s_MousePosition;
 		private static Vector3 s_Acceleration = new Vector3(0f, 0f, -1f);
-
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
-		public static bool compensateSensors { get; set; } = true;
 
 		#region Touches
 		public static Touch[] touches
@@ -135,56 +122,13 @@ namespace UnityEngine
 
 		#region Keys and mouse
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-
-		public static bool GetKeyDown(string name) { KeyCode k; return TryKey(name, out k) && GetKeyDown(k); }
-		public static bool GetKey(string name) { KeyCode k; return TryKey(name, out k) && GetKey(k); }
-		public static bool GetKeyUp(string name) { KeyCode k; return TryKey(name, out k) && GetKeyUp(k); }
-
-		private static bool TryKey(string name, out KeyCode key)
-		{
-			return Enum.TryParse(name, true, out key);
-		}
 
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_MouseDown[button]; }
-		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_MouseHeld[button]; }
-		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && s_MouseUp[button]; }
-
-		public static Vector3 mousePosition
-		{
-			get { return s_MousePosition; }
-		}
-
-		public static bool anyKey
-		{
-			get { return s_Held.Count > 0 || s_MouseHeld[0]; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return s_Down.Count > 0 || s_MouseDown[0]; }
-		}
-
-		public static float GetAxis(string axisName)
-		{
-			return 0f;
-		}
-
-		public static bool GetButtonDown(string buttonName)
-		{
-			return false;
-		}
 		#endregion
 
 		public static Vector3 acceleration
 		{
 			get { return s_Acceleration; }
-		}
-
-		public static DeviceOrientation deviceOrientation
-		{
-			get { return DeviceOrientation.Portrait; }
 		}
 
 		#region Feeding (player loop)
@@ -200,7 +144,6 @@ namespace UnityEngine
 			if (s_Touches.Length > 0)
 			{
 				Touch t = s_Touches[0];
-				s_MousePosition = new Vector3(t.position.x, t.position.y, 0f);
 				s_MouseDown[0] = t.phase == TouchPhase.Began;
 				s_MouseUp[0] = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
 				s_MouseHeld[0] = !s_MouseUp[0];
@@ -247,7 +190,6 @@ namespace UnityEngine
 				s_MouseHeld[i] = false;
 				s_MouseUp[i] = false;
 			}
-			s_MousePosition = Vector3.zero;
 			s_Acceleration = new Vector3(0f, 0f, -1f);
 		}
 		#endregion

@@ -1,22 +1,8 @@
 // Stand-in for the Unity engine: UnityEngine.Object, the base of every engine object, with Unity's "fake null".
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
-		HideAndDontSave = 61
-	}
-
 	/// <summary>
 	/// A destroyed object compares equal to null and converts to false, as in Unity.
 	/// </summary>
@@ -34,19 +20,12 @@ namespace UnityEngine
 			set { m_Name = value ?? ""; }
 		}
 
-		public HideFlags hideFlags { get; set; }
-
 		/// <summary>A copy of an asset (Instantiate of a non-GameObject): same field values, new identity.</summary>
 		internal Object ShallowCopy()
 		{
 			Object copy = (Object)MemberwiseClone();
 			copy.m_InstanceId = s_NextId++;
 			return copy;
-		}
-
-		public int GetInstanceID()
-		{
-			return m_InstanceId;
 		}
 
 		public override string ToString()
@@ -152,20 +131,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return (T)EngineCore.FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return EngineCore.FindObjectsOfType(type).ToArray();
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<Object> found = EngineCore.FindObjectsOfType(typeof(T));
-			T[] result = new T[found.Count];
-			for (int i = 0; i < found.Count; i++)
-				result[i] = (T)found[i];
-			return result;
 		}
 		#endregion
 	}

@@ -30,13 +30,6 @@ namespace UnityEngine
 			EngineCore.s_Scenes[name] = build;
 		}
 
-		/// <summary>Where the game's log lines go (standard output unless a run says otherwise).</summary>
-		public static TextWriter Output
-		{
-			get { return EngineCore.Out; }
-			set { EngineCore.Out = value; }
-		}
-
 		/// <summary>
 		/// Reads commands until "quit", the end of input or Application.Quit, printing what the game
 		/// logs. First runs the frames a pending scene load needs, and one frame after it so the
@@ -241,13 +234,13 @@ namespace UnityEngine
 			}
 			Vector2 position = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			int taps = NextTapCount();
-			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Began, taps));
+			Frame(new Touch(0, position, TouchPhase.Began, taps));
 			for (int i = 0; i < SwipeSteps && !EngineCore.s_QuitRequested; i++)
 			{
 				position += step;
-				Frame(new Touch(0, position, step, TouchPhase.Moved, taps));
+				Frame(new Touch(0, position, TouchPhase.Moved, taps));
 			}
-			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Ended, taps));
+			Frame(new Touch(0, position, TouchPhase.Ended, taps));
 			EndTouch();
 		}
 
@@ -255,8 +248,8 @@ namespace UnityEngine
 		{
 			Vector2 position = new Vector2(x, y);
 			int taps = NextTapCount();
-			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Began, taps));
-			Frame(new Touch(0, position, Vector2.zero, TouchPhase.Ended, taps));
+			Frame(new Touch(0, position, TouchPhase.Began, taps));
+			Frame(new Touch(0, position, TouchPhase.Ended, taps));
 			EndTouch();
 		}
 

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: PlayerPrefs, kept in the file "prefs" in Application.persistentDataPath.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -7,13 +6,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception
-	{
-		public PlayerPrefsException(string error) : base(error)
-		{
-		}
-	}
-
 	/// <summary>
 	/// One typed value (int, float or string) per key; read from the file at first use, written by
 	/// Save() and when the player loop quits. Asking for another type than the stored one gives the
@@ -148,11 +140,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key ?? "", out v) && v is int ? (int)v : defaultValue;
 		}
 
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
 		public static float GetFloat(string key, float defaultValue)
 		{
 			object v;
@@ -173,16 +160,6 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			return Values.ContainsKey(key ?? "");
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key ?? "");
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
 		}
 	}
 }

@@ -52,8 +52,7 @@ namespace UnityEngine
 			{
 				TextAsset text = new TextAsset();
 				text.name = name;
-				text.m_Bytes = File.ReadAllBytes(file);
-				text.m_Text = Encoding.UTF8.GetString(text.m_Bytes);
+				text.m_Text = Encoding.UTF8.GetString(File.ReadAllBytes(file));
 				if (text.m_Text.Length > 0 && text.m_Text[0] == '\uFEFF')
 					text.m_Text = text.m_Text.Substring(1);
 				return text;
@@ -83,16 +82,6 @@ namespace UnityEngine
 					return candidate;
 			}
 			return null;
-		}
-
-		public static Object[] LoadAll(string path)
-		{
-			return new Object[0];
-		}
-
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			return new Object[0];
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()

@@ -12,31 +12,6 @@ namespace UnityEngine
 	{
 		private readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 
-		public void AddField(string fieldName, string value)
-		{
-			m_Fields.Add(new KeyValuePair<string, string>(fieldName ?? "", value ?? ""));
-		}
-
-		public void AddField(string fieldName, string value, Encoding e)
-		{
-			AddField(fieldName, value);
-		}
-
-		public void AddField(string fieldName, int i)
-		{
-			AddField(fieldName, i.ToString());
-		}
-
-		public void AddBinaryData(string fieldName, byte[] contents)
-		{
-			AddField(fieldName, Convert.ToBase64String(contents ?? new byte[0]));
-		}
-
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-		{
-			AddBinaryData(fieldName, contents);
-		}
-
 		public Dictionary<string, string> headers
 		{
 			get
@@ -86,10 +61,6 @@ namespace UnityEngine
 		}
 
 		public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers)
-		{
-		}
-
-		public WWW(string url, byte[] postData) : this(url, postData, null)
 		{
 		}
 
@@ -175,11 +146,6 @@ namespace UnityEngine
 			m_Finished = true;
 		}
 
-		public string url
-		{
-			get { return m_Url; }
-		}
-
 		public bool isDone
 		{
 			get
@@ -187,16 +153,6 @@ namespace UnityEngine
 				Complete();
 				return true;
 			}
-		}
-
-		public float progress
-		{
-			get { return isDone ? 1f : 0f; }
-		}
-
-		public float uploadProgress
-		{
-			get { return 1f; }
 		}
 
 		public string error
@@ -217,38 +173,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes
-		{
-			get
-			{
-				Complete();
-				return m_Bytes;
-			}
-		}
-
-		public int bytesDownloaded
-		{
-			get { return bytes.Length; }
-		}
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get
-			{
-				Complete();
-				return m_ResponseHeaders;
-			}
-		}
-
-		public Texture2D texture
-		{
-			get
-			{
-				Complete();
-				return new Texture2D(2, 2);
-			}
-		}
-
 		public void LoadImageIntoTexture(Texture2D tex)
 		{
 			Complete();
@@ -266,13 +190,6 @@ namespace UnityEngine
 			if (s == null)
 				return null;
 			return Uri.EscapeDataString(s).Replace("%20", "+");
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			if (s == null)
-				return null;
-			return Uri.UnescapeDataString(s.Replace("+", " "));
 		}
 	}
 }

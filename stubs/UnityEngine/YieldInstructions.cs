@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		internal MonoBehaviour m_Owner;
 		internal System.Collections.IEnumerator m_Routine;
-		internal string m_MethodName;
 		internal bool m_Done;
 		internal object m_Wait;
 		internal WaitKind m_Kind;
@@ -48,10 +47,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	/// <summary>A scene load under way; done when the scene has been built.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
@@ -67,9 +62,5 @@ namespace UnityEngine
 		{
 			get { return m_Progress; }
 		}
-
-		public int priority { get; set; }
-
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

@@ -19,20 +19,6 @@ public static class Game
 		return Restart(commands);
 	}
 
-	/// <summary>
-	/// A save that has played the tutorial and answered the consent form: the game starts on the
-	/// main menu.
-	/// </summary>
-	public static string StartOnMainMenu(params string[] commands)
-	{
-		Start();
-		PlayerPrefs.SetInt("FinishedTutorial", 1);
-		PlayerPrefs.SetInt("InitalPlay", 1);
-		PlayerPrefs.SetInt("hasPickedConsent", 1);
-		PlayerPrefs.Save();
-		return Restart(commands);
-	}
-
 	/// <summary>Quits and starts again on the same save.</summary>
 	public static string Restart(params string[] commands)
 	{
