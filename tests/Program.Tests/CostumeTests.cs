@@ -30,7 +30,7 @@ public class CostumeTests
 	[Fact]
 	public void TheCostumesShowInTheirOrderWithNameDescriptionAndPrice()
 	{
-		StoreTests.NewSave(0);
+		Game.NewSave();
 		string[] ordered = AGCharacterData.GetOrderedCharacters().Select(c => c.Name).ToArray();
 		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "screen", "tap LeftArrowHandler", "wait 1", "screen");
 		screen += Game.Play(Repeat(ordered.Length - 1, "swipe right", "wait 1", "screen"));
@@ -47,7 +47,7 @@ public class CostumeTests
 	[Fact]
 	public void AnOwnedCostumeIsEquippedAndTheNextRunWearsItWithItsPerk()
 	{
-		StoreTests.NewSave(0, "SkinCUnlocked", 1);
+		Game.NewSave("SkinCUnlocked=1");
 		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
 			"tap LeftArrowHandler", "wait 1", "screen", "tap BuyButtonHandler", "wait 1", "screen", "tap PlayGameHandle", "wait 2", "screen");
 
@@ -63,7 +63,7 @@ public class CostumeTests
 	[Fact]
 	public void ACoinCostumeIsBoughtWhenTheCoinsSufficeAndRefusedOtherwise()
 	{
-		StoreTests.NewSave(20000);
+		Game.NewSave("Coins=20000");
 		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
 			"tap BuyButtonHandler", "wait 1", "tap LeftArrowHandler", "wait 1", "tap BuyButtonHandler", "wait 1", "screen");
 
@@ -77,7 +77,7 @@ public class CostumeTests
 	[Fact]
 	public void ARealMoneyCostumeGoesToBillingWhichRefuses()
 	{
-		StoreTests.NewSave(0);
+		Game.NewSave();
 		AGCharacterData last = AGCharacterData.GetOrderedCharacters().Last();
 		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap RightArrowHandler", "wait 1",
 			"tap BuyButtonHandler", "wait 1", "screen");
@@ -90,7 +90,7 @@ public class CostumeTests
 	[Fact]
 	public void ATokenCostumeShowsItsTokenCount()
 	{
-		StoreTests.NewSave(0, "CharacterToken1", 7);
+		Game.NewSave("CharacterToken1=7");
 		int rozz = System.Array.IndexOf(AGCharacterData.GetOrderedCharacters(), AGCharacterData.Rozz_Alien);
 		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1");
 		screen = Game.Play(Repeat(rozz, "tap LeftArrowHandler", "wait 0.5").Concat(new[] { "screen", "tap BuyButtonHandler", "wait 1" }).ToArray());
@@ -103,7 +103,7 @@ public class CostumeTests
 	[Fact]
 	public void PlayFromTheCostumesOfTheDeathMenuPlaysAgain()
 	{
-		StoreTests.NewSave(0);
+		Game.NewSave();
 		StoreTests.OnMainMenu("tap btn_Screen", "wait 60", "tap CostumeButtonHandler", "wait 2");
 		string screen = Game.Play("tap PlayGameHandle", "wait 2", "screen");
 
@@ -115,7 +115,7 @@ public class CostumeTests
 	[Fact]
 	public void TheCollectablesScreenShowsCountTiersAndTimeLeftAndBillingRefusesTheBuy()
 	{
-		StoreTests.NewSave(0, AGTheme.CurrentTheme.CollectableSaveDataKey, 30);
+		Game.NewSave(AGTheme.CurrentTheme.CollectableSaveDataKey + "=30");
 		string screen = StoreTests.OnMainMenu("tap btn_CollectableCharacter", "wait 1", "screen", "tap buyCharacter", "wait 1");
 
 		Assert.Contains("label progressLabel: 30 / 100", screen);

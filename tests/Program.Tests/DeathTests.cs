@@ -12,15 +12,11 @@ public class DeathTests
 	/// </summary>
 	static string StartRun(int gems, params string[] commands)
 	{
-		Game.Start();
-		PlayerPrefs.SetInt("FinishedTutorial", 1);
-		PlayerPrefs.SetInt("InitalPlay", 1);
-		PlayerPrefs.SetInt("hasPickedConsent", 1);
-		PlayerPrefs.SetInt("GemTutorial", 1);
+		Game.NewSave();
 		PlayerData.Gems = gems;
 		PlayerPrefs.Save();
-		// The month's collectables screen and the day's event come up over the main menu first.
-		Game.Restart("wait 3", "tap closeScreen", "wait 1", "tap btn_Cancel", "wait 1", "tap btn_Screen");
+		Game.Restart(Game.ToMainMenu);
+		Game.Play("tap btn_Screen");
 		return Game.Play(commands);
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,28 @@ public static class Game
 		return Restart(commands);
 	}
 
+	/// <summary>
+	/// A fresh save past the tutorial, the consent form and the gem tutorial, with these saved ints
+	/// ("key=value") too.
+	/// </summary>
+	public static void NewSave(params string[] saved)
+	{
+		Start();
+		PlayerPrefs.SetInt("FinishedTutorial", 1);
+		PlayerPrefs.SetInt("InitalPlay", 1);
+		PlayerPrefs.SetInt("hasPickedConsent", 1);
+		PlayerPrefs.SetInt("GemTutorial", 1);
+		foreach (string pair in saved)
+		{
+			string[] parts = pair.Split('=');
+			PlayerPrefs.SetInt(parts[0], int.Parse(parts[1]));
+		}
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>The month's collectables screen and the day's event greet the main menu: both are closed.</summary>
+	public static readonly string[] ToMainMenu = { "wait 2", "tap closeScreen", "wait 1", "tap btn_Cancel", "wait 1" };
+
 	/// <summary>Quits and starts again on the same save.</summary>
 	public static string Restart(params string[] commands)
 	{
@@ -29,9 +52,21 @@ public static class Game
 	public static string RestartSeeded(int seed, params string[] commands)
 	{
 		Player.Reset();
-		// A new start is a new process: out of the tutorial, at the menu.
-		GameData.IsInTutorial = false;
+		// A new start is a new process: out of the tutorial, at the menu, with no run's state or
+		// achievement progress left over...
 		GameData.GameState = GameState.Menu;
+		GameData.IsInTutorial = false;
+		GameData.TileForceSpawnList.Clear();
+		GameData.ChavTimeUntilAvailable = 10.0f;
+		GameData.ChavTilesRemaining = 0;
+		GameData.SprintDistancePickup = GameData.InvincibilityDistancePickup = -10000;
+		GameData.TripleValueDistancePickup = GameData.SlowTimePickup = -10000;
+		GameData.TimeSlowRemaining = GameData.MagnetTimeRemaining = 0.0f;
+		GameData.IsBoosting = GameData.IsSuperBoosting = false;
+		GameData.IsResurrectionActive = GameData.IsSuperResurrectionActive = false;
+		FieldInfo progress = typeof(AchievementData.Achievement).GetField("_Progress", BindingFlags.NonPublic | BindingFlags.Instance);
+		foreach (AchievementData.Achievement a in AchievementData.Achievements)
+			progress.SetValue(a, 0);
 		PlayerPrefs.Reload();
 		// ...and reads the saved costume anew, which the game caches.
 		PlayerData.SkinSelected = PlayerPrefs.GetInt("SkinSelected");

@@ -11,12 +11,7 @@ public class MenuTests
 	/// <summary>A save past the tutorial, started on the main menu.</summary>
 	static string StartOnMainMenu(bool consentPicked, params string[] commands)
 	{
-		Game.Start();
-		PlayerPrefs.SetInt("FinishedTutorial", 1);
-		PlayerPrefs.SetInt("InitalPlay", 1);
-		if (consentPicked)
-			PlayerPrefs.SetInt("hasPickedConsent", 1);
-		PlayerPrefs.Save();
+		Game.NewSave("GemTutorial=0", "hasPickedConsent=" + (consentPicked ? 1 : 0));
 		return Game.Restart(commands);
 	}
 

@@ -11,36 +11,11 @@ using Xunit;
 public class MissionTests
 {
 	/// <summary>
-	/// A save that has finished the tutorial, answered the consent form and seen the gem tutorial,
-	/// as a new process starts it: no tutorial track or achievement left over from an earlier test.
-	/// The caller may write more to the save before starting.
-	/// </summary>
-	internal static void NewSave()
-	{
-		string folder = Path.Combine(Path.GetTempPath(), "granrun-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
-		PlayerPrefs.Reload();
-		PlayerPrefs.SetInt("FinishedTutorial", 1);
-		PlayerPrefs.SetInt("InitalPlay", 1);
-		PlayerPrefs.SetInt("hasPickedConsent", 1);
-		PlayerPrefs.SetInt("GemTutorial", 1);
-		PlayerPrefs.Save();
-		GameData.IsInTutorial = false;
-		GameData.TileForceSpawnList.Clear();
-		FieldInfo progress = typeof(AchievementData.Achievement).GetField("_Progress", BindingFlags.NonPublic | BindingFlags.Instance);
-		foreach (AchievementData.Achievement a in AchievementData.Achievements)
-		{
-			progress.SetValue(a, 0);
-		}
-	}
-
-	/// <summary>
 	/// Starts on the save and closes the collectables screen and today's event popup.
 	/// </summary>
 	internal static string ToMainMenu(params string[] commands)
 	{
-		string shown = Game.Restart("wait 2", "tap closeScreen", "wait 1", "tap btn_Cancel");
+		string shown = Game.Restart(Game.ToMainMenu);
 		return shown + Game.Play(commands);
 	}
 
@@ -117,7 +92,7 @@ public class MissionTests
 	[Fact]
 	public void FinishingTheLastMissionOfASetMovesOnToTheNextSet()
 	{
-		NewSave();
+		Game.NewSave();
 		PlayerData.SetIntSecure("MMission 1", 495);
 		PlayerData.SetIntSecure("MMission 2", 2000);
 		PlayerData.SetIntSecure("MMission 3", 50000);
@@ -143,7 +118,7 @@ public class MissionTests
 	[Fact]
 	public void ARunPast500MetresEarnsBabyStepsAndTheRecordsShow()
 	{
-		NewSave();
+		Game.NewSave();
 		ToMainMenu();
 
 		string run = Run(40);
@@ -163,7 +138,7 @@ public class MissionTests
 	[Fact]
 	public void PickingUpTheLastLettersSpellsTheWordAndPaysTheStreaksDay()
 	{
-		NewSave();
+		Game.NewSave();
 		int today = (int)(DateTime.Today - new DateTime(2000, 1, 1)).TotalDays;
 		PlayerPrefs.SetInt("DailyTaskWordDay", today);
 		PlayerPrefs.SetInt("DailyTaskDaysCompleted", 1);
@@ -191,7 +166,7 @@ public class MissionTests
 	[Fact]
 	public void ANewDayBringsANewWordAndKeepsTheStreak()
 	{
-		NewSave();
+		Game.NewSave();
 		int yesterday = (int)(DateTime.Today - new DateTime(2000, 1, 1)).TotalDays - 1;
 		PlayerPrefs.SetInt("DailyTaskWordDay", yesterday);
 		PlayerPrefs.SetInt("DailyTaskLetters", 4);
@@ -215,7 +190,7 @@ public class MissionTests
 	[Fact]
 	public void TodaysEventShowsOnceADayAndItsButtonsWork()
 	{
-		NewSave();
+		Game.NewSave();
 		string shown = Game.Restart("wait 2", "tap closeScreen", "wait 1", "screen");
 		AGEvent today = AGDailyEvents.Instance.CurrentEvent;
 		Assert.Contains("label lbl_Title: " + today.Name.ToUpper(), shown);

@@ -10,7 +10,7 @@ public class MoreCoinsTests
 	[Fact]
 	public void APackIsRefusedByBillingAndADeliveredPackPaysOnce()
 	{
-		MissionTests.NewSave();
+		Game.NewSave();
 		string menu = MissionTests.ToMainMenu("tap btn_Store", "wait 2", "tap MoreCoinsButton", "wait 2", "screen");
 		Assert.Contains(SaleManager.IsSaleDay() ? "label ProductRewardAmountLabel: " + AVInAppUnity.BronzePurchasePromo.Display : "label ProductRewardAmountLabel: 4,999", menu);
 		Assert.Contains("label label: BUY", menu);
@@ -37,7 +37,7 @@ public class MoreCoinsTests
 	[Fact]
 	public void AFollowOwedFromAnEarlierVisitIsPaidOnTheMainMenuOnce()
 	{
-		MissionTests.NewSave();
+		Game.NewSave();
 		string wall = MissionTests.ToMainMenu("tap btn_Store", "wait 2", "tap MoreCoinsButton", "wait 2", "tap OfferWallButton", "wait 2",
 			"tap 9 Offer_btn_Random 0", "wait 1", "tap 7 Offer_btn_Coins 1", "wait 1", "tap 6 Offer_btn_Coins 2", "wait 1");
 		Assert.Contains("OpenURL: https://twitter.com/", wall);
@@ -55,7 +55,7 @@ public class MoreCoinsTests
 	[Fact]
 	public void TheResourcePackOfferCountsDownAndCloses()
 	{
-		MissionTests.NewSave();
+		Game.NewSave();
 		PlayerPrefs.SetInt("ResourcePromoShown", 1);
 		PlayerPrefs.SetString("ResourceOfferDate", DateTime.Now.AddHours(5).AddMinutes(30).ToBinary().ToString());
 		PlayerPrefs.Save();
@@ -71,7 +71,7 @@ public class MoreCoinsTests
 	[Fact]
 	public void TheTwelveDaysStampADayAndTheLastDayGivesTheSnowman()
 	{
-		MissionTests.NewSave();
+		Game.NewSave();
 		string first = MissionTests.ToMainMenu("tap btn_12DaysOfXmas", "wait 3", "tap BuyNowButtonHandler", "wait 1", "answer yes", "screen");
 		Assert.Contains("Purchase failed for: 12 Days of Xmas", first);
 		Assert.Contains("label DaysRemainingLabel: 11", first);
@@ -91,7 +91,7 @@ public class MoreCoinsTests
 	[Fact]
 	public void TheCostumePromotionAndTheTeaserCloseWithTheirButtonsAndTheBackKey()
 	{
-		MissionTests.NewSave();
+		Game.NewSave();
 		string teaser = MissionTests.ToMainMenu("tap btn_ComingSoon", "wait 1", "tap closeScreen", "wait 1", "screen",
 			"tap btn_ComingSoon", "wait 1", "key Escape", "wait 1", "screen");
 		Assert.DoesNotContain("Exception", teaser);
@@ -115,7 +115,7 @@ public class MoreCoinsTests
 	[Fact]
 	public void TheDebugMenuAsksBillingForAProduct()
 	{
-		MissionTests.NewSave();
+		Game.NewSave();
 		GameConstants.enableDebugButton = true;
 		try
 		{

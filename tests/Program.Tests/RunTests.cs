@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,7 @@ using Xunit;
 /// Issue 7, the run: the tutorial, the track and its steering, score and coins, pickups and
 /// power-ups, and the consumables, each played with the typed commands.
 /// </summary>
-public class RunTests : IDisposable
+public class RunTests
 {
 	/// <summary>
 	/// Starts a save that has played the tutorial, with these saved values ("Key=value"), and
@@ -21,49 +22,10 @@ public class RunTests : IDisposable
 	/// <summary>As above, with the random seed set just before Play is tapped.</summary>
 	static string StartRun(int seed, params string[] saved)
 	{
-		Game.Start();
-		PlayerPrefs.SetInt("FinishedTutorial", 1);
-		PlayerPrefs.SetInt("InitalPlay", 1);
-		PlayerPrefs.SetInt("hasPickedConsent", 1);
-		foreach (string pair in saved)
-		{
-			string[] parts = pair.Split('=');
-			PlayerPrefs.SetInt(parts[0], int.Parse(parts[1]));
-		}
-		PlayerPrefs.Save();
-		string screen = Restart("wait 2", "tap closeScreen", "wait 1", "tap btn_Cancel");
+		Game.NewSave(new[] { "GemTutorial=0" }.Concat(saved).ToArray());
+		string screen = Game.Restart(Game.ToMainMenu);
 		UnityEngine.Random.InitState(seed);
 		return screen + Game.Play("tap btn_Screen", "wait 0.5");
-	}
-
-	/// <summary>Quits and starts again.</summary>
-	static string Restart(params string[] commands)
-	{
-		ResetRunState();
-		return Game.Restart(commands);
-	}
-
-	/// <summary>
-	/// A new process starts GameData afresh; here a run's state is set back to the values it
-	/// starts with, before a start and after each test.
-	/// </summary>
-	static void ResetRunState()
-	{
-		GameData.GameState = GameState.Menu;
-		GameData.IsInTutorial = false;
-		GameData.TileForceSpawnList.Clear();
-		GameData.ChavTimeUntilAvailable = 10.0f;
-		GameData.ChavTilesRemaining = 0;
-		GameData.SprintDistancePickup = GameData.InvincibilityDistancePickup = -10000;
-		GameData.TripleValueDistancePickup = GameData.SlowTimePickup = -10000;
-		GameData.TimeSlowRemaining = GameData.MagnetTimeRemaining = 0.0f;
-		GameData.IsBoosting = GameData.IsSuperBoosting = false;
-		GameData.IsResurrectionActive = GameData.IsSuperResurrectionActive = false;
-	}
-
-	public void Dispose()
-	{
-		ResetRunState();
 	}
 
 	/// <summary>Today's word is already spelled, so the track offers power-ups instead of letters.</summary>
@@ -138,7 +100,7 @@ public class RunTests : IDisposable
 		Assert.Equal(1, PlayerPrefs.GetInt("FinishedTutorial"));
 
 		// The next start goes to the main menu, and its run builds a track of its own.
-		screen = Restart("wait 2", "tap closeScreen", "wait 1", "tap btn_Cancel", "tap YesButton", "wait 1", "tap btn_Screen", "wait 0.5", "screen");
+		screen = Game.Restart("wait 2", "tap closeScreen", "wait 1", "tap btn_Cancel", "tap YesButton", "wait 1", "tap btn_Screen", "wait 0.5", "screen");
 		Assert.Contains("button PauseButton", screen);
 		Assert.False(GameData.IsInTutorial);
 		run = UnityEngine.Object.FindObjectOfType<csGranRun>();

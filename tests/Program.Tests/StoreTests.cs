@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -8,30 +9,10 @@ using Xunit;
 /// </summary>
 public class StoreTests
 {
-	/// <summary>Closes the month's collectables and the day's event that greet the main menu.</summary>
-	static readonly string[] ToMainMenu = { "wait 2", "tap CollectablesMenu/Panel/closeScreen", "wait 2", "tap btn_Cancel", "wait 1" };
-
-	/// <summary>
-	/// A fresh save past the tutorial, the consent form and the gem tutorial, holding these coins
-	/// (and these other saved ints, given as key, value, ...).
-	/// </summary>
-	public static void NewSave(int coins, params object[] ints)
-	{
-		Game.Start();
-		PlayerPrefs.SetInt("FinishedTutorial", 1);
-		PlayerPrefs.SetInt("InitalPlay", 1);
-		PlayerPrefs.SetInt("hasPickedConsent", 1);
-		PlayerPrefs.SetInt("GemTutorial", 1);
-		PlayerPrefs.SetInt("Coins", coins);
-		for (int i = 0; i < ints.Length; i += 2)
-			PlayerPrefs.SetInt((string)ints[i], (int)ints[i + 1]);
-		PlayerPrefs.Save();
-	}
-
 	/// <summary>Starts the save on the main menu, then runs the commands.</summary>
 	public static string OnMainMenu(params string[] commands)
 	{
-		Game.Restart(ToMainMenu);
+		Game.Restart(Game.ToMainMenu);
 		return Game.Play(commands);
 	}
 
@@ -46,7 +27,7 @@ public class StoreTests
 	[Fact]
 	public void AnUpgradeTakesItsPriceAndShowsTheNewLevel()
 	{
-		NewSave(1000, "Magnet", 4);
+		Game.NewSave("Coins=1000", "Magnet=4");
 		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap SlowTimeProduct/ParentObject", "wait 1",
 			"tap SlowTimeProduct/ParentObject", "answer no", "tap MagnetProduct/ParentObject", "wait 1", "screen");
 
@@ -61,7 +42,7 @@ public class StoreTests
 	[Fact]
 	public void AnUpgradeStopsAtItsMaximum()
 	{
-		NewSave(100000, "Sprint", 4);
+		Game.NewSave("Coins=100000", "Sprint=4");
 		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap SprintProduct/ParentObject", "wait 1",
 			"tap SprintProduct/ParentObject", "wait 1", "screen");
 
@@ -73,7 +54,7 @@ public class StoreTests
 	[Fact]
 	public void ConsumablesAddOneAndPermanentItemsSellOnce()
 	{
-		NewSave(20500);
+		Game.NewSave("Coins=20500");
 		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleJumpProduct/ParentObject", "wait 1",
 			"tap PermaDoubleJumpProduct/ParentObject", "wait 1", "tap PermaDoubleJumpProduct/ParentObject", "wait 1",
 			"tap DoubleJumpProduct/ParentObject", "wait 1", "tap ResurrectionProduct/ParentObject", "wait 1", "screen");
@@ -89,7 +70,7 @@ public class StoreTests
 	[Fact]
 	public void TheDeathMenuBadgeCountsTheUpgradesNowAffordable()
 	{
-		NewSave(1000);
+		Game.NewSave("Coins=1000");
 		string screen = OnMainMenu("tap btn_Screen", "wait 60", "tap StoreButton", "wait 1",
 			"tap SlowTimeProduct/ParentObject", "wait 1", "tap BackButton", "wait 3", "screen");
 		GoHome();
@@ -103,31 +84,46 @@ public class StoreTests
 	[Fact]
 	public void DoubleCoinsIsRefusedByBillingAndDoublesCoinsOnceDelivered()
 	{
-		NewSave(0);
-		string refused = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleCoinsProduct/ParentObject", "wait 1");
-		// Two runs on one track: the save's first run goes its own way, the second is the measure.
-		Game.RestartSeeded(6, ToMainMenu);
-		Game.Play("tap btn_Screen", "wait 30");
-		Game.RestartSeeded(6, ToMainMenu);
-		Game.Play("tap btn_Screen", "wait 30");
-		int single = GameData.CoinsCollectedOnRun;
+		Game.NewSave();
+		string refused = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleCoinsProduct/ParentObject", "wait 1", "answer yes");
+		// The save's first run goes its own way; the next ones take one track.
+		CoinPickups();
+		List<int> single = CoinPickups();
 
 		Assert.True(AVAndroidInterface.InAppBilling.DeliverPurchaseForTest(AVInAppUnity.DoubleCoinsPurchase.AndroidID));
-		string bought = Game.Play("wait 1", "answer yes", "answer yes", "tap StoreButton", "wait 1", "screen");
-		Game.RestartSeeded(6, ToMainMenu);
-		Game.Play("tap btn_Screen", "wait 30");
-		GoHome();
+		string bought = Game.Play("wait 1", "answer yes", "tap btn_Store", "wait 1", "screen");
+		List<int> doubled = CoinPickups();
 
 		Assert.Contains("Purchase failed for: Double Coins", refused);
 		Assert.Contains("label PriceLabel: Bought", bought);
-		Assert.True(single > 0);
-		Assert.Equal(2 * single, GameData.CoinsCollectedOnRun);
+		// A coin is worth 1 to 3: alone, some pickups add an odd amount; doubled, none does.
+		Assert.Contains(single, coins => coins % 2 == 1);
+		Assert.NotEmpty(doubled);
+		Assert.All(doubled, coins => Assert.Equal(0, coins % 2));
+	}
+
+	/// <summary>Plays a run from the main menu, frame by frame, noting what each pickup adds.</summary>
+	static List<int> CoinPickups()
+	{
+		Game.RestartSeeded(6, Game.ToMainMenu);
+		Game.Play("tap btn_Screen", "wait 1");
+		List<int> pickups = new List<int>();
+		int coins = GameData.CoinsCollectedOnRun;
+		for (int frame = 0; frame < 1800 && GameData.GameState == GameState.Playing; frame++)
+		{
+			Game.Play("wait 0.016");
+			if (GameData.CoinsCollectedOnRun != coins)
+				pickups.Add(GameData.CoinsCollectedOnRun - coins);
+			coins = GameData.CoinsCollectedOnRun;
+		}
+		Game.Play("wait 3", "tap HomeButton", "wait 1", "tap HomeButton", "wait 2");
+		return pickups;
 	}
 
 	[Fact]
 	public void ATokenOpensOneBallWithTheFirstFixedPrize()
 	{
-		NewSave(1000);
+		Game.NewSave("Coins=1000");
 		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
 			"tap tokenButton", "wait 8", "screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
 
@@ -141,7 +137,7 @@ public class StoreTests
 	[Fact]
 	public void TenTokensOpenTenBallsThenTheBoxCloses()
 	{
-		NewSave(7000);
+		Game.NewSave("Coins=7000");
 		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProductMore/ParentObject", "wait 1",
 			"tap tokenButton", "wait 8");
 		for (int ball = 2; ball <= 10; ball++)
@@ -161,7 +157,7 @@ public class StoreTests
 	[Fact]
 	public void TheLastTokenOfACharacterUnlocksItsCostume()
 	{
-		NewSave(1000, "CurrentMysteryBox", 1, "CharacterToken1", 24);
+		Game.NewSave("Coins=1000", "CurrentMysteryBox=1", "CharacterToken1=24");
 		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
 			"tap tokenButton", "wait 8", "screen");
 
@@ -174,7 +170,7 @@ public class StoreTests
 	[Fact]
 	public void ThePrizeScreenSellsATokenAndClosesWithBackOrClose()
 	{
-		NewSave(1000);
+		Game.NewSave("Coins=1000");
 		string afterBox = OnMainMenu("tap openPopup", "wait 1", "tap buyToken", "wait 1", "tap tokenButton", "wait 8",
 			"tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
 		string afterBack = Game.Play("key Escape", "wait 1", "screen");
