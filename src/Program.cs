@@ -39,6 +39,7 @@ public static class Program
 		run.monthlyArt = Add<MonthlyUpdateContainer>("MonthlyArt");
 		// The art set with obstacle tiles is the one that brings corners, junctions, punks and ledges.
 		run.monthlyArt.ArtSets = new csGranRun.AGArtSet[] { new csGranRun.AGArtSet { Name = "Default", UseObstacleTiles = true } };
+		// The start tile holds the cutscene object that the first cell looks for.
 		run.monthlyArt.StartTile = new GameObject("StartTile");
 		new GameObject("CutsceneAnimationObject").AddComponent<CutsceneAnimationObject>().transform.SetParent(run.monthlyArt.StartTile.transform);
 		GamePlayer player = Add<GamePlayer>("GamePlayer");
@@ -49,6 +50,7 @@ public static class Program
 		Add<GameCoinManager>("GameCoinManager");
 		Add<ChavManager>("ChavManager");
 
+		// The main camera follows the runner and plays the music.
 		Camera camera = Add<Camera>("Main Camera");
 		camera.gameObject.tag = "MainCamera";
 		camera.gameObject.AddComponent<AudioSource>();
