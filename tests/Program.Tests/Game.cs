@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -80,5 +81,66 @@ public static class Game
 	public static string Play(params string[] commands)
 	{
 		return Player.Drive(commands);
+	}
+
+	public static enCellDir LeftOf(enCellDir direction)
+	{
+		switch (direction)
+		{
+		case enCellDir.North: return enCellDir.West;
+		case enCellDir.West: return enCellDir.South;
+		case enCellDir.South: return enCellDir.East;
+		default: return enCellDir.North;
+		}
+	}
+
+	/// <summary>
+	/// Plays on like a player watching the track, until the time is up, the run stops or the
+	/// condition holds, and returns what was printed: swipes the way the track turns (the main way
+	/// at a junction), jumps jump obstacles and pickups, slides under duck obstacles, and never tilts.
+	/// </summary>
+	public static string PlayOn(float seconds, Func<bool> until = null)
+	{
+		StringBuilder shown = new StringBuilder();
+		float end = Time.time + seconds;
+		stCell turned = null;
+		stCell acted = null;
+		while (Time.time < end && GameData.GameState == GameState.Playing && (until == null || !until()))
+		{
+			stCell cell = GameData.PlayerCurrentCell;
+			stCell previous = cell.GetNeighbour();
+			float timer = GameData.PlayerTimer;
+			string command = "wait 0.1";
+			if (cell != turned && previous != null && cell.CellDirection != previous.CellDirection && timer < 0.35f)
+			{
+				command = cell.CellDirection == LeftOf(previous.CellDirection) ? "swipe left" : "swipe right";
+				turned = cell;
+			}
+			else if (cell != acted && timer > 0.26f && (cell.CellType == enCellType.JumpObstacle || cell.CellType == enCellType.JumpGap || cell.CellType == enCellType.DuckJump))
+			{
+				command = "swipe up";
+				acted = cell;
+			}
+			else if (cell != acted && timer > 0.26f && cell.CellType == enCellType.DuckObstacle)
+			{
+				command = "swipe down";
+				acted = cell;
+			}
+			else if (cell != acted && cell.PowerUp != null && timer > 0.5f - 0.4f * GameData.PlayerRunSpeed)
+			{
+				// Pickups float at jump height in the middle of the cell.
+				command = "swipe up";
+				acted = cell;
+			}
+			shown.Append(Play(command));
+		}
+		return shown.ToString();
+	}
+
+	/// <summary>Lets the run go on without steering until the condition holds (or 60 s pass).</summary>
+	public static void WaitUntil(Func<bool> condition)
+	{
+		for (int i = 0; i < 600 && !condition(); i++)
+			Play("wait 0.1");
 	}
 }

@@ -20,49 +20,27 @@ public class MissionTests
 	}
 
 	/// <summary>
-	/// Plays a run as a player watching the track: jumps the obstacles and the pickups, slides under
-	/// the bars, turns at the corners, and looks at the screen every second. Stops steering after
-	/// the given seconds and returns all that was printed once the player is dead.
+	/// Plays a run as a player watching the track, looking at the screen every second. Stops
+	/// steering after the given seconds and returns all that was printed once the player is dead.
 	/// </summary>
 	internal static string Run(float seconds)
 	{
 		StringBuilder shown = new StringBuilder(Game.Play("tap btn_Screen", "wait 2"));
-		stCell acted = null;
-		stCell jumped = null;
-		for (int frame = 0; GameData.GameState == GameState.Playing && frame < 60 * 90; frame++)
+		float look = Time.time;
+		Func<bool> looking = () =>
 		{
-			stCell cell = GameData.PlayerCurrentCell;
-			string command = "wait 0.0167";
-			if (cell != null && frame < seconds * 60)
-			{
-				stCell next = Ahead(cell);
-				float t = GameData.PlayerTimer;
-				if (cell.PowerUp != null && t > 0.28f && cell != jumped)
-				{
-					command = "swipe up";
-					jumped = cell;
-				}
-				else if (cell != acted && t > 0.3f && (cell.CellType == enCellType.JumpObstacle || cell.CellType == enCellType.JumpGap || cell.CellType == enCellType.DuckJump))
-				{
-					command = "swipe up";
-					acted = cell;
-				}
-				else if (cell != acted && t > 0.3f && cell.CellType == enCellType.DuckObstacle)
-				{
-					command = "swipe down";
-					acted = cell;
-				}
-				else if (cell != acted && t > 0.2f && next != null && next.CellDirection != cell.CellDirection)
-				{
-					command = ((int)next.CellDirection - (int)cell.CellDirection + 4) % 4 == 1 ? "swipe right" : "swipe left";
-					acted = cell;
-				}
-			}
-			shown.Append(Game.Play(command));
-			if (frame % 60 == 0)
+			if (Time.time >= look)
 			{
 				shown.Append(Game.Play("screen"));
+				look += 1;
 			}
+			return false;
+		};
+		shown.Append(Game.PlayOn(seconds, looking));
+		for (int i = 0; i < 900 && GameData.GameState == GameState.Playing; i++)
+		{
+			shown.Append(Game.Play("wait 0.1"));
+			looking();
 		}
 		shown.Append(Game.Play("wait 3"));
 		return shown.ToString();
@@ -75,18 +53,6 @@ public class MissionTests
 	{
 		Game.Play("tap HomeButton", "wait 1", "tap HomeButton", "wait 2");
 		Assert.Equal(GameState.Menu, GameData.GameState);
-	}
-
-	private static stCell Ahead(stCell cell)
-	{
-		switch (cell.CellDirection)
-		{
-			case enCellDir.North: return cell.NeighbourN;
-			case enCellDir.East: return cell.NeighbourE;
-			case enCellDir.South: return cell.NeighbourS;
-			case enCellDir.West: return cell.NeighbourW;
-		}
-		return null;
 	}
 
 	[Fact]

@@ -32,58 +32,6 @@ public class RunTests
 	static readonly string WordDay = "DailyTaskWordDay=" + (int)(DateTime.Today - new DateTime(2000, 1, 1)).TotalDays;
 	const string WordSpelled = "DailyTaskLetters=99";
 
-	static enCellDir LeftOf(enCellDir direction)
-	{
-		switch (direction)
-		{
-		case enCellDir.North: return enCellDir.West;
-		case enCellDir.West: return enCellDir.South;
-		case enCellDir.South: return enCellDir.East;
-		default: return enCellDir.North;
-		}
-	}
-
-	/// <summary>
-	/// Plays on like a player watching the track, until the time is up, the run stops or the
-	/// condition holds: swipes the way the track turns (the main way at a junction), jumps jump
-	/// obstacles and pickups, slides under duck obstacles, and never tilts.
-	/// </summary>
-	static void PlayOn(float seconds, Func<bool> until = null)
-	{
-		float end = Time.time + seconds;
-		stCell turned = null;
-		stCell acted = null;
-		while (Time.time < end && GameData.GameState == GameState.Playing && (until == null || !until()))
-		{
-			stCell cell = GameData.PlayerCurrentCell;
-			stCell previous = cell.GetNeighbour();
-			float timer = GameData.PlayerTimer;
-			string command = "wait 0.1";
-			if (cell != turned && previous != null && cell.CellDirection != previous.CellDirection && timer < 0.35f)
-			{
-				command = cell.CellDirection == LeftOf(previous.CellDirection) ? "swipe left" : "swipe right";
-				turned = cell;
-			}
-			else if (cell != acted && timer > 0.26f && (cell.CellType == enCellType.JumpObstacle || cell.CellType == enCellType.JumpGap || cell.CellType == enCellType.DuckJump))
-			{
-				command = "swipe up";
-				acted = cell;
-			}
-			else if (cell != acted && timer > 0.26f && cell.CellType == enCellType.DuckObstacle)
-			{
-				command = "swipe down";
-				acted = cell;
-			}
-			else if (cell != acted && cell.PowerUp != null && timer > 0.5f - 0.4f * GameData.PlayerRunSpeed)
-			{
-				// Pickups float at jump height in the middle of the cell.
-				command = "swipe up";
-				acted = cell;
-			}
-			Game.Play(command);
-		}
-	}
-
 	[Fact]
 	public void TutorialFollowsItsCellsAndTheNextRunIsNormal()
 	{
@@ -93,7 +41,7 @@ public class RunTests
 		Assert.Equal(GameConstants.TutorialCells[0], run.m_cells[1].CellType);
 		Assert.True(run.m_cells[1].ForcedCellType);
 
-		PlayOn(90, () => !GameData.IsInTutorial);
+		Game.PlayOn(90, () => !GameData.IsInTutorial);
 
 		Assert.False(GameData.IsInTutorial);
 		Assert.Equal(GameState.Playing, GameData.GameState);
@@ -115,7 +63,7 @@ public class RunTests
 		int firstCorner = 0, firstJunction = 0, mostCells = 0;
 		HashSet<stCell> cells = new HashSet<stCell>();
 		HashSet<GameObject> models = new HashSet<GameObject>();
-		PlayOn(120, () =>
+		Game.PlayOn(120, () =>
 		{
 			foreach (stCell cell in run.m_cells)
 			{
@@ -139,8 +87,8 @@ public class RunTests
 
 		// At the next corner the player swipes the other way and the run ends.
 		GamePlayer player = UnityEngine.Object.FindObjectOfType<GamePlayer>();
-		PlayOn(60, () => GameData.PlayerCurrentCell.IsCorner() && GameData.PlayerTimer < 0.3f);
-		bool left = GameData.PlayerCurrentCell.CellDirection == LeftOf(GameData.PlayerCurrentCell.GetNeighbour().CellDirection);
+		Game.PlayOn(60, () => GameData.PlayerCurrentCell.IsCorner() && GameData.PlayerTimer < 0.3f);
+		bool left = GameData.PlayerCurrentCell.CellDirection == Game.LeftOf(GameData.PlayerCurrentCell.GetNeighbour().CellDirection);
 		Game.Play(left ? "swipe right" : "swipe left", "wait 1");
 		Assert.True(player.IsDead);
 	}
@@ -149,7 +97,7 @@ public class RunTests
 	public void HudShowsScoreDistanceAndCoinsOfTheRun()
 	{
 		StartRun();
-		PlayOn(60, () => GameData.DistanceThisRun >= 250);
+		Game.PlayOn(60, () => GameData.DistanceThisRun >= 250);
 		string screen = Game.Play("wait 0.1", "screen");
 
 		Assert.Equal(250, GameData.DistanceThisRun);
@@ -173,7 +121,7 @@ public class RunTests
 		HashSet<PowerUpType> spawned = new HashSet<PowerUpType>();
 		float magnetFrom = 0, magnetTo = 0, magnetLeft = 0;
 		int shieldFrom = 0, shieldTo = 0;
-		PlayOn(240, () =>
+		Game.PlayOn(240, () =>
 		{
 			foreach (stCell cell in UnityEngine.Object.FindObjectOfType<csGranRun>().m_cells)
 				if (cell.PowerUp != null)
@@ -211,7 +159,7 @@ public class RunTests
 		int coins = PlayerData.Coins;
 
 		// A letter taken off the track with another pickup comes again later.
-		PlayOn(150, () => GameData.hasGotCollectableThisRun && !DailyTaskManager.Manager.WordAvailable);
+		Game.PlayOn(150, () => GameData.hasGotCollectableThisRun && !DailyTaskManager.Manager.WordAvailable);
 		string screen = Game.Play("screen");
 
 		Assert.True(GameData.hasGotCollectableThisRun);
@@ -221,13 +169,6 @@ public class RunTests
 		Assert.True(AGTheme.CurrentTheme.CollectableCharacter.IsUnlocked);
 		Assert.False(DailyTaskManager.Manager.WordAvailable);
 		Assert.Equal(coins + DailyTaskManager.Rewards[0], PlayerData.Coins);
-	}
-
-	/// <summary>Lets the run go on without steering until the condition holds (or 60 s pass).</summary>
-	static void WaitUntil(Func<bool> condition)
-	{
-		for (int i = 0; i < 600 && !condition(); i++)
-			Game.Play("wait 0.1");
 	}
 
 	[Fact]
@@ -247,20 +188,20 @@ public class RunTests
 		Assert.Equal(0, GameData.DoubleJumpQuantity);
 
 		// After the boost the player stops steering: the orange wings take the first hit.
-		PlayOn(60, () => !GameData.IsSuperBoosting);
+		Game.PlayOn(60, () => !GameData.IsSuperBoosting);
 		Assert.InRange(GameData.DistanceThisRun, PlayerData.SuperBoostDistance, PlayerData.SuperBoostDistance + 100);
-		WaitUntil(() => GameData.ResurrectionsThisRun == 1);
+		Game.WaitUntil(() => GameData.ResurrectionsThisRun == 1);
 		Assert.False(GameData.IsSuperResurrectionActive);
 
 		// Once the cool-down is over, a double tap puts on the wings, which take the next hit.
-		PlayOn(10, () => GameData.ResurrectionCooldownLeft <= 0);
+		Game.PlayOn(10, () => GameData.ResurrectionCooldownLeft <= 0);
 		Game.Play("touch 320 568", "touch 320 568");
 		Assert.True(GameData.IsResurrectionActive);
 		Assert.Equal(0, PlayerData.Resurrection);
-		WaitUntil(() => GameData.ResurrectionsThisRun == 2);
+		Game.WaitUntil(() => GameData.ResurrectionsThisRun == 2);
 
 		// The third hit ends the run; the stock left is saved.
-		WaitUntil(() => Game.Play("screen").Contains("button ButtonAreaCancel"));
+		Game.WaitUntil(() => Game.Play("screen").Contains("button ButtonAreaCancel"));
 		Game.Play("wait 1", "tap ButtonAreaCancel", "wait 1");
 		Assert.Equal(GameState.Death, GameData.GameState);
 		Assert.Equal(0, PlayerData.SuperBoost);
