@@ -18,21 +18,12 @@ public class CostumeTests
 		return Enumerable.Repeat(commands, times).SelectMany(c => c).ToArray();
 	}
 
-	/// <summary>
-	/// Goes to the main menu from the run (paused) or from its death menu: a run's state is static
-	/// and would outlive the test.
-	/// </summary>
-	static void LeaveRun()
-	{
-		Game.Play("tap PauseButton", "wait 1", "tap MainMenuButton", "answer yes", "wait 2", "tap HomeButton", "wait 2");
-	}
-
 	[Fact]
 	public void TheCostumesShowInTheirOrderWithNameDescriptionAndPrice()
 	{
 		Game.NewSave();
 		string[] ordered = AGCharacterData.GetOrderedCharacters().Select(c => c.Name).ToArray();
-		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "screen", "tap LeftArrowHandler", "wait 1", "screen");
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "screen", "tap LeftArrowHandler", "wait 1", "screen");
 		screen += Game.Play(Repeat(ordered.Length - 1, "swipe right", "wait 1", "screen"));
 		screen += Game.Play("tap RightArrowHandler", "wait 1", "screen", "swipe left", "wait 1", "screen");
 
@@ -48,7 +39,7 @@ public class CostumeTests
 	public void AnOwnedCostumeIsEquippedAndTheNextRunWearsItWithItsPerk()
 	{
 		Game.NewSave("SkinCUnlocked=1");
-		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
 			"tap LeftArrowHandler", "wait 1", "screen", "tap BuyButtonHandler", "wait 1", "screen", "tap PlayGameHandle", "wait 2", "screen");
 
 		Assert.Contains("label ButtonLabel: EQUIP", screen);
@@ -57,14 +48,13 @@ public class CostumeTests
 		Assert.Contains("ZombieGran", screen);
 		// Thriller Gran adds 2 to the multiplier.
 		Assert.Contains("label MultiplierBarLabel: 3x", screen);
-		LeaveRun();
 	}
 
 	[Fact]
 	public void ACoinCostumeIsBoughtWhenTheCoinsSufficeAndRefusedOtherwise()
 	{
 		Game.NewSave("Coins=20000");
-		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
 			"tap BuyButtonHandler", "wait 1", "tap LeftArrowHandler", "wait 1", "tap BuyButtonHandler", "wait 1", "screen");
 
 		Assert.Equal(5000, PlayerData.Coins);
@@ -79,7 +69,7 @@ public class CostumeTests
 	{
 		Game.NewSave();
 		AGCharacterData last = AGCharacterData.GetOrderedCharacters().Last();
-		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1", "tap RightArrowHandler", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap RightArrowHandler", "wait 1",
 			"tap BuyButtonHandler", "wait 1", "screen");
 
 		Assert.Contains("label NameLabel: " + last.Name, screen);
@@ -92,7 +82,7 @@ public class CostumeTests
 	{
 		Game.NewSave("CharacterToken1=7");
 		int rozz = System.Array.IndexOf(AGCharacterData.GetOrderedCharacters(), AGCharacterData.Rozz_Alien);
-		string screen = StoreTests.OnMainMenu("tap btn_Costumes", "wait 1");
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1");
 		screen = Game.Play(Repeat(rozz, "tap LeftArrowHandler", "wait 0.5").Concat(new[] { "screen", "tap BuyButtonHandler", "wait 1" }).ToArray());
 
 		Assert.Contains("label NameLabel: Rozz", screen);
@@ -104,19 +94,18 @@ public class CostumeTests
 	public void PlayFromTheCostumesOfTheDeathMenuPlaysAgain()
 	{
 		Game.NewSave();
-		StoreTests.OnMainMenu("tap btn_Screen", "wait 60", "tap CostumeButtonHandler", "wait 2");
+		Game.OnMainMenu("tap btn_Screen", "wait 60", "tap CostumeButtonHandler", "wait 2");
 		string screen = Game.Play("tap PlayGameHandle", "wait 2", "screen");
 
 		Assert.Equal(GameState.Playing, GameData.GameState);
 		Assert.Contains("button PauseButton", screen);
-		LeaveRun();
 	}
 
 	[Fact]
 	public void TheCollectablesScreenShowsCountTiersAndTimeLeftAndBillingRefusesTheBuy()
 	{
 		Game.NewSave(AGTheme.CurrentTheme.CollectableSaveDataKey + "=30");
-		string screen = StoreTests.OnMainMenu("tap btn_CollectableCharacter", "wait 1", "screen", "tap buyCharacter", "wait 1");
+		string screen = Game.OnMainMenu("tap btn_CollectableCharacter", "wait 1", "screen", "tap buyCharacter", "wait 1");
 
 		Assert.Contains("label progressLabel: 30 / 100", screen);
 		Assert.Matches("label dayRemaining: .*Remaining", screen);

@@ -15,8 +15,7 @@ public class DeathTests
 		Game.NewSave();
 		PlayerData.Gems = gems;
 		PlayerPrefs.Save();
-		Game.Restart(Game.ToMainMenu);
-		Game.Play("tap btn_Screen");
+		Game.OnMainMenu("tap btn_Screen");
 		return Game.Play(commands);
 	}
 

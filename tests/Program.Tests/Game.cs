@@ -43,6 +43,12 @@ public static class Game
 	/// <summary>The month's collectables screen and the day's event greet the main menu: both are closed.</summary>
 	public static readonly string[] ToMainMenu = { "wait 2", "tap closeScreen", "wait 1", "tap btn_Cancel", "wait 1" };
 
+	/// <summary>Starts the save, closes what greets the main menu, then runs the commands.</summary>
+	public static string OnMainMenu(params string[] commands)
+	{
+		return Restart(ToMainMenu) + Play(commands);
+	}
+
 	/// <summary>Quits and starts again on the same save.</summary>
 	public static string Restart(params string[] commands)
 	{

@@ -15,13 +15,10 @@ public class MenuTests
 		return Game.Restart(commands);
 	}
 
-	/// <summary>The month's collectables screen and the day's event come up first; both are closed.</summary>
-	static readonly string[] CloseStartPopups = { "wait 3", "tap closeScreen", "wait 1", "tap btn_Cancel", "wait 1" };
-
 	[Fact]
 	public void OptionsSaveTheSlidersOnBackAndOpenTheirAddresses()
 	{
-		StartOnMainMenu(true, CloseStartPopups);
+		StartOnMainMenu(true, Game.ToMainMenu);
 		Game.Play("tap btn_Options", "wait 1");
 		string links = Game.Play("tap PrivacyPolicyButton", "tap SendFeedbackButton");
 		Assert.Contains("OpenURL: https://", links);
@@ -49,7 +46,7 @@ public class MenuTests
 	[Fact]
 	public void ConsentFormShowsUntilAnsweredAndNotAgain()
 	{
-		StartOnMainMenu(false, CloseStartPopups);
+		StartOnMainMenu(false, Game.ToMainMenu);
 		string form = Game.Play("key Escape", "wait 1", "screen");
 		Assert.Contains("Debug.Break", form);
 		Assert.Contains("button YesButton", form);
@@ -58,7 +55,7 @@ public class MenuTests
 		Assert.Contains("button btn_Store", Game.Play("tap NoButton", "wait 1", "screen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("hasPickedConsent"));
 		Assert.Equal(0, PlayerPrefs.GetInt("personalisedAdsAllowed"));
-		string again = Game.Restart(CloseStartPopups) + Game.Play("screen");
+		string again = Game.Restart(Game.ToMainMenu) + Game.Play("screen");
 		Assert.DoesNotContain("button YesButton", again);
 		Assert.Contains("button btn_Store", again);
 	}
@@ -66,7 +63,7 @@ public class MenuTests
 	[Fact]
 	public void MainMenuButtonsOpenTheirScreensAndBackReturns()
 	{
-		string menu = StartOnMainMenu(true, CloseStartPopups) + Game.Play("screen");
+		string menu = StartOnMainMenu(true, Game.ToMainMenu) + Game.Play("screen");
 		MenuMain main = NMenuManager.Manager.GetMainMenu();
 		Assert.DoesNotContain("btn_GemVideo", menu);
 		Assert.Equal(DateTime.Now.Month == 3, menu.Contains("button btn_EasterPromo"));
@@ -100,7 +97,7 @@ public class MenuTests
 	[Fact]
 	public void BackOnTheMainMenuAsksToQuit()
 	{
-		StartOnMainMenu(true, CloseStartPopups);
+		StartOnMainMenu(true, Game.ToMainMenu);
 		Assert.Contains("[MessageBox] Are You Sure?", Game.Play("key Escape"));
 		Assert.Contains("button btn_Store", Game.Play("answer no", "wait 1", "screen"));
 		string quit = Game.Play("key Escape", "answer yes", "wait 1", "screen");
@@ -117,7 +114,7 @@ public class MenuTests
 		// The loading scene as the start builds it, keeping hold of its loader.
 		Player.RegisterScene("Loading", () => loader = new GameObject("LoadGame").AddComponent<LoadGame>());
 		Application.LoadLevel("Loading");
-		string screen = Player.Drive(CloseStartPopups) + Player.Drive("screen");
+		string screen = Player.Drive(Game.ToMainMenu) + Player.Drive("screen");
 		Assert.Contains("button btn_Store", screen);
 		Assert.Equal("Demo", Application.loadedLevelName);
 		float one = loader.loadingRotationSpriteOne.transform.eulerAngles.z;

@@ -11,15 +11,6 @@ using Xunit;
 public class MissionTests
 {
 	/// <summary>
-	/// Starts on the save and closes the collectables screen and today's event popup.
-	/// </summary>
-	internal static string ToMainMenu(params string[] commands)
-	{
-		string shown = Game.Restart(Game.ToMainMenu);
-		return shown + Game.Play(commands);
-	}
-
-	/// <summary>
 	/// Plays a run as a player watching the track, looking at the screen every second. Stops
 	/// steering after the given seconds and returns all that was printed once the player is dead.
 	/// </summary>
@@ -63,7 +54,7 @@ public class MissionTests
 		PlayerData.SetIntSecure("MMission 2", 2000);
 		PlayerData.SetIntSecure("MMission 3", 50000);
 		PlayerPrefs.Save();
-		ToMainMenu();
+		Game.OnMainMenu();
 
 		string run = Run(10);
 		Assert.Contains("label AchievementSubTitleLabel: Collect 500  coins.", run);
@@ -75,7 +66,7 @@ public class MissionTests
 		Assert.Contains("label DescriptionLabel: Jump 20  times.", missions);
 		Assert.Contains("label MissionLabel: 1", missions);
 
-		string again = ToMainMenu("tap btn_Missions", "wait 2", "screen");
+		string again = Game.OnMainMenu("tap btn_Missions", "wait 2", "screen");
 		Assert.Contains("label DescriptionLabel: Collect 200  coins in one run.", again);
 		Assert.Equal(1, Mission.CurrentMissionIndex);
 		Assert.Equal(500, PlayerData.GetIntSecure("MMission 1"));
@@ -85,7 +76,7 @@ public class MissionTests
 	public void ARunPast500MetresEarnsBabyStepsAndTheRecordsShow()
 	{
 		Game.NewSave();
-		ToMainMenu();
+		Game.OnMainMenu();
 
 		string run = Run(40);
 		Assert.Contains("label AchievementTitleLabel: Achievement Unlocked", run);
@@ -93,7 +84,7 @@ public class MissionTests
 		Assert.True(PlayerData.FurthestDistance >= 500);
 
 		Home();
-		string screen = ToMainMenu("tap btn_Missions", "wait 2", "tap AchievementsButton", "wait 2", "screen");
+		string screen = Game.OnMainMenu("tap btn_Missions", "wait 2", "tap AchievementsButton", "wait 2", "screen");
 		Assert.Contains("label BestScore: " + PlayerData.BestScore.ToString("N0"), screen);
 		Assert.Contains("label FarthestDistance: " + PlayerData.FurthestDistance.ToString("N0") + "m", screen);
 		Assert.Contains("label TotalCoins: " + PlayerData.TotalCoins.ToString("N0"), screen);
@@ -110,11 +101,11 @@ public class MissionTests
 		PlayerPrefs.SetInt("DailyTaskDaysCompleted", 1);
 		PlayerPrefs.SetInt("DailyTaskLastCompletedDay", today - 1);
 		PlayerPrefs.Save();
-		ToMainMenu();
+		Game.OnMainMenu();
 		string word = DailyTaskManager.Manager.GetCurrentWord();
 		PlayerPrefs.SetInt("DailyTaskLetters", word.Length - 2);
 		PlayerPrefs.Save();
-		ToMainMenu();
+		Game.OnMainMenu();
 
 		string run = Run(30);
 		Assert.Contains("label LettersLabel: [FFBA00]" + word.Substring(0, word.Length - 1) + "[888888]" + word.Substring(word.Length - 1), run);
@@ -141,7 +132,7 @@ public class MissionTests
 		PlayerData.ShowingNewDailyMissionTag = false;
 		PlayerPrefs.Save();
 
-		ToMainMenu();
+		Game.OnMainMenu();
 		// The new word brings the main menu's alert back; seeing the word clears it.
 		Assert.True(PlayerData.ShowingNewDailyMissionTag);
 		string screen = Game.Play("tap btn_DailyTask", "wait 2", "screen");

@@ -11,7 +11,7 @@ public class MoreCoinsTests
 	public void APackIsRefusedByBillingAndADeliveredPackPaysOnce()
 	{
 		Game.NewSave();
-		string menu = MissionTests.ToMainMenu("tap btn_Store", "wait 2", "tap MoreCoinsButton", "wait 2", "screen");
+		string menu = Game.OnMainMenu("tap btn_Store", "wait 2", "tap MoreCoinsButton", "wait 2", "screen");
 		Assert.Contains(SaleManager.IsSaleDay() ? "label ProductRewardAmountLabel: " + AVInAppUnity.BronzePurchasePromo.Display : "label ProductRewardAmountLabel: 4,999", menu);
 		Assert.Contains("label label: BUY", menu);
 
@@ -38,16 +38,16 @@ public class MoreCoinsTests
 	public void AFollowOwedFromAnEarlierVisitIsPaidOnTheMainMenuOnce()
 	{
 		Game.NewSave();
-		string wall = MissionTests.ToMainMenu("tap btn_Store", "wait 2", "tap MoreCoinsButton", "wait 2", "tap OfferWallButton", "wait 2",
+		string wall = Game.OnMainMenu("tap btn_Store", "wait 2", "tap MoreCoinsButton", "wait 2", "tap OfferWallButton", "wait 2",
 			"tap 9 Offer_btn_Random 0", "wait 1", "tap 7 Offer_btn_Coins 1", "wait 1", "tap 6 Offer_btn_Coins 2", "wait 1");
 		Assert.Contains("OpenURL: https://twitter.com/", wall);
 		Assert.DoesNotContain("Congratulations", wall);
 		Assert.Equal(0, PlayerData.Coins);
 
-		string later = MissionTests.ToMainMenu();
+		string later = Game.OnMainMenu();
 		Assert.Contains("You earned 1000 Coins!", later);
 		Assert.Equal(1000, PlayerData.Coins);
-		string again = MissionTests.ToMainMenu();
+		string again = Game.OnMainMenu();
 		Assert.DoesNotContain("You earned", again);
 		Assert.Equal(1000, PlayerData.Coins);
 	}
@@ -60,7 +60,7 @@ public class MoreCoinsTests
 		PlayerPrefs.SetString("ResourceOfferDate", DateTime.Now.AddHours(5).AddMinutes(30).ToBinary().ToString());
 		PlayerPrefs.Save();
 
-		string offer = MissionTests.ToMainMenu("tap btn_ResourcePromo", "wait 1", "screen");
+		string offer = Game.OnMainMenu("tap btn_ResourcePromo", "wait 1", "screen");
 		Assert.Contains("label timeRemaining: 5 Hours, 29 Mins, ", offer);
 		string closed = Game.Play("tap closeScreen", "wait 1", "screen");
 		Assert.Contains("button btn_ResourcePromo", closed);
@@ -72,7 +72,7 @@ public class MoreCoinsTests
 	public void TheTwelveDaysStampADayAndTheLastDayGivesTheSnowman()
 	{
 		Game.NewSave();
-		string first = MissionTests.ToMainMenu("tap btn_12DaysOfXmas", "wait 3", "tap BuyNowButtonHandler", "wait 1", "answer yes", "screen");
+		string first = Game.OnMainMenu("tap btn_12DaysOfXmas", "wait 3", "tap BuyNowButtonHandler", "wait 1", "answer yes", "screen");
 		Assert.Contains("Purchase failed for: 12 Days of Xmas", first);
 		Assert.Contains("label DaysRemainingLabel: 11", first);
 		string sameDay = Game.Play("key Escape", "wait 1", "tap btn_12DaysOfXmas", "wait 3", "screen", "tap CloseButtonHandler", "wait 1", "screen");
@@ -82,7 +82,7 @@ public class MoreCoinsTests
 		PlayerData.SetIntSecure("XmasDaysCompleted", 11);
 		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip("XmasTimeStamp"), DateTime.Now.AddDays(-1).ToString());
 		PlayerPrefs.Save();
-		string last = MissionTests.ToMainMenu("tap btn_12DaysOfXmas", "wait 8", "screen");
+		string last = Game.OnMainMenu("tap btn_12DaysOfXmas", "wait 8", "screen");
 		Assert.Contains("button CostumeButtonHandler", last);
 		Assert.True(AGCharacterData.Snowman.IsUnlocked);
 		Assert.Equal(AGCharacterData.Snowman.ID, PlayerData.SkinSelected);
@@ -92,7 +92,7 @@ public class MoreCoinsTests
 	public void TheCostumePromotionAndTheTeaserCloseWithTheirButtonsAndTheBackKey()
 	{
 		Game.NewSave();
-		string teaser = MissionTests.ToMainMenu("tap btn_ComingSoon", "wait 1", "tap closeScreen", "wait 1", "screen",
+		string teaser = Game.OnMainMenu("tap btn_ComingSoon", "wait 1", "tap closeScreen", "wait 1", "screen",
 			"tap btn_ComingSoon", "wait 1", "key Escape", "wait 1", "screen");
 		Assert.DoesNotContain("Exception", teaser);
 		Assert.Equal(2, CountOf("button btn_Store", teaser));
@@ -119,7 +119,7 @@ public class MoreCoinsTests
 		GameConstants.enableDebugButton = true;
 		try
 		{
-			string shown = MissionTests.ToMainMenu("tap btn_Debug", "wait 1", "screen", "tap btn_IAPs0", "wait 1", "answer yes", "key Escape", "wait 1", "screen");
+			string shown = Game.OnMainMenu("tap btn_Debug", "wait 1", "screen", "tap btn_IAPs0", "wait 1", "answer yes", "key Escape", "wait 1", "screen");
 			Assert.Contains("Requesting purchase: " + AVInAppUnity.PurchaseList[0].AndroidID, shown);
 			Assert.Contains("Purchase failed for: " + AVInAppUnity.PurchaseList[0].Name, shown);
 			Assert.IsType<MenuMain>(NMenuManager.Manager.MenuStack.Peek());

@@ -9,26 +9,11 @@ using Xunit;
 /// </summary>
 public class StoreTests
 {
-	/// <summary>Starts the save on the main menu, then runs the commands.</summary>
-	public static string OnMainMenu(params string[] commands)
-	{
-		Game.Restart(Game.ToMainMenu);
-		return Game.Play(commands);
-	}
-
-	/// <summary>
-	/// From the death menu to the main menu: a run's end state is static and would outlive the test.
-	/// </summary>
-	static void GoHome()
-	{
-		Game.Play("tap HomeButton", "wait 2");
-	}
-
 	[Fact]
 	public void AnUpgradeTakesItsPriceAndShowsTheNewLevel()
 	{
 		Game.NewSave("Coins=1000", "Magnet=4");
-		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap SlowTimeProduct/ParentObject", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Store", "wait 1", "tap SlowTimeProduct/ParentObject", "wait 1",
 			"tap SlowTimeProduct/ParentObject", "answer no", "tap MagnetProduct/ParentObject", "wait 1", "screen");
 
 		Assert.Equal(1, PlayerData.TimeSlow);
@@ -43,7 +28,7 @@ public class StoreTests
 	public void AnUpgradeStopsAtItsMaximum()
 	{
 		Game.NewSave("Coins=100000", "Sprint=4");
-		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap SprintProduct/ParentObject", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Store", "wait 1", "tap SprintProduct/ParentObject", "wait 1",
 			"tap SprintProduct/ParentObject", "wait 1", "screen");
 
 		Assert.Equal(GameConstants.UpgradeMaxLevel, PlayerData.Sprint);
@@ -55,7 +40,7 @@ public class StoreTests
 	public void ConsumablesAddOneAndPermanentItemsSellOnce()
 	{
 		Game.NewSave("Coins=20500");
-		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleJumpProduct/ParentObject", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Store", "wait 1", "tap DoubleJumpProduct/ParentObject", "wait 1",
 			"tap PermaDoubleJumpProduct/ParentObject", "wait 1", "tap PermaDoubleJumpProduct/ParentObject", "wait 1",
 			"tap DoubleJumpProduct/ParentObject", "wait 1", "tap ResurrectionProduct/ParentObject", "wait 1", "screen");
 
@@ -71,9 +56,8 @@ public class StoreTests
 	public void TheDeathMenuBadgeCountsTheUpgradesNowAffordable()
 	{
 		Game.NewSave("Coins=1000");
-		string screen = OnMainMenu("tap btn_Screen", "wait 60", "tap StoreButton", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Screen", "wait 60", "tap StoreButton", "wait 1",
 			"tap SlowTimeProduct/ParentObject", "wait 1", "tap BackButton", "wait 3", "screen");
-		GoHome();
 
 		// About 510 coins left: Sprint, Invincibility and Magnet (500 each) are affordable; Time
 		// Slow's next level (1,000), Coin Multiplier (800) and Multi Coins (750) are not.
@@ -85,7 +69,7 @@ public class StoreTests
 	public void DoubleCoinsIsRefusedByBillingAndDoublesCoinsOnceDelivered()
 	{
 		Game.NewSave();
-		string refused = OnMainMenu("tap btn_Store", "wait 1", "tap DoubleCoinsProduct/ParentObject", "wait 1", "answer yes");
+		string refused = Game.OnMainMenu("tap btn_Store", "wait 1", "tap DoubleCoinsProduct/ParentObject", "wait 1", "answer yes");
 		// The save's first run goes its own way; the next ones take one track.
 		CoinPickups();
 		List<int> single = CoinPickups();
@@ -124,7 +108,7 @@ public class StoreTests
 	public void ATokenOpensOneBallWithTheFirstFixedPrize()
 	{
 		Game.NewSave("Coins=1000");
-		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
 			"tap tokenButton", "wait 8", "screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
 
 		Assert.Contains("label rewardLabel: 250x Coins", screen);
@@ -138,7 +122,7 @@ public class StoreTests
 	public void TenTokensOpenTenBallsThenTheBoxCloses()
 	{
 		Game.NewSave("Coins=7000");
-		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProductMore/ParentObject", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProductMore/ParentObject", "wait 1",
 			"tap tokenButton", "wait 8");
 		for (int ball = 2; ball <= 10; ball++)
 			screen += Game.Play("screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 3");
@@ -158,7 +142,7 @@ public class StoreTests
 	public void TheLastTokenOfACharacterUnlocksItsCostume()
 	{
 		Game.NewSave("Coins=1000", "CurrentMysteryBox=1", "CharacterToken1=24");
-		string screen = OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
 			"tap tokenButton", "wait 8", "screen");
 
 		Assert.Contains("Rozz Unlocked!", screen);
@@ -171,7 +155,7 @@ public class StoreTests
 	public void ThePrizeScreenSellsATokenAndClosesWithBackOrClose()
 	{
 		Game.NewSave("Coins=1000");
-		string afterBox = OnMainMenu("tap openPopup", "wait 1", "tap buyToken", "wait 1", "tap tokenButton", "wait 8",
+		string afterBox = Game.OnMainMenu("tap openPopup", "wait 1", "tap buyToken", "wait 1", "tap tokenButton", "wait 8",
 			"tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
 		string afterBack = Game.Play("key Escape", "wait 1", "screen");
 		string afterClose = Game.Play("tap openPopup", "wait 1", "tap MysteryPrizeMenu/Panel/closeScreen", "wait 1", "screen");
