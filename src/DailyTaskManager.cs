@@ -47,7 +47,6 @@ public class DailyTaskManager : MonoBehaviour
 
 	private PowerUpObject m_Letter;
 	private stCell m_LetterCell;
-	private MenuPlay m_PlayMenu;
 
 	/// <summary>
 	/// True while the track should offer the next letter of today's word instead of a power-up:
@@ -239,11 +238,7 @@ public class DailyTaskManager : MonoBehaviour
 
 		if (WordAvailable)
 		{
-			MenuPlay playMenu = GetPlayMenu();
-			if (playMenu != null)
-			{
-				playMenu.DisplayLetterNotification();
-			}
+			NMenuManager.Manager.m_PlayMenu.DisplayLetterNotification();
 		}
 		else
 		{
@@ -286,15 +281,6 @@ public class DailyTaskManager : MonoBehaviour
 			}
 		}
 		return LetterPrefabs[0];
-	}
-
-	MenuPlay GetPlayMenu()
-	{
-		if (m_PlayMenu == null)
-		{
-			m_PlayMenu = FindObjectOfType(typeof(MenuPlay)) as MenuPlay;
-		}
-		return m_PlayMenu;
 	}
 
 	static int GetDayNumber(DateTime date)
