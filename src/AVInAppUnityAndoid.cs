@@ -95,7 +95,7 @@ public class AVInAppUnityAndoid : AVInAppUnity
 	}
 
 	/// <summary>
-	/// data is "sku#price", e.g. "angry_gran_run_4999_coins#£0.99".
+	/// data is "sku#price".
 	/// </summary>
 	public override void OnPurchaseDataReceived(string data)
 	{

@@ -23,8 +23,8 @@ public class DailyTaskManager : MonoBehaviour
 
 	private static readonly string[] Words = new string[]
 	{
-		"GRAN", "PUNKS", "ANGRY", "BASH", "COINS", "JUMP", "SLIDE", "MAGNET",
-		"ZOMBIE", "NINJA", "PANDA", "SPRINT", "HANDBAG", "ESCAPE", "RUN"
+		"BOOST", "PUNKS", "ALIEN", "BASH", "COINS", "JUMP", "SLIDE", "MAGNET",
+		"ZOMBIE", "NINJA", "PANDA", "SPRINT", "HANDBAG", "ESCAPE", "SANTA"
 	};
 
 	private const string WordDayKey = "DailyTaskWordDay";

@@ -49,7 +49,7 @@ public class NMenuManager : IMenuManager
 
 	#region Scene objects
 
-	public csGranRun m_GranRun;
+	public csGranRun m_GameRunner;
 
 	public MenuMain m_MainMenu;
 	public MenuPlay m_PlayMenu;
@@ -628,7 +628,7 @@ public class NMenuManager : IMenuManager
 	/// </summary>
 	public void PlayGame()
 	{
-		m_GranRun.StartNewGame();
+		m_GameRunner.StartNewGame();
 
 		DisplayPlayMenu();
 	}
@@ -638,12 +638,12 @@ public class NMenuManager : IMenuManager
 	/// </summary>
 	public void RestartGame()
 	{
-		m_GranRun.RunAgain();
+		m_GameRunner.RunAgain();
 	}
 
 	public void EndGame()
 	{
-		m_GranRun.EndGame();
+		m_GameRunner.EndGame();
 
 		GameData.GameState = GameState.Menu;
 	}

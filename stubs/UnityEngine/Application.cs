@@ -37,7 +37,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// <summary>The setting naming the folder of saved data (PlayerPrefs); default $HOME/.granrun.</summary>
+		/// <summary>The setting naming the folder of saved data (PlayerPrefs); default $HOME/.game-data.</summary>
 		internal const string DataDirVariable = "GAME_DATA_DIR";
 		/// <summary>The setting giving the base address (e.g. http://127.0.0.1:8080) all web requests go to.</summary>
 		internal const string HttpBaseVariable = "GAME_HTTP_BASE";
@@ -109,7 +109,7 @@ namespace UnityEngine
 			{
 				string dir = Environment.GetEnvironmentVariable(DataDirVariable);
 				if (string.IsNullOrEmpty(dir))
-					dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".granrun");
+					dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
 				return dir;
 			}
 		}

@@ -51,7 +51,6 @@ namespace UnityEngine
 			clone.m_Blank = source.m_Blank;
 			clone.layer = source.layer;
 			clone.tag = source.tag;
-			clone.isStatic = source.isStatic;
 			clone.m_ActiveSelf = source.m_ActiveSelf;
 			map[source] = clone;
 			map[source.m_Transform] = clone.m_Transform;

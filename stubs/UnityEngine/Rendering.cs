@@ -213,12 +213,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		/// <summary>Particles emitted so far (stand-in count, nothing is drawn).</summary>
-		public int particleCount { get; private set; }
-
 		public void Emit(int count)
 		{
-			particleCount += Math.Max(0, count);
 		}
 
 		public void Play()

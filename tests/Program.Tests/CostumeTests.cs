@@ -46,7 +46,7 @@ public class CostumeTests
 		Assert.Contains("label ButtonLabel: EQUIPPED", screen);
 		Assert.Equal(AGCharacterData.Zombie.ID, PlayerPrefs.GetInt("SkinSelected"));
 		Assert.Contains("ZombieGran", screen);
-		// Thriller Gran adds 2 to the multiplier.
+		// The ZombieGran costume adds 2 to the multiplier.
 		Assert.Contains("label MultiplierBarLabel: 3x", screen);
 	}
 

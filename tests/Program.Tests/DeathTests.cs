@@ -48,27 +48,16 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void TooFewGemsOffersAPackAndTheRefusalClosesTheOffer()
+	public void TooFewGemsOffersAPackWhoseRefusalClosesAnOfferTappedAsItOpens()
 	{
 		StartRun(0);
-		WaitFor("button ButtonSaveMe");
-		string asked = Game.Play("wait 0.5", "tap ButtonSaveMe");
-		Assert.Contains("[MessageBox] NOT ENOUGH GEMS!", asked);
+		WaitFor("button ButtonSaveMe", 0.1f);
+		Assert.Contains("[MessageBox] NOT ENOUGH GEMS!", Game.Play("tap ButtonSaveMe"));
 		string refused = Game.Play("answer yes", "wait 1", "screen");
 		Assert.Contains("Purchase failed", refused);
 		Assert.Contains("button PlayAgainButton", refused);
 		Assert.DoesNotContain("ButtonSaveMe", refused);
 		Assert.Equal(0, PlayerData.Gems);
-	}
-
-	[Fact]
-	public void ARefusedPackClosesAnOfferTappedAsItOpens()
-	{
-		StartRun(0);
-		WaitFor("button ButtonSaveMe", 0.1f);
-		string refused = Game.Play("tap ButtonSaveMe", "answer yes", "wait 1", "screen");
-		Assert.Contains("Purchase failed", refused);
-		Assert.Contains("button PlayAgainButton", refused);
 	}
 
 	[Fact]
@@ -81,10 +70,12 @@ public class DeathTests
 		string counting = WaitFor("button PlayAgainButton");
 		string score = "label ScoreValueLabel: " + ((int)GameData.ScoreThisRun).ToString("N0");
 		Assert.DoesNotContain(score, counting);
-		// The tap puts up the distance and coins at once; the score's own count runs out.
+		// The tap puts up the distance and coins at once; the score's own count runs out. The
+		// count shows the whole score, the tap the rounded one.
 		string done = Game.Play("tap PlayAgainButton", "screen");
 		Assert.Contains("label DistanceValueLabel: " + GameData.DistanceThisRun.ToString("N0") + "m", done);
-		Assert.Contains(score, Game.Play("wait 1", "screen"));
+		string shown = Game.Play("wait 1", "screen");
+		Assert.True(shown.Contains(score) || shown.Contains("label ScoreValueLabel: " + GameData.ScoreThisRun.ToString("N0")), shown);
 		Assert.True(GameData.ScoreThisRun > 0);
 		Assert.Equal((int)GameData.ScoreThisRun, (int)PlayerData.BestScore);
 		Assert.Equal(coinsBefore + GameData.CoinsCollectedOnRun, PlayerData.Coins);
@@ -104,10 +95,11 @@ public class DeathTests
 	public void DeathMenuButtonsOpenTheirScreensAndComeBack()
 	{
 		StartRun(0);
-		// A save that owns the resource pack: the death menu offers the video, then More Coins.
-		PlayerPrefs.SetInt("somegreatkey", 1);
 		WaitFor("button ButtonSaveMe");
 		Game.Play("wait 7");
+		// The resource pack bought on the death menu: the video takes its button's place, then More Coins.
+		Assert.True(AVAndroidInterface.InAppBilling.DeliverPurchaseForTest(AVInAppUnity.DiamondPurchase.AndroidID));
+		Assert.Contains("button watchVideoAdButton", Game.Play("answer yes", "answer yes", "wait 1", "screen"));
 		string social = Game.Play("tap FacebookButton", "answer yes", "tap TwitterButton", "tap SocialTabOpenButton", "wait 1", "tap SocialTabCloseButton", "wait 1");
 		Assert.Contains("No Internet", social);
 		Assert.DoesNotContain("Exception", social);

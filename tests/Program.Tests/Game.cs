@@ -15,7 +15,7 @@ public static class Game
 {
 	public static string Start(params string[] commands)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "granrun-test-" + Guid.NewGuid().ToString("N"));
+		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
 		return Restart(commands);

@@ -108,12 +108,11 @@ public class MenuTests
 	public void LoadingScreenTurnsItsSpinnersAndGivesWayToTheMainMenu()
 	{
 		StartOnMainMenu(true);
-		LoadGame loader = null;
 		Player.Reset();
 		Program.RegisterScenes();
-		// The loading scene as the start builds it, keeping hold of its loader.
-		Player.RegisterScene("Loading", () => loader = new GameObject("LoadGame").AddComponent<LoadGame>());
 		Application.LoadLevel("Loading");
+		Player.RunFrames(1);
+		LoadGame loader = UnityEngine.Object.FindObjectOfType<LoadGame>();
 		string screen = Player.Drive(Game.ToMainMenu) + Player.Drive("screen");
 		Assert.Contains("button btn_Store", screen);
 		Assert.Equal("Demo", Application.loadedLevelName);

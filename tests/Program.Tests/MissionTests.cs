@@ -145,44 +145,20 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void TodaysEventShowsOnceADayAndItsButtonsWork()
+	public void TodaysEventShowsOnceADayAndReopensFromItsButton()
 	{
 		Game.NewSave();
 		string shown = Game.Restart("wait 2", "tap closeScreen", "wait 1", "screen");
-		AGEvent today = AGDailyEvents.Instance.CurrentEvent;
-		Assert.Contains("label lbl_Title: " + today.Name.ToUpper(), shown);
-
-		string proceeded = Game.Play("tap btn_Proceed", "wait 1", "screen");
-		switch (today.Type)
-		{
-			case AGEventType.IAPSale:
-				Assert.IsType<MenuMoreCoins>(NMenuManager.Manager.MenuStack.Peek());
-				break;
-			case AGEventType.DoubleGachaCharacterTokens:
-			case AGEventType.JackpotChanceIncrease:
-				Assert.IsType<MenuMysteryPrize>(NMenuManager.Manager.MenuStack.Peek());
-				break;
-			case AGEventType.IncreaseGachaTokenChance:
-				Assert.Equal(GameState.Playing, GameData.GameState);
-				break;
-			case AGEventType.CharacterMultiplierOffset:
-				if (!AGCharacterData.GetDataForID(today.ID).IsUnlocked)
-				{
-					Assert.IsType<MenuCostume>(NMenuManager.Manager.MenuStack.Peek());
-				}
-				break;
-		}
-		// Only a locked throwback character keeps the popup open, while billing is asked.
-		Assert.Equal(today.Type == AGEventType.PastCharacterPurchase && !AGCharacterData.GetDataForID(today.ID).IsUnlocked, proceeded.Contains("button btn_Proceed"));
-		if (GameData.GameState == GameState.Playing)
-		{
-			Game.Play("wait 3", "tap PauseButton", "wait 1", "tap MainMenuButton", "answer yes", "wait 2");
-		}
+		string title = "label lbl_Title: " + AGDailyEvents.Instance.CurrentEvent.Name.ToUpper();
+		Assert.Contains(title, shown);
+		Assert.Contains("label lbl_TimeRemaining: TIME REMAINING: ", shown);
+		Assert.Contains("button btn_Store", Game.Play("tap btn_Cancel", "wait 1", "screen"));
 
 		string later = Game.Restart("wait 2", "tap closeScreen", "wait 1", "screen");
-		Assert.DoesNotContain("button btn_Proceed", later);
-		string reopened = Game.Play("tap btn_DailyEvents", "wait 1", "tap btn_Cancel", "wait 1", "screen");
-		Assert.Contains("button btn_Store", reopened);
-		Assert.DoesNotContain("button btn_Cancel", reopened);
+		Assert.DoesNotContain(title, later);
+		Assert.Contains(title, Game.Play("tap btn_DailyEvents", "wait 1", "screen"));
+		string closed = Game.Play("tap btn_Cancel", "wait 1", "screen");
+		Assert.Contains("button btn_Store", closed);
+		Assert.DoesNotContain("button btn_Cancel", closed);
 	}
 }

@@ -139,11 +139,8 @@ public class RunTests
 			return shieldTo > 0 && magnetTo > 0;
 		});
 
-		Assert.True(shieldTo > 0 || magnetTo > 0);
-		if (magnetTo > 0)
-			Assert.InRange(magnetTo - magnetFrom, PlayerData.MagnetLengths[1] - 0.2f, PlayerData.MagnetLengths[1] + 0.2f);
-		if (shieldTo > 0)
-			Assert.Equal(PlayerData.InvincibilityDistances[1], shieldTo - shieldFrom);
+		Assert.InRange(magnetTo - magnetFrom, PlayerData.MagnetLengths[1] - 0.2f, PlayerData.MagnetLengths[1] + 0.2f);
+		Assert.Equal(PlayerData.InvincibilityDistances[1], shieldTo - shieldFrom);
 		spawned.ExceptWith(new PowerUpType[] { PowerUpType.Magnet, PowerUpType.Invincibility, PowerUpType.MysteryBoxToken });
 		Assert.Empty(spawned);
 	}

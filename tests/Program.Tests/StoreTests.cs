@@ -105,20 +105,6 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void ATokenOpensOneBallWithTheFirstFixedPrize()
-	{
-		Game.NewSave("Coins=1000");
-		string screen = Game.OnMainMenu("tap btn_Store", "wait 1", "tap MysteryBoxProduct/ParentObject", "wait 1",
-			"tap tokenButton", "wait 8", "screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
-
-		Assert.Contains("label rewardLabel: 250x Coins", screen);
-		Assert.Equal(1000 - 750 + 250, PlayerData.Coins);
-		Assert.Equal(1, PlayerPrefs.GetInt("CurrentMysteryBox"));
-		// Closed after its one ball: the store is back.
-		Assert.Contains("button CostumesButtonHandler", screen.Substring(screen.LastIndexOf("250x Coins")));
-	}
-
-	[Fact]
 	public void TenTokensOpenTenBallsThenTheBoxCloses()
 	{
 		Game.NewSave("Coins=7000");
@@ -156,12 +142,15 @@ public class StoreTests
 	{
 		Game.NewSave("Coins=1000");
 		string afterBox = Game.OnMainMenu("tap openPopup", "wait 1", "tap buyToken", "wait 1", "tap tokenButton", "wait 8",
-			"tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
+			"screen", "tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
 		string afterBack = Game.Play("key Escape", "wait 1", "screen");
 		string afterClose = Game.Play("tap openPopup", "wait 1", "tap MysteryPrizeMenu/Panel/closeScreen", "wait 1", "screen");
 
+		// One token opens one ball, with the first fixed prize; closed, the prize screen is back.
+		Assert.Contains("label rewardLabel: 250x Coins", afterBox);
 		Assert.Equal(1000 - 750 + 250, PlayerData.Coins);
-		Assert.Contains("button buyToken", afterBox);
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentMysteryBox"));
+		Assert.Contains("button buyToken", afterBox.Substring(afterBox.LastIndexOf("250x Coins")));
 		Assert.DoesNotContain("button buyToken", afterBack);
 		Assert.Contains("button btn_Store", afterBack);
 		Assert.DoesNotContain("button buyToken", afterClose);
