@@ -37,16 +37,19 @@ public static class Program
 		DateTime nextMonth = DateTime.Now.AddMonths(1);
 		run.monthlyCutOff = new csGranRun.AGDate { year = nextMonth.Year, month = nextMonth.Month, day = 1 };
 		run.monthlyArt = Add<MonthlyUpdateContainer>("MonthlyArt");
+		// This build is the Christmas update: the newest theme, with its twelve days and collectables.
+		run.monthlyArt.theme = AGTheme.ThemeEnum.XMAS;
 		// The art set with obstacle tiles is the one that brings corners, junctions, punks and ledges.
 		run.monthlyArt.ArtSets = new csGranRun.AGArtSet[] { new csGranRun.AGArtSet { Name = "Default", UseObstacleTiles = true } };
 		// The start tile holds the cutscene object that the first cell looks for.
 		run.monthlyArt.StartTile = new GameObject("StartTile");
 		new GameObject("CutsceneAnimationObject").AddComponent<CutsceneAnimationObject>().transform.SetParent(run.monthlyArt.StartTile.transform);
 		GamePlayer player = Add<GamePlayer>("GamePlayer");
-		// Skins without a resource path find their mesh prefab by ID (the art itself is blank).
+		// Skins without a resource path find their mesh prefab by ID (the art itself is blank); the
+		// first character of an ID is the one the lookups find.
 		player.PlayerMeshPrefabNames = new string[38];
-		foreach (AGCharacterData c in AGCharacterData.GetOrderedCharacters())
-			player.PlayerMeshPrefabNames[c.ID] = c.PrefabName;
+		foreach (AGCharacterData c in AGCharacterData.StaticList)
+			player.PlayerMeshPrefabNames[c.ID] = player.PlayerMeshPrefabNames[c.ID] ?? c.PrefabName;
 		Add<GameCoinManager>("GameCoinManager");
 		Add<ChavManager>("ChavManager");
 
@@ -66,28 +69,55 @@ public static class Program
 		Add<GranRunCharacters>("GranRunCharacters");
 		Add<MysterySpreadsheet>("MysterySpreadsheet");
 
+		// The screens where coins are spent or won show the coin and gem bar.
 		MenuMain main = Menu<MenuMain>("MainMenu");
+		main.RequiresCoinsGemsShown = true;
 		main.wobbleTween = Idle<TweenScale>(main.Panel, "wobbleTween");
-		Menu<MenuPlay>("PlayMenu");
-		Menu<MenuPause>("PauseMenu");
+		// The main menu takes the twelve days' data itself, in the Christmas theme only.
+		Player.LeaveEmpty(main, "xmasPromoData");
+		MenuPlay play = Menu<MenuPlay>("PlayMenu");
+		// The resurrection count sits on its panel, which the HUD hides at 0.
+		play.ResurrectionPanelSprite = Part(play.Panel, "ResurrectionPanelSprite");
+		play.ResurrectionLabel = Child<UILabel>(play.ResurrectionPanelSprite, "ResurrectionLabel");
+		// The pause screen shows the mission tabs, as the missions screen does.
+		Menu<MenuPause>("PauseMenu").RequiresMissionPanel = true;
 		MenuDeath death = Menu<MenuDeath>("DeathMenu");
 		// The death screen picks one of these costumes to show (their art is blank).
 		death.costumeNames = new string[] { "DefaultGran" };
 		death.SocialTabPositionTween = Idle<TweenPosition>(death.Panel, "SocialTab");
 		Menu<MenuResurrection>("ResurrectionMenu");
 		Menu<MenuOptions>("OptionsMenu");
-		Menu<MenuStore>("StoreMenu");
+		MenuStore store = Menu<MenuStore>("StoreMenu");
+		store.RequiresCoinsGemsShown = true;
+		// The consumables' prices are scene text: each the price its buy handler charges.
+		store.DoubleJumpProduct = Consumable(store.Panel, "DoubleJumpProduct", PlayerData.DoubleJumpPrice);
+		store.ResurrectionProduct = Consumable(store.Panel, "ResurrectionProduct", PlayerData.ResurrectionPrice);
+		store.SuperResurrectionProduct = Consumable(store.Panel, "SuperResurrectionProduct", PlayerData.SuperResurrectionPrice);
+		store.BoostProduct = Consumable(store.Panel, "BoostProduct", PlayerData.BoostPrice);
+		store.SuperBoostProduct = Consumable(store.Panel, "SuperBoostProduct", PlayerData.SuperBoostPrice);
 		MenuCostume costume = Menu<MenuCostume>("CostumeMenu");
+		costume.RequiresCoinsGemsShown = true;
+		// The price shows on the money panel, which owned and special costumes hide.
+		costume.MoneyParent = Part(costume.Panel, "MoneyParent");
+		costume.CoinLabel = Child<UILabel>(costume.MoneyParent, "CoinLabel");
 		// The row of selection dots starts with one, which the menu copies for each costume.
 		costume.SelectionDots.Add(Child<UISprite>(costume.Panel, "SelectionDot"));
 		// One token picture per token costume.
 		costume.tokenObjects = new GameObject[4];
 		// The missions screen shows the current set on the manager's mission tabs.
 		Menu<MenuMissions>("MissionsMenu").RequiresMissionPanel = true;
-		Menu<MenuAchievements>("AchievementsMenu");
+		// One tab for each achievement, showing its title and description.
+		MenuAchievements achievements = Menu<MenuAchievements>("AchievementsMenu");
+		achievements.Achievements = new MenuAchievements.AchievementTab[AchievementData.Achievements.Length];
+		for (int i = 0; i < achievements.Achievements.Length; i++)
+			achievements.Achievements[i] = AchievementTab(achievements.Panel, i);
 		Menu<MenuDailyTask>("DailyTaskMenu");
 		MenuCollectables collectables = Menu<MenuCollectables>("CollectablesMenu");
-		collectables.wonTierTween = Idle<TweenPosition>(collectables.Panel, "wonTierTween");
+		// The run's collect panel, and the prize text sliding in over the run.
+		collectables.gameCollectableHUD = Part(play.Panel, "CollectPanel");
+		play.CollectPanelLabel = Child<UILabel>(collectables.gameCollectableHUD, "CollectPanelLabel");
+		collectables.wonTierTween = Idle<TweenPosition>(play.Panel, "wonTierTween");
+		collectables.wonTierText = Child<UILabel>(collectables.wonTierTween.gameObject, "wonTierText");
 		// One backdrop and one prize button per reward tier.
 		collectables.prizeBackdrops = new UISprite[4];
 		collectables.prizeButtons = new GameObject[4];
@@ -100,6 +130,7 @@ public static class Program
 		box.rewardObject = new GameObject[9];
 		box.characterTokenObjects = new GameObject[4];
 		MenuMysteryPrize prize = Menu<MenuMysteryPrize>("MysteryPrizeMenu");
+		prize.RequiresCoinsGemsShown = true;
 		// The prize screen opens from its corner button on the main menu (MenuMain lays it out).
 		prize.openPopup = Child<ButtonEventHandler>(main.Panel, "openPopup");
 		Menu<MenuPromotion>("PromotionMenu");
@@ -177,10 +208,45 @@ public static class Program
 		return pieces;
 	}
 
+	/// <summary>
+	/// A store product whose price label shows the given price.
+	/// </summary>
+	static MenuStore.StoreProduct Consumable(GameObject panel, string name, int price)
+	{
+		MenuStore.StoreProduct product = new MenuStore.StoreProduct();
+		product.ParentObject = Child<ButtonEventHandler>(Part(panel, name), "ParentObject").gameObject;
+		product.DescriptionLabel = Child<UILabel>(product.ParentObject, "ItemDescriptionLabel");
+		product.QuantityLabel = Child<UILabel>(product.ParentObject, "QuantityLabel");
+		product.PriceLabel = Child<UILabel>(product.ParentObject, "PriceLabel");
+		product.PriceLabel.text = price.ToString("N0");
+		return product;
+	}
+
+	/// <summary>
+	/// The tab of achievement i: its icon, title and description.
+	/// </summary>
+	static MenuAchievements.AchievementTab AchievementTab(GameObject panel, int i)
+	{
+		MenuAchievements.AchievementTab tab = new MenuAchievements.AchievementTab();
+		tab.ParentObject = Part(panel, "Achievement" + (i + 1));
+		tab.Icon = Child<UISprite>(tab.ParentObject, "AchievementIcon");
+		tab.Title = Child<UILabel>(tab.ParentObject, "Title");
+		tab.Title.text = AchievementData.Achievements[i].Title;
+		tab.Desc = Child<UILabel>(tab.ParentObject, "Desc");
+		tab.Desc.text = AchievementData.Achievements[i].Description;
+		return tab;
+	}
+
+	static GameObject Part(GameObject parent, string name)
+	{
+		GameObject part = new GameObject(name);
+		part.transform.SetParent(parent.transform);
+		return part;
+	}
+
 	static GameObject Hidden(GameObject parent, string name)
 	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform);
+		GameObject child = Part(parent, name);
 		child.SetActive(false);
 		return child;
 	}

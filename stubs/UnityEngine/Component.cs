@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (scripts, coroutines, Invoke).
 using System.Collections;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,6 +13,8 @@ namespace UnityEngine
 		internal long m_Order;
 		internal bool m_Filled;
 		internal int m_FillDepth;
+		/// <summary>Serialized fields the scene leaves empty: they get no placeholder.</summary>
+		internal readonly List<string> m_LeftEmpty = new List<string>();
 
 		public GameObject gameObject
 		{

@@ -185,7 +185,10 @@ namespace UnityEngine
 						holder = new Holder(panel);
 				}
 				foreach (FieldInfo f in fields)
-					FillField(c, f, holder, path);
+				{
+					if (!c.m_LeftEmpty.Contains(f.Name))
+						FillField(c, f, holder, path);
+				}
 			}
 			finally
 			{

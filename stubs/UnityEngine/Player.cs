@@ -30,6 +30,12 @@ namespace UnityEngine
 			EngineCore.s_Scenes[name] = build;
 		}
 
+		/// <summary>For a scene's builder: the component's field stays empty, as a scene file may leave it.</summary>
+		public static void LeaveEmpty(Component component, string field)
+		{
+			component.m_LeftEmpty.Add(field);
+		}
+
 		/// <summary>
 		/// Reads commands until "quit", the end of input or Application.Quit, printing what the game
 		/// logs. First runs the frames a pending scene load needs, and one frame after it so the
@@ -232,16 +238,16 @@ namespace UnityEngine
 					Usage("swipe left|right|up|down");
 					return;
 			}
+			// Only touches are taps: a swipe leaves the tap count alone.
 			Vector2 position = new Vector2(Screen.width / 2f, Screen.height / 2f);
-			int taps = NextTapCount();
-			Frame(new Touch(0, position, TouchPhase.Began, taps));
+			Frame(new Touch(0, position, TouchPhase.Began, 1));
 			for (int i = 0; i < SwipeSteps && !EngineCore.s_QuitRequested; i++)
 			{
 				position += step;
-				Frame(new Touch(0, position, TouchPhase.Moved, taps));
+				Frame(new Touch(0, position, TouchPhase.Moved, 1));
 			}
-			Frame(new Touch(0, position, TouchPhase.Ended, taps));
-			EndTouch();
+			Frame(new Touch(0, position, TouchPhase.Ended, 1));
+			Input.SetTouches();
 		}
 
 		private static void TouchAt(float x, float y)
@@ -305,7 +311,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Prints, in hierarchy order, each visible label as "label NAME: TEXT" (line breaks shown
-		/// as \n) and each visible button as "button NAME".
+		/// as \n), each visible sprite whose picture the game named as "sprite NAME: PICTURE" and
+		/// each visible button as "button NAME".
 		/// </summary>
 		private static void PrintScreen()
 		{
@@ -315,47 +322,50 @@ namespace UnityEngine
 					continue;
 				foreach (Component c in go.m_Components)
 				{
-					if (c.m_Destroyed || !IsLabel(c.GetType()))
-						continue;
 					Behaviour b = c as Behaviour;
-					if (b != null && !b.m_Enabled)
+					if (c.m_Destroyed || (b != null && !b.m_Enabled))
 						continue;
-					string text = LabelText(c) ?? "";
-					text = text.Replace("\r", "").Replace("\n", "\\n");
-					EngineCore.WriteLine("label " + go.name + ": " + text);
+					if (IsA(c.GetType(), "UILabel"))
+					{
+						string text = Text(c, "text") ?? "";
+						text = text.Replace("\r", "").Replace("\n", "\\n");
+						EngineCore.WriteLine("label " + go.name + ": " + text);
+					}
+					else if (IsA(c.GetType(), "UISprite") && !string.IsNullOrEmpty(Text(c, "spriteName")))
+						EngineCore.WriteLine("sprite " + go.name + ": " + Text(c, "spriteName"));
 				}
 				if (IsButton(go))
 					EngineCore.WriteLine("button " + go.name);
 			}
 		}
 
-		private static bool IsLabel(Type t)
+		private static bool IsA(Type t, string name)
 		{
 			for (; t != null; t = t.BaseType)
 			{
-				if (t.Name == "UILabel")
+				if (t.Name == name)
 					return true;
 			}
 			return false;
 		}
 
-		private static string LabelText(Component label)
+		private static string Text(Component widget, string member)
 		{
-			Type t = label.GetType();
-			PropertyInfo p = t.GetProperty("text", BindingFlags.Instance | BindingFlags.Public);
+			Type t = widget.GetType();
+			PropertyInfo p = t.GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
 			if (p != null && p.GetIndexParameters().Length == 0)
 			{
 				try
 				{
-					return p.GetValue(label) as string;
+					return p.GetValue(widget) as string;
 				}
 				catch (Exception)
 				{
 					return null;
 				}
 			}
-			FieldInfo f = t.GetField("text", BindingFlags.Instance | BindingFlags.Public);
-			return f != null ? f.GetValue(label) as string : null;
+			FieldInfo f = t.GetField(member, BindingFlags.Instance | BindingFlags.Public);
+			return f != null ? f.GetValue(widget) as string : null;
 		}
 		#endregion
 	}

@@ -39,9 +39,12 @@ public class CostumeTests
 	public void AnOwnedCostumeIsEquippedAndTheNextRunWearsItWithItsPerk()
 	{
 		Game.NewSave("SkinCUnlocked=1");
-		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
-			"tap LeftArrowHandler", "wait 1", "screen", "tap BuyButtonHandler", "wait 1", "screen", "tap PlayGameHandle", "wait 2", "screen");
+		string owned = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
+			"tap LeftArrowHandler", "wait 1", "screen");
+		string screen = owned + Game.Play("tap BuyButtonHandler", "wait 1", "screen", "tap PlayGameHandle", "wait 2", "screen");
 
+		// An owned costume shows no price.
+		Assert.DoesNotContain("CoinLabel", owned);
 		Assert.Contains("label ButtonLabel: EQUIP", screen);
 		Assert.Contains("label ButtonLabel: EQUIPPED", screen);
 		Assert.Equal(AGCharacterData.Zombie.ID, PlayerPrefs.GetInt("SkinSelected"));
@@ -113,5 +116,22 @@ public class CostumeTests
 		// Tiers at 10 and 25 are passed (their prize buttons give way to a tick), 50 and 75 not.
 		GameObject[] prizes = NMenuManager.Manager.GetCollectablesMenu().prizeButtons;
 		Assert.Equal(new[] { true, true, false, false }, prizes.Select(p => p.activeSelf));
+	}
+
+	[Fact]
+	public void TheTwelfthDayOfChristmasGivesTheSnowmanWhoRunsAtOnce()
+	{
+		// Eleven of the twelve days stamped, the last on an earlier day.
+		Game.NewSave();
+		PlayerData.SetIntSecure("XmasDaysCompleted", 11);
+		PlayerPrefs.SetString("AnalyticsStartXmas", System.DateTime.Now.AddDays(-11).ToString());
+		PlayerPrefs.Save();
+		string menu = Game.OnMainMenu("screen");
+		string run = Game.Play("tap btn_12DaysOfXmas", "wait 8", "tap CostumeButtonHandler", "wait 2", "screen");
+
+		Assert.Contains("button btn_12DaysOfXmas", menu);
+		Assert.True(AGCharacterData.Snowman.IsUnlocked);
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		Assert.Contains("Should move prefab path to character data: Snowman", run);
 	}
 }

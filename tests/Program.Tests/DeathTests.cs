@@ -122,9 +122,12 @@ public class DeathTests
 	public void PauseShowsTheRunResumesAfterACountdownAndGoesHome()
 	{
 		StartRun(0, "wait 4");
-		string paused = Game.Play("tap PauseButton", "wait 1", "screen");
+		// Resume waits while the mission tabs slide in.
+		Game.Play("tap PauseButton", "tap ResumeButton");
+		string paused = Game.Play("wait 1", "screen");
 		Assert.Contains("label ScoreLabel: " + GameData.ScoreThisRun.ToString("N0"), paused);
 		Assert.Contains("button ResumeButton", paused);
+		Assert.Contains("label DescriptionLabel: " + Mission.GenerateDescriptionFromMission(Mission.MissionSets[0].MissionA), paused);
 		float score = GameData.ScoreThisRun;
 		Game.Play("wait 1");
 		Assert.Equal(score, GameData.ScoreThisRun);
@@ -150,7 +153,7 @@ public class DeathTests
 		StartRun(0, "wait 4");
 		// The scene's limit is 6 s; a tenth of it keeps the test quick.
 		Object.FindObjectOfType<MenuPlay>().resetTimeInMin = 0.01;
-		Assert.Contains("button ResumeButton", Game.Play("background 0.1", "wait 0.5", "screen"));
+		Assert.Contains("button ResumeButton", Game.Play("background 0.1", "wait 1", "screen"));
 		Game.Play("tap ResumeButton", "wait 3.5");
 		Assert.Equal(GameState.Playing, GameData.GameState);
 		Assert.Contains("button btn_Store", Game.Play("background 1", "wait 1", "screen"));

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -44,20 +45,26 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ConsentFormShowsUntilAnsweredAndNotAgain()
+	public void ConsentFormOpensOverTheScreenUnderItUntilAnsweredAndNotAgain()
 	{
-		StartOnMainMenu(false, Game.ToMainMenu);
-		string form = Game.Play("key Escape", "wait 1", "screen");
+		// A fresh save: the tutorial run falls at its first obstacle, the form opens over the death menu.
+		string form = Game.Start("wait 25") + Game.Play("key Escape", "wait 1", "screen");
 		Assert.Contains("Debug.Break", form);
 		Assert.Contains("button YesButton", form);
-		Assert.DoesNotContain("button btn_Store", form);
+		Assert.Contains("button PlayAgainButton", form);
 
-		Assert.Contains("button btn_Store", Game.Play("tap NoButton", "wait 1", "screen"));
+		string answered = Game.Play("tap NoButton", "wait 3", "screen");
+		Assert.DoesNotContain("button YesButton", answered);
+		Assert.Contains("button PlayAgainButton", answered);
+		// The death menu under the form is shown once: the run counts once.
+		Assert.Single(Regex.Matches(form + answered, "show Death"));
+		Assert.Equal(1, PlayerPrefs.GetInt("TotalNumberOfRuns"));
 		Assert.Equal(1, PlayerPrefs.GetInt("hasPickedConsent"));
 		Assert.Equal(0, PlayerPrefs.GetInt("personalisedAdsAllowed"));
+
 		string again = Game.Restart(Game.ToMainMenu) + Game.Play("screen");
-		Assert.DoesNotContain("button YesButton", again);
 		Assert.Contains("button btn_Store", again);
+		Assert.DoesNotContain("button YesButton", again);
 	}
 
 	[Fact]
@@ -66,6 +73,7 @@ public class MenuTests
 		string menu = StartOnMainMenu(true, Game.ToMainMenu) + Game.Play("screen");
 		MenuMain main = NMenuManager.Manager.GetMainMenu();
 		Assert.DoesNotContain("btn_GemVideo", menu);
+		Assert.Contains("label GemsLabel: 0", menu);
 		Assert.Equal(DateTime.Now.Month == 3, menu.Contains("button btn_EasterPromo"));
 		Assert.True(main.MissionAlert.gameObject.activeSelf);
 		Assert.True(main.DailyTaskAlert.gameObject.activeSelf);

@@ -88,7 +88,9 @@ public class MissionTests
 		Assert.Contains("label BestScore: " + PlayerData.BestScore.ToString("N0"), screen);
 		Assert.Contains("label FarthestDistance: " + PlayerData.FurthestDistance.ToString("N0") + "m", screen);
 		Assert.Contains("label TotalCoins: " + PlayerData.TotalCoins.ToString("N0"), screen);
-		Assert.Equal("achievement-icon2", UnityEngine.Object.FindObjectOfType<MenuAchievements>().Achievements[0].Icon.spriteName);
+		// Each achievement has its tab: the earned one's icon is lit, the next one's is not.
+		Assert.Contains("sprite AchievementIcon: achievement-icon2\nlabel Title: Baby Steps\nlabel Desc: Ran 500 Meters\n", screen);
+		Assert.Contains("sprite AchievementIcon: achievement-icon-disabled\nlabel Title: Easy Winnings\n", screen);
 		Assert.Equal(1, PlayerPrefs.GetInt("0xB16B00B50"));
 	}
 

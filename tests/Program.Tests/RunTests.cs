@@ -160,12 +160,15 @@ public class RunTests
 		string screen = Game.Play("screen");
 
 		Assert.True(GameData.hasGotCollectableThisRun);
-		// The last collectable of the month is saved and unlocks its costume.
+		// The last collectable of the month is saved and unlocks its costume, as the run shows.
 		Assert.Contains("label CollectPanelLabel: " + MenuCollectables.characterAmount + " / ", screen);
+		Assert.Contains("label wonTierText: You Unlocked\\n", screen);
 		Assert.Equal(MenuCollectables.characterAmount, PlayerPrefs.GetInt(key));
 		Assert.True(AGTheme.CurrentTheme.CollectableCharacter.IsUnlocked);
 		Assert.False(DailyTaskManager.Manager.WordAvailable);
 		Assert.Equal(coins + DailyTaskManager.Rewards[0], PlayerData.Coins);
+		// Once the costume is won, the next runs show no collect panel.
+		Assert.DoesNotContain("CollectPanelLabel", Game.Restart(Game.ToMainMenu) + Game.Play("tap btn_Screen", "wait 1", "screen"));
 	}
 
 	[Fact]
@@ -192,9 +195,13 @@ public class RunTests
 
 		// Once the cool-down is over, a double tap puts on the wings, which take the next hit.
 		Game.PlayOn(10, () => GameData.ResurrectionCooldownLeft <= 0);
-		Game.Play("touch 320 568", "touch 320 568");
+		// Two quick swipes up are no double tap.
+		Game.Play("swipe up", "swipe up");
+		Assert.False(GameData.IsResurrectionActive);
+		screen = Game.Play("touch 320 568", "touch 320 568", "screen");
 		Assert.True(GameData.IsResurrectionActive);
 		Assert.Equal(0, PlayerData.Resurrection);
+		Assert.DoesNotContain("ResurrectionLabel", screen);
 		Game.WaitUntil(() => GameData.ResurrectionsThisRun == 2);
 
 		// The third hit ends the run; the stock left is saved.

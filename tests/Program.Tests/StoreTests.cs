@@ -49,6 +49,8 @@ public class StoreTests
 		Assert.Equal(1, PlayerData.Resurrection);
 		Assert.Equal(20500 - 200 - 10000 - 2000, PlayerData.Coins);
 		Assert.Contains("QUANTITY: UNLIMITED", screen);
+		Assert.Contains("label PriceLabel: 200\n", screen);
+		Assert.Contains("label PriceLabel: 5,000\n", screen);
 		Assert.Contains("QUANTITY: 1", screen);
 	}
 
