@@ -170,11 +170,13 @@ public static class GameData
 
 	/// <summary>
 	/// The run's score multiplier: 1, plus the multiplier bar level, plus the costume's bonus, plus
-	/// the daily event's offset when the event's character is worn.
+	/// the missions' multiplier (completed achievements and mission sets, as the missions screen
+	/// shows it), plus the daily event's offset when the event's character is worn.
 	/// </summary>
 	public static int GetCurrentInGameMultiplier()
 	{
-		int multiplier = 1 + ScoreCoinMultiplier + PlayerData.CostumeMultiplierIncrease;
+		int multiplier = 1 + ScoreCoinMultiplier + PlayerData.CostumeMultiplierIncrease
+			+ AchievementData.CompletedAchievements() + Mission.CurrentMissionIndex;
 
 		AGEvent currentEvent = AGDailyEvents.Instance.CurrentEvent;
 		if (currentEvent != null && currentEvent.Type == AGEventType.CharacterMultiplierOffset && currentEvent.ID == PlayerData.SkinSelected)

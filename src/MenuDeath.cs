@@ -270,6 +270,7 @@ public class MenuDeath : IMenu
         base.Show();
 
         SetResourcePackPrice(AVInAppUnity.DiamondPurchase);
+        didGetMysteryBox = GameData.hasGotMysteryBoxTokenThisRun;
 
         int randChar = UnityEngine.Random.Range(0, costumeNames.Length);
         // Any previous costume is destroyed first, so only one death-screen costume exists at a
@@ -1072,6 +1073,12 @@ public class MenuDeath : IMenu
             {
                 AVRatingsManager.Manager.AskToRate();
             }
+        }
+
+        // The mystery box token picked up in the run opens one ball.
+        if (didGetMysteryBox)
+        {
+            NMenuManager.Manager.DisplayMysteryBox();
         }
     }
 

@@ -289,6 +289,8 @@ public class MenuMysteryBox : IMenu
         }
 
         PlayerData.SaveAll();
+        GameData.CoinsToSpend = PlayerData.Coins;
+        GameData.GemsToSpend = PlayerData.Gems;
         m_HasBoughtThisOpen = true;
         m_TimesBoughtThisOpen++;
 

@@ -286,7 +286,8 @@ public class NMenuManager : IMenuManager
 
 	/// <summary>
 	/// Pushes menu and shows it. The current top is hidden, except under an overlay: the pause and
-	/// resurrection menus show over the play HUD, the consent form over any screen.
+	/// resurrection menus show over the play HUD, the mystery box over the death menu, the consent
+	/// form over any screen.
 	/// </summary>
 	private void DisplayMenu(IMenu menu)
 	{
@@ -314,7 +315,8 @@ public class NMenuManager : IMenuManager
 
 	private bool IsOverlayOf(IMenu menu, IMenu below)
 	{
-		return menu == m_ConsentForm || below == m_PlayMenu && (menu == m_PauseMenu || menu == m_ResurrectionMenu);
+		return menu == m_ConsentForm || below == m_DeathMenu && menu == m_MysteryBoxMenu
+			|| below == m_PlayMenu && (menu == m_PauseMenu || menu == m_ResurrectionMenu);
 	}
 
 	/// <summary>

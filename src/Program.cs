@@ -214,7 +214,8 @@ public static class Program
 	static MenuStore.StoreProduct Consumable(GameObject panel, string name, int price)
 	{
 		MenuStore.StoreProduct product = new MenuStore.StoreProduct();
-		product.ParentObject = Child<ButtonEventHandler>(Part(panel, name), "ParentObject").gameObject;
+		product.OnClickHandler = Child<ButtonEventHandler>(Part(panel, name), "ParentObject");
+		product.ParentObject = product.OnClickHandler.gameObject;
 		product.DescriptionLabel = Child<UILabel>(product.ParentObject, "ItemDescriptionLabel");
 		product.QuantityLabel = Child<UILabel>(product.ParentObject, "QuantityLabel");
 		product.PriceLabel = Child<UILabel>(product.ParentObject, "PriceLabel");

@@ -117,21 +117,4 @@ public class CostumeTests
 		GameObject[] prizes = NMenuManager.Manager.GetCollectablesMenu().prizeButtons;
 		Assert.Equal(new[] { true, true, false, false }, prizes.Select(p => p.activeSelf));
 	}
-
-	[Fact]
-	public void TheTwelfthDayOfChristmasGivesTheSnowmanWhoRunsAtOnce()
-	{
-		// Eleven of the twelve days stamped, the last on an earlier day.
-		Game.NewSave();
-		PlayerData.SetIntSecure("XmasDaysCompleted", 11);
-		PlayerPrefs.SetString("AnalyticsStartXmas", System.DateTime.Now.AddDays(-11).ToString());
-		PlayerPrefs.Save();
-		string menu = Game.OnMainMenu("screen");
-		string run = Game.Play("tap btn_12DaysOfXmas", "wait 8", "tap CostumeButtonHandler", "wait 2", "screen");
-
-		Assert.Contains("button btn_12DaysOfXmas", menu);
-		Assert.True(AGCharacterData.Snowman.IsUnlocked);
-		Assert.Equal(GameState.Playing, GameData.GameState);
-		Assert.Contains("Should move prefab path to character data: Snowman", run);
-	}
 }

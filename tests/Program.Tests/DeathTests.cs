@@ -75,6 +75,8 @@ public class DeathTests
 		string done = Game.Play("tap PlayAgainButton", "screen");
 		Assert.Contains("label DistanceValueLabel: " + GameData.DistanceThisRun.ToString("N0") + "m", done);
 		string shown = Game.Play("wait 1", "screen");
+		// No token was picked up: no mystery box opens.
+		Assert.DoesNotContain("tokenButton", shown);
 		Assert.True(shown.Contains(score) || shown.Contains("label ScoreValueLabel: " + GameData.ScoreThisRun.ToString("N0")), shown);
 		Assert.True(GameData.ScoreThisRun > 0);
 		Assert.Equal((int)GameData.ScoreThisRun, (int)PlayerData.BestScore);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -13,6 +14,10 @@ using Xunit;
 /// </summary>
 public static class Game
 {
+	/// <summary>The game's shared state as a new process begins, before any test plays.</summary>
+	static readonly FieldInfo[] s_GameDataFields = typeof(GameData).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsInitOnly).ToArray();
+	static readonly object[] s_FreshGameData = s_GameDataFields.Select(f => f.GetValue(null)).ToArray();
+
 	public static string Start(params string[] commands)
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -59,18 +64,11 @@ public static class Game
 	public static string RestartSeeded(int seed, params string[] commands)
 	{
 		Player.Reset();
-		// A new start is a new process: out of the tutorial, at the menu, with no run's state or
+		// A new start is a new process: the game's state as it begins, with no run's state or
 		// achievement progress left over...
-		GameData.GameState = GameState.Menu;
-		GameData.IsInTutorial = false;
+		for (int i = 0; i < s_GameDataFields.Length; i++)
+			s_GameDataFields[i].SetValue(null, s_FreshGameData[i]);
 		GameData.TileForceSpawnList.Clear();
-		GameData.ChavTimeUntilAvailable = 10.0f;
-		GameData.ChavTilesRemaining = 0;
-		GameData.SprintDistancePickup = GameData.InvincibilityDistancePickup = -10000;
-		GameData.TripleValueDistancePickup = GameData.SlowTimePickup = -10000;
-		GameData.TimeSlowRemaining = GameData.MagnetTimeRemaining = 0.0f;
-		GameData.IsBoosting = GameData.IsSuperBoosting = false;
-		GameData.IsResurrectionActive = GameData.IsSuperResurrectionActive = false;
 		FieldInfo progress = typeof(AchievementData.Achievement).GetField("_Progress", BindingFlags.NonPublic | BindingFlags.Instance);
 		foreach (AchievementData.Achievement a in AchievementData.Achievements)
 			progress.SetValue(a, 0);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -70,6 +71,12 @@ public class MissionTests
 		Assert.Contains("label DescriptionLabel: Collect 200  coins in one run.", again);
 		Assert.Equal(1, Mission.CurrentMissionIndex);
 		Assert.Equal(500, PlayerData.GetIntSecure("MMission 1"));
+
+		// The missions' multiplier, as the missions screen shows it, is added to the next run's.
+		int multiplier = int.Parse(Regex.Match(again, "label TotalMultiplierLabel: x(\\d+)").Groups[1].Value);
+		Assert.True(multiplier >= 1);
+		string next = Game.Play("key Escape", "wait 2", "tap btn_Screen", "wait 1", "screen");
+		Assert.Contains("label MultiplierBarLabel: " + (1 + multiplier) + "x", next);
 	}
 
 	[Fact]
@@ -109,7 +116,13 @@ public class MissionTests
 		PlayerPrefs.Save();
 		Game.OnMainMenu();
 
-		string run = Run(30);
+		// Letters are rare: the player runs again until the word is spelled.
+		string run = Run(60);
+		for (int i = 0; i < 4 && DailyTaskManager.Manager.WordAvailable; i++)
+		{
+			Home();
+			run += Run(60);
+		}
 		Assert.Contains("label LettersLabel: [FFBA00]" + word.Substring(0, word.Length - 1) + "[888888]" + word.Substring(word.Length - 1), run);
 		Assert.Contains("label AchievementTitleLabel: Daily Task Complete", run);
 		Assert.Contains("label AchievementSubTitleLabel: You earned 500 coins!", run);

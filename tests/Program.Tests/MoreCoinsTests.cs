@@ -86,6 +86,10 @@ public class MoreCoinsTests
 		Assert.Contains("button CostumeButtonHandler", last);
 		Assert.True(AGCharacterData.Snowman.IsUnlocked);
 		Assert.Equal(AGCharacterData.Snowman.ID, PlayerData.SkinSelected);
+		// The Snowman, won after the scene was built, runs at once in his own model.
+		string run = Game.Play("tap CostumeButtonHandler", "wait 2");
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		Assert.Contains("Should move prefab path to character data: Snowman", run);
 	}
 
 	[Fact]

@@ -155,8 +155,9 @@ public class RunTests
 		StartRun(WordDay, "DailyTaskLetters=" + (letters - 1), key + "=" + (MenuCollectables.characterAmount - 1));
 		int coins = PlayerData.Coins;
 
-		// A letter taken off the track with another pickup comes again later.
-		Game.PlayOn(150, () => GameData.hasGotCollectableThisRun && !DailyTaskManager.Manager.WordAvailable);
+		// A letter taken off the track with another pickup comes again later, a collectable only
+		// minutes later.
+		Game.PlayOn(300, () => GameData.hasGotCollectableThisRun && !DailyTaskManager.Manager.WordAvailable);
 		string screen = Game.Play("screen");
 
 		Assert.True(GameData.hasGotCollectableThisRun);
@@ -211,5 +212,27 @@ public class RunTests
 		Assert.Equal(0, PlayerData.SuperBoost);
 		Assert.Equal(0, PlayerData.DoubleJump);
 		Assert.Equal(0, PlayerData.Resurrection);
+	}
+
+	[Fact]
+	public void AMysteryBoxTokenPickedUpInARunOpensOneBallOverTheDeathMenu()
+	{
+		Game.Start();
+		string collected = AGTheme.CurrentTheme.CollectableSaveDataKey + "=" + MenuCollectables.characterAmount;
+		StartRun(WordDay, WordSpelled, collected, "GemTutorial=1");
+		Game.PlayOn(300, () => GameData.hasGotMysteryBoxTokenThisRun);
+		Assert.True(GameData.hasGotMysteryBoxTokenThisRun);
+
+		// The player stops steering; the death menu counts up, then the box opens.
+		string box = "";
+		for (int i = 0; i < 120 && !box.Contains("button tokenButton"); i++)
+			box = Game.Play("wait 0.5", "screen");
+		Assert.Contains("button PlayAgainButton", box);
+		string prize = Game.Play("tap tokenButton", "wait 8", "screen");
+		Assert.Contains("label rewardLabel: 250x Coins", prize);
+		string back = Game.Play("tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "screen");
+		Assert.DoesNotContain("rewardLabel", back);
+		Assert.Contains("button PlayAgainButton", back);
+		Assert.Equal(1, PlayerPrefs.GetInt("TotalNumberOfRuns"));
 	}
 }

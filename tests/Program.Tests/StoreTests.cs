@@ -68,6 +68,19 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void TheDeathMenuBadgeCountsTheCoinsOfABoxsPrize()
+	{
+		Game.NewSave("Coins=1000");
+		string screen = Game.OnMainMenu("tap btn_Screen", "wait 60", "tap StoreButton", "wait 1",
+			"tap MysteryBoxProduct/ParentObject", "wait 1", "tap tokenButton", "wait 8",
+			"tap MysteryBoxMenu/Panel/closeScreen", "wait 1", "tap BackButton", "wait 3", "screen");
+
+		// The box's first prize is 250 coins: about 510 left, so the four upgrades at 500 are affordable.
+		Assert.InRange(PlayerData.Coins, 500, 749);
+		Assert.Contains("label StoreItemsAvailableLabel: 4", screen);
+	}
+
+	[Fact]
 	public void DoubleCoinsIsRefusedByBillingAndDoublesCoinsOnceDelivered()
 	{
 		Game.NewSave();
