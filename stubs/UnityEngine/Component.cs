@@ -13,8 +13,8 @@ namespace UnityEngine
 		internal long m_Order;
 		internal bool m_Filled;
 		internal int m_FillDepth;
-		/// <summary>Serialized fields the scene leaves empty: they get no placeholder.</summary>
-		internal readonly List<string> m_LeftEmpty = new List<string>();
+		/// <summary>Serialized fields the scene leaves empty (none: null): they get no placeholder.</summary>
+		internal List<string> m_LeftEmpty;
 
 		public GameObject gameObject
 		{

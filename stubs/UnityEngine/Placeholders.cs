@@ -186,7 +186,7 @@ namespace UnityEngine
 				}
 				foreach (FieldInfo f in fields)
 				{
-					if (!c.m_LeftEmpty.Contains(f.Name))
+					if (c.m_LeftEmpty == null || !c.m_LeftEmpty.Contains(f.Name))
 						FillField(c, f, holder, path);
 				}
 			}

@@ -33,6 +33,8 @@ namespace UnityEngine
 		/// <summary>For a scene's builder: the component's field stays empty, as a scene file may leave it.</summary>
 		public static void LeaveEmpty(Component component, string field)
 		{
+			if (component.m_LeftEmpty == null)
+				component.m_LeftEmpty = new List<string>();
 			component.m_LeftEmpty.Add(field);
 		}
 
@@ -331,8 +333,12 @@ namespace UnityEngine
 						text = text.Replace("\r", "").Replace("\n", "\\n");
 						EngineCore.WriteLine("label " + go.name + ": " + text);
 					}
-					else if (IsA(c.GetType(), "UISprite") && !string.IsNullOrEmpty(Text(c, "spriteName")))
-						EngineCore.WriteLine("sprite " + go.name + ": " + Text(c, "spriteName"));
+					else if (IsA(c.GetType(), "UISprite"))
+					{
+						string picture = Text(c, "spriteName");
+						if (!string.IsNullOrEmpty(picture))
+							EngineCore.WriteLine("sprite " + go.name + ": " + picture);
+					}
 				}
 				if (IsButton(go))
 					EngineCore.WriteLine("button " + go.name);
