@@ -671,7 +671,7 @@ public class MenuCostume : IMenu
             SetCharacterTick(skipSkinID);
             // The skip entry starts at scale 0.01, so it stays invisible until CycleCharacters
             // scales it up on the matching side.
-            skipSkin.transform.localPosition = new Vector3(left ? -190 : CharacterSelectDistance, CharacterSelectHeight, CharacterSelectLargeSize);
+            skipSkin.transform.localPosition = new Vector3(left ? CharacterSelectDistance : -190, CharacterSelectHeight, CharacterSelectLargeSize);
             skipSkin.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
         }
 
@@ -691,7 +691,7 @@ public class MenuCostume : IMenu
         }
         else
         {
-            if (Characters.IsCharacterLocked(left ? prevSkinName : nextSkinName))
+            if (Characters.IsCharacterLocked(left ? nextSkinName : prevSkinName))
             {
                 SetCostumePadlocked();
             }
@@ -699,11 +699,11 @@ public class MenuCostume : IMenu
             {
                 SetCostumeUnlocked();
             }
-            newData = AGCharacterData.GetDataForType(left ? prevSkinName : nextSkinName);
-            // With left true the index steps down by one and the labels show the previous entry.
-            // With left false it steps up and shows the next entry. Right arrow and left swipe
-            // pass true.
-            CurrentSelectedOrderSkin = RoundSkinIndex(left ? CurrentSelectedOrderSkin - 1 : CurrentSelectedOrderSkin + 1);
+            newData = AGCharacterData.GetDataForType(left ? nextSkinName : prevSkinName);
+            // With left true the carousel slides left: the index steps up by one and the labels
+            // show the next entry, which CycleCharacters brings to the centre. With left false it
+            // steps down and shows the previous entry. Right arrow and left swipe pass true.
+            CurrentSelectedOrderSkin = RoundSkinIndex(left ? CurrentSelectedOrderSkin + 1 : CurrentSelectedOrderSkin - 1);
             StartCoroutine(CycleCharacters(left, prevSkin, currSkin, nextSkin, skipSkin));
         }
 

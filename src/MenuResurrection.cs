@@ -63,6 +63,13 @@ public class MenuResurrection : IMenu
 			AVAdwhirlManager.Instance.HideAdvert();
 			NMenuManager.Manager.PopMenu();
 			Flurry.TrackEvent("Resurrected","Arabian Prince Ability (1)","Cost");
+
+			if (this.m_ShowingTutorial)
+			{
+				UnityEngine.PlayerPrefs.SetInt("GemTutorial", 1);
+				UnityEngine.PlayerPrefs.Save();
+				this.m_ShowingTutorial = false;
+			}
 		}
         else if (NMenuManager.Manager.CanSpendGemAmountAndPurchase(this.resurrectionCost) == NMenuManager.PurchaseResult.SUCCESS)
         {

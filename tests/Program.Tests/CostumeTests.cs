@@ -18,17 +18,28 @@ public class CostumeTests
 		return Enumerable.Repeat(commands, times).SelectMany(c => c).ToArray();
 	}
 
+	/// <summary>The named costume's model stands in the middle of the carousel, a neighbour on each side.</summary>
+	static void AssertCentred(string name)
+	{
+		AGCharacterData[] models = AGCharacterData.GetOrderedCharacters().Where(c => c.GameObjectData != null && c.GameObjectData.activeSelf)
+			.OrderBy(c => c.GameObjectData.transform.localPosition.x).ToArray();
+		Assert.Equal(new[] { -190f, 0f, 190f }, models.Select(c => c.GameObjectData.transform.localPosition.x));
+		Assert.Equal(name, models[1].Name);
+	}
+
 	[Fact]
 	public void TheCostumesShowInTheirOrderWithNameDescriptionAndPrice()
 	{
 		Game.NewSave();
 		string[] ordered = AGCharacterData.GetOrderedCharacters().Select(c => c.Name).ToArray();
-		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "screen", "tap LeftArrowHandler", "wait 1", "screen");
-		screen += Game.Play(Repeat(ordered.Length - 1, "swipe right", "wait 1", "screen"));
-		screen += Game.Play("tap RightArrowHandler", "wait 1", "screen", "swipe left", "wait 1", "screen");
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "screen", "tap RightArrowHandler", "wait 1", "screen");
+		AssertCentred(ordered[1]);
+		screen += Game.Play(Repeat(ordered.Length - 1, "swipe left", "wait 1", "screen"));
+		screen += Game.Play("tap LeftArrowHandler", "wait 1", "screen", "swipe right", "wait 1", "screen");
+		AssertCentred(ordered[ordered.Length - 2]);
 
 		string[] shown = Names(screen);
-		// Left arrow and a right swipe go on, right arrow and a left swipe go back, round the ends.
+		// Right arrow and a left swipe go on, left arrow and a right swipe go back, round the ends.
 		Assert.Equal(ordered.Concat(new[] { ordered[0], ordered[ordered.Length - 1], ordered[ordered.Length - 2] }), shown);
 		Assert.Contains("label DescLabel: Increases your score multiplier by 1.", screen);
 		Assert.Contains("label CoinLabel: 15,000", screen);
@@ -39,8 +50,8 @@ public class CostumeTests
 	public void AnOwnedCostumeIsEquippedAndTheNextRunWearsItWithItsPerk()
 	{
 		Game.NewSave("SkinCUnlocked=1");
-		string owned = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
-			"tap LeftArrowHandler", "wait 1", "screen");
+		string owned = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap RightArrowHandler", "wait 1",
+			"tap RightArrowHandler", "wait 1", "screen");
 		string screen = owned + Game.Play("tap BuyButtonHandler", "wait 1", "screen", "tap PlayGameHandle", "wait 2", "screen");
 
 		// An owned costume shows no price.
@@ -57,8 +68,8 @@ public class CostumeTests
 	public void ACoinCostumeIsBoughtWhenTheCoinsSufficeAndRefusedOtherwise()
 	{
 		Game.NewSave("Coins=20000");
-		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
-			"tap BuyButtonHandler", "wait 1", "tap LeftArrowHandler", "wait 1", "tap BuyButtonHandler", "wait 1", "screen");
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap RightArrowHandler", "wait 1",
+			"tap BuyButtonHandler", "wait 1", "tap RightArrowHandler", "wait 1", "tap BuyButtonHandler", "wait 1", "screen");
 
 		Assert.Equal(5000, PlayerData.Coins);
 		Assert.True(AGCharacterData.Wonder.IsUnlocked);
@@ -72,7 +83,7 @@ public class CostumeTests
 	{
 		Game.NewSave();
 		AGCharacterData last = AGCharacterData.GetOrderedCharacters().Last();
-		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap RightArrowHandler", "wait 1",
+		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1", "tap LeftArrowHandler", "wait 1",
 			"tap BuyButtonHandler", "wait 1", "screen");
 
 		Assert.Contains("label NameLabel: " + last.Name, screen);
@@ -86,7 +97,7 @@ public class CostumeTests
 		Game.NewSave("CharacterToken1=7");
 		int rozz = System.Array.IndexOf(AGCharacterData.GetOrderedCharacters(), AGCharacterData.Rozz_Alien);
 		string screen = Game.OnMainMenu("tap btn_Costumes", "wait 1");
-		screen = Game.Play(Repeat(rozz, "tap LeftArrowHandler", "wait 0.5").Concat(new[] { "screen", "tap BuyButtonHandler", "wait 1" }).ToArray());
+		screen = Game.Play(Repeat(rozz, "tap RightArrowHandler", "wait 0.5").Concat(new[] { "screen", "tap BuyButtonHandler", "wait 1" }).ToArray());
 
 		Assert.Contains("label NameLabel: Rozz", screen);
 		Assert.Contains("7 / 25", screen);

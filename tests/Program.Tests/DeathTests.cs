@@ -48,6 +48,18 @@ public class DeathTests
 	}
 
 	[Fact]
+	public void TheGemTutorialGivesItsGemsOnceAlsoWhenTheCostumeRevivesFree()
+	{
+		Game.NewSave("GemTutorial=0", "SkinSelected=" + AGCharacterData.ArabPrince.ID);
+		Game.OnMainMenu("tap btn_Screen");
+		Assert.Contains("label GemsRequiredLabel: FREE", WaitFor("button ButtonSaveMe"));
+		Game.Play("wait 0.5", "tap ButtonSaveMe", "wait 2");
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		// The next death offers the revive again, with no more free gems.
+		Assert.Contains("label GemsRemainingLabel: 5", WaitFor("button ButtonSaveMe"));
+	}
+
+	[Fact]
 	public void TooFewGemsOffersAPackWhoseRefusalClosesAnOfferTappedAsItOpens()
 	{
 		StartRun(0);
