@@ -118,11 +118,24 @@ public class MenuDeath : IMenu
         if (m_VideoSlot.IsReady)
         {
             AudioManager.StopAllAudio();
+            m_VideoStoppedAudio = true;
 
-            // Audio is stopped before the video and resumed only in OnVideoGivenReward.
+            // Audio is stopped before the video and resumed in OnVideoGivenReward, or when the
+            // app comes back from the video without the reward.
             m_VideoSlot.Show();
         }
 	}
+
+    bool m_VideoStoppedAudio;
+
+    void OnApplicationPause(bool pauseStatus)
+    {
+        if (!pauseStatus && m_VideoStoppedAudio)
+        {
+            m_VideoStoppedAudio = false;
+            AudioManager.ResumeAllAudio();
+        }
+    }
 
     public void OnVideoGivenReward()
     {
@@ -763,6 +776,7 @@ public class MenuDeath : IMenu
     }
 
     Coroutine _animatedShowRoutine;
+    Coroutine _tallyLabelRoutine;
 
     bool _terminateNestedRoutine = false;
 
@@ -815,6 +829,10 @@ public class MenuDeath : IMenu
             {
                 StopCoroutine(_animatedShowRoutine);
             }
+            if (_tallyLabelRoutine != null)
+            {
+                StopCoroutine(_tallyLabelRoutine);
+            }
 
             ScoreValueLabel.text = GameData.ScoreThisRun.ToString("N0");
             DistanceValueLabel.text = GameData.DistanceThisRun.ToString("N0") + "m";
@@ -834,11 +852,10 @@ public class MenuDeath : IMenu
             }
 
             GameData.HasSeenDeathScreenThisRun = true;
-        }
 
-        // Cleared even when no tally was running, so a tap during the slide-in unlocks the buttons
-        // early.
-        m_Animating = false;
+            // A tap during the count-up unlocks the buttons early; during a hide the lock stays.
+            m_Animating = false;
+        }
     }
 
     IEnumerator AnimatedShow()
@@ -1035,11 +1052,11 @@ public class MenuDeath : IMenu
 
         yield return new WaitForSeconds(0.4f); // pause before animating
 
-        yield return StartCoroutine(TallyScoreLabel((int)GameData.ScoreThisRun, ScoreValueLabel, new Vector3(-201, -60, 0), 0));
+        yield return _tallyLabelRoutine = StartCoroutine(TallyScoreLabel((int)GameData.ScoreThisRun, ScoreValueLabel, new Vector3(-201, -60, 0), 0));
 
-        yield return StartCoroutine(TallyScoreLabel((int)GameData.DistanceThisRun, DistanceValueLabel, new Vector3(0.5f, -60, 0), 0));
+        yield return _tallyLabelRoutine = StartCoroutine(TallyScoreLabel((int)GameData.DistanceThisRun, DistanceValueLabel, new Vector3(0.5f, -60, 0), 0));
 
-        yield return StartCoroutine(TallyScoreLabel((int)GameData.CoinsCollectedOnRun, CoinValueLabel, new Vector3(198, -60, 0), 0));
+        yield return _tallyLabelRoutine = StartCoroutine(TallyScoreLabel((int)GameData.CoinsCollectedOnRun, CoinValueLabel, new Vector3(198, -60, 0), 0));
 
         _tallyingScores = false;
 

@@ -113,6 +113,13 @@ public class MenuMain : IMenu
 		if(!pauseStatus)
 		{						
 			TryDisplayWhatsNewPopup();
+			
+			// Back from the gem video, rewarded or not: its audio comes back.
+			if(m_VideoStoppedAudio)
+			{
+				m_VideoStoppedAudio = false;
+				AudioManager.ResumeAllAudio();
+			}
 		}
 		
 	}
@@ -300,9 +307,12 @@ public class MenuMain : IMenu
 		}		
 	}
 	
+	private bool m_VideoStoppedAudio;
+	
 	void btn_GemVideo_OnClick(object sender, EventArgs e)
 	{
 		AudioManager.StopAllAudio();
+		m_VideoStoppedAudio = true;
 		
 		m_VideoSlot.Show();
 	}
@@ -807,7 +817,8 @@ public class MenuMain : IMenu
 		{
 			xmasPromoData.LoadData();
 			xmasButtonHighlight.SetActive(xmasPromoData.CheckNumberOfDaysCompleted()); 
-			btn_12DaysOfXmas.gameObject.SetActive(!AGCharacterData.Snowman.IsUnlocked);
+			btn_12DaysOfXmas.gameObject.SetActive(!AGCharacterData.Snowman.IsUnlocked &&
+				NMenuManager.Manager.m_XmasMenu.promoDays - xmasPromoData.NumberDaysCompleted >= 0);
 		}		
 		
 		if(showInterstitial == true)

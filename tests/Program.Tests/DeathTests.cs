@@ -82,8 +82,8 @@ public class DeathTests
 		string counting = WaitFor("button PlayAgainButton");
 		string score = "label ScoreValueLabel: " + ((int)GameData.ScoreThisRun).ToString("N0");
 		Assert.DoesNotContain(score, counting);
-		// The tap puts up the distance and coins at once; the score's own count runs out. The
-		// count shows the whole score, the tap the rounded one.
+		// The tap puts up the score, distance and coins at once. The count shows the whole
+		// score, the tap the rounded one.
 		string done = Game.Play("tap PlayAgainButton", "screen");
 		Assert.Contains("label DistanceValueLabel: " + GameData.DistanceThisRun.ToString("N0") + "m", done);
 		string shown = Game.Play("wait 1", "screen");
@@ -114,6 +114,11 @@ public class DeathTests
 		// The resource pack bought on the death menu: the video takes its button's place, then More Coins.
 		Assert.True(AVAndroidInterface.InAppBilling.DeliverPurchaseForTest(AVInAppUnity.DiamondPurchase.AndroidID));
 		Assert.Contains("button watchVideoAdButton", Game.Play("answer yes", "answer yes", "wait 1", "screen"));
+		// A video closed before its reward leaves the game: back from it, the sound plays again.
+		GalriTraUtils.THIS.isVideoLoaded = true;
+		Game.Play("tap watchVideoAdButton", "background 0.1");
+		GalriTraUtils.THIS.isVideoLoaded = false;
+		Assert.True(CameraManager.Instance.MainCamera.audio.isPlaying);
 		string social = Game.Play("tap FacebookButton", "answer yes", "tap TwitterButton", "tap SocialTabOpenButton", "wait 1", "tap SocialTabCloseButton", "wait 1");
 		Assert.Contains("No Internet", social);
 		Assert.DoesNotContain("Exception", social);
