@@ -377,8 +377,21 @@ public class MenuDayPromo : IMenu
     private void OnCostumeButtonPressed(object sender, EventArgs e)
     {
         hasClickedCostumes = true;
-        AGCharacterData asnowman = AGCharacterData.GetDataForID(AGCharacterData.Snowman.ID);
-        asnowman.SetAsSelected();
+        // The costume this promo unlocked, as in UnlockCharacter.
+        GranRunCharacters.CharacterNames promoCharacter = GranRunCharacters.CharacterNames.Snowman;
+        switch (characterPromo)
+        {
+            case CharacterPromo.EasterBunny:
+                promoCharacter = GranRunCharacters.CharacterNames.EasterBunny;
+                break;
+            case CharacterPromo.Footballer:
+                promoCharacter = GranRunCharacters.CharacterNames.Footballer;
+                break;
+            case CharacterPromo.India:
+                promoCharacter = GranRunCharacters.CharacterNames.Slumboy;
+                break;
+        }
+        AGCharacterData.GetDataForType(promoCharacter).SetAsSelected();
 
         StartCoroutine(AnimatedHide(delegate
         {

@@ -24,14 +24,17 @@ public class MenuFreeGemsInfoPanel : IMenu
 	private void ButtonGetFreeGemsOnClick(System.Object sender, System.EventArgs e)
 	{
 		// The flag is stored per device in PlayerPrefs, so the five gems are granted once; later
-		// taps do nothing, not even close the panel.
-		if (!m_Animating && PlayerPrefs.GetInt("AwardedSaveMe", 0) == 0)
+		// taps only close the panel.
+		if (!m_Animating)
 		{
-			PlayerPrefs.SetInt ("AwardedSaveMe", 1);
-			PlayerData.Gems += 5;
-			// Keeps the spendable gem count in step with the new balance before saving.
-			GameData.GemsToSpend = PlayerData.Gems;
-			PlayerData.SaveAll();
+			if (PlayerPrefs.GetInt("AwardedSaveMe", 0) == 0)
+			{
+				PlayerPrefs.SetInt ("AwardedSaveMe", 1);
+				PlayerData.Gems += 5;
+				// Keeps the spendable gem count in step with the new balance before saving.
+				GameData.GemsToSpend = PlayerData.Gems;
+				PlayerData.SaveAll();
+			}
 
 			AudioManager.PlayMenuBack();
 			base.StartCoroutine(AnimatedHide(() =>
