@@ -86,9 +86,8 @@ public class MenuCollectables : IMenu
 	{
         m_MonthlyCostumeID = AGTheme.CurrentTheme.CollectableCharacter.CharacterEnum;
         
-        // Only the "AlertCollectable1" key is read here, while Show writes "AlertCollectable0", so
-        // viewing the menu does not change what this check sees.
-        if(PlayerPrefs.GetInt("AlertCollectable1"+GameConstants.VersionBase()) != 0) {
+        // Show writes this key on the first visit, so the alert stays off in later sessions.
+        if(PlayerPrefs.GetInt("AlertCollectable0"+GameConstants.VersionBase()) != 0) {
         	alertIcon.SetActive(false);
         }
 

@@ -49,9 +49,10 @@ public class MenuDynamicAd : IMenu
 		AdvertTexture.material.mainTexture = m_CurrentAdvert.image;
 		AdvertTexture.MakePixelPerfect();
 		AdvertTexture.depth = 2;
-		// A new UIButtonScale is added on every Show, so repeated shows stack components on the
-		// same object.
-		UIButtonScale buttonScale = AdvertTexture.gameObject.AddComponent<UIButtonScale>();
+		// The UIButtonScale added on the first Show is reused by later ones.
+		UIButtonScale buttonScale = AdvertTexture.gameObject.GetComponent<UIButtonScale>();
+		if (buttonScale == null)
+			buttonScale = AdvertTexture.gameObject.AddComponent<UIButtonScale>();
 		buttonScale.hover = new Vector3(1f, 1f, 1f);
 		buttonScale.pressed = new Vector3(0.975f, 0.975f, 0.975f);
 		buttonScale.duration = 0.2f;

@@ -438,15 +438,15 @@ public class MenuMoreCoins : IMenu
 			else
 			{
 				TopArrow.SetActive(true);
+			}
 				
-				if(ScrollPanel.transform.position.y > BottomArrowTransformCutoff)
-				{
-					BottomArrow.SetActive(false);
-				}
-				else
-				{
-					BottomArrow.SetActive(true);
-				}
+			if(ScrollPanel.transform.position.y > BottomArrowTransformCutoff)
+			{
+				BottomArrow.SetActive(false);
+			}
+			else
+			{
+				BottomArrow.SetActive(true);
 			}
 		};
 	}

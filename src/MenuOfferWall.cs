@@ -322,13 +322,12 @@ public class MenuOfferWall : IMenu
 				{
 					AddHouseAdRewardSlot(segments[3]);
 					numAds++;
+					int slotNumber = nextIteration;
 
 					CreateOfferButton(segments[0], segments[1], null, OfferWallSlot.eRewardType.Coins, amount, (slot) =>
 					{       
 
-						// nextIteration is captured by the closure, so at click time it holds the
-						// value after the loop ended, not this ad's slot number.
-						AVHouseAdInterface.OpenHouseAdUrl(segments[3], slotPrefix + nextIteration.ToString());
+						AVHouseAdInterface.OpenHouseAdUrl(segments[3], slotPrefix + slotNumber.ToString());
 
 						// Reward only when the app is already installed at click time; the key is
 						// set before the delayed payout so a second click cannot schedule another.
@@ -451,9 +450,8 @@ public class MenuOfferWall : IMenu
 
 	private void CompleteReward(OfferWallSlot RewardButton, bool removeButton)
 	{
-        // Guards against a tile already destroyed by Unity, whose gameObject compares equal to
-        // null.
-        if (RewardButton.gameObject == null)
+        // Guards against a tile already destroyed by Unity, which compares equal to null.
+        if (RewardButton == null)
             return;
 
 		if (RewardButton.RewardType == OfferWallSlot.eRewardType.Coins)

@@ -29,13 +29,13 @@ public class MenuOptions : IMenu
 	// Use this for initialization
 	void Start ()
 	{
+		versionText.text = "";
 		var text = Resources.Load<TextAsset>("version");
 		if (text != null)
 		{
-			var v = text.text;
+			versionText.text = text.text;
 		}
 
-		versionText.text = "";
 		BackButton.onTouchUpInside += BackButtonOnClick;
 		PrivacyPolicyButton.onTouchUpInside += PrivacyPolicyButton_onTouchUpInside;
 		SendFeedbackButton.onTouchUpInside += FeedbackButtonOnClick;
