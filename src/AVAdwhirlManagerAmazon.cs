@@ -17,6 +17,7 @@ public class AVAdwhirlManagerAmazon : AVAdwhirlManager {
 			m_HasInitializedAsAdmob = true;
 			AVAndroidInterface.AdWhirl.SetKey("YOUR_ADMOB_BANNER_AD_UNIT_ID");
 			if (m_ShowingAdvert) {
+				m_ShowingAdvert = false;
 				ShowAdvertAtBase(BannerAdSlot.MainMenu);
 			}
 		}
