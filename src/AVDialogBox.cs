@@ -9,8 +9,17 @@ public class AVDialogBox : MonoBehaviour {
         AVMsgBox.Show(title, message);
     }
 
+    /// <summary>
+    /// Shows a yes/no box; the player's answer reaches func through YesNoCallback.
+    /// </summary>
     public static void CreateYesNoBox(string title, string msg, YesNoDialogFunction func)
     {
+        AVDialogBox dialogBox = new GameObject("AVDialogBox").AddComponent<AVDialogBox>();
+        dialogBox.m_YesNoFunction = func;
+        AVMsgBox.Show(title, msg, AVMsgBoxType.YES_NO, delegate(AVMsgBoxResponse response)
+        {
+            dialogBox.YesNoCallback(response == AVMsgBoxResponse.YES ? "true" : "false");
+        });
     }
 
     /// <summary>
