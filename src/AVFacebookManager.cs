@@ -457,8 +457,12 @@ public class AVFacebookManager : MonoBehaviour
             // int.Parse throws on an empty or non-numeric score, which ends the loop before the
             // sort and OnScores.
             thisFriend.Score = int.Parse(score);
-            thisFriend.ProfileURL = url;
-            StartCoroutine(GetProfilePic(thisFriend, url));
+            // An entry with no picture keeps the URL and picture the friends list gave.
+            if (!string.IsNullOrEmpty(url))
+            {
+                thisFriend.ProfileURL = url;
+                StartCoroutine(GetProfilePic(thisFriend, url));
+            }
 
             if (containedFriend == null)
             {
@@ -536,6 +540,10 @@ public class AVFacebookManager : MonoBehaviour
             www.LoadImageIntoTexture(tempPic);
 
             facebookFriend.ProfilePicture = tempPic;
+        }
+        else
+        {
+            Destroy(tempPic);
         }
     }
     #endregion
