@@ -15,8 +15,8 @@ public class AVTwitterUnityAndroid : AVTwitterUnity
 
     /// <summary>
     /// Builds a tweet intent link and opens it in the browser. completionHandler is never called,
-    /// and the result is always false. Example: "Run now", "x", ["a","b"] gives text=Run+now
-    /// x+&amp;hashtags=a,b
+    /// and the result is always false. Example: "Run now", "x", ["a","b"] gives
+    /// text=Run+now+x+&amp;hashtags=a,b
     /// </summary>
     public override bool PostMessage(string msg, string url, string[] hashtags, Action completionHandler)
     {
@@ -24,14 +24,14 @@ public class AVTwitterUnityAndroid : AVTwitterUnity
 
         if (msg != null)
         {
-            // Spaces become '+', the form-encoded space in a query string. Other characters are
-            // passed as they are.
-            modifiedMsg += msg.Replace(' ', '+');
+            // Escaped for the query string: spaces become '+', and '&', '#' and the like their
+            // %xx codes.
+            modifiedMsg += WWW.EscapeURL(msg);
         }
 
         if (url != null)
         {
-            modifiedMsg += " " + url;
+            modifiedMsg += WWW.EscapeURL(" " + url);
         }
 
         if (hashtags != null && hashtags.Length > 0)

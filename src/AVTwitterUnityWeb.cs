@@ -13,8 +13,8 @@ public class AVTwitterUnityWeb : AVTwitterUnity
     }
 
     /// <summary>
-    /// Same link as on Android, e.g. "Run now", "x", ["a","b"] gives text=Run+now
-    /// x+&amp;hashtags=a,b. completionHandler is never called.
+    /// Same link as on Android, e.g. "Run now", "x", ["a","b"] gives text=Run+now+x+&amp;hashtags=a,b.
+    /// completionHandler is never called.
     /// </summary>
     public override bool PostMessage(string msg, string url, string[] hashtags, Action completionHandler)
     {
@@ -22,13 +22,13 @@ public class AVTwitterUnityWeb : AVTwitterUnity
 
         if (msg != null)
         {
-            // Only spaces are changed. '&' or '#' in msg pass through into the query as they are.
-            modifiedMsg += msg.Replace(' ', '+');
+            // Escaped for the query string, so '&' or '#' in msg stay part of the text.
+            modifiedMsg += WWW.EscapeURL(msg);
         }
 
         if (url != null)
         {
-            modifiedMsg += " " + url;
+            modifiedMsg += WWW.EscapeURL(" " + url);
         }
 
         if (hashtags != null && hashtags.Length > 0)
