@@ -27,11 +27,10 @@ public class AVFontManager : MonoBehaviour
     public static AVFontManager Manager;
 
     /// <summary>
-    /// Color takes 0 to 1 components, so these values are clamped to full-brightness yellow when
-    /// used.
+    /// Amber, 255/204/0 on the 0 to 1 scale Color takes.
     /// </summary>
-    public static Color color_AngryGranRunScoreYellow = new Color(255.0f, 204.0f, 0.0f, 255.0f);
-    public static Color color_AngryGranRunBuyCoinsYellow = new Color(255.0f, 204.0f, 0.0f, 255.0f);
+    public static Color color_AngryGranRunScoreYellow = new Color(1.0f, 0.8f, 0.0f, 1.0f);
+    public static Color color_AngryGranRunBuyCoinsYellow = new Color(1.0f, 0.8f, 0.0f, 1.0f);
 
     public AVFont[] FontList;
 

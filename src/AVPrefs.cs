@@ -25,7 +25,7 @@ public class AVPrefs
 		SetString(key, val.ToString());
 	}
 
-	public static float GetInt(string key, int defaultValue)
+	public static int GetInt(string key, int defaultValue)
 	{
 		int val = defaultValue;
 		if (int.TryParse(GetString(key, string.Empty), out val))

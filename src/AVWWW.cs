@@ -6,7 +6,7 @@ public class AVWWW
 	public AVWWW(string url, WWWForm form, Action<bool, string> completionHandler)
     {
         // Each request gets its own new GameObject, so requests in flight share no state. This
-        // wrapper keeps no reference to it.
+        // wrapper keeps no reference to it; the behaviour destroys it once the request completes.
         GameObject go = new GameObject();
         AVWWWBehaviour www = go.AddComponent<AVWWWBehaviour>();
 

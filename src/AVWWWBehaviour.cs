@@ -39,6 +39,7 @@ public class AVWWWBehaviour : MonoBehaviour {
 				completionHandler (false, req.error);
 			}
 		}
+		Destroy(gameObject);
 	}
 
 	public IEnumerator MakeRequest(string url, System.Action<bool, WWW> completionHandler) {
@@ -61,6 +62,7 @@ public class AVWWWBehaviour : MonoBehaviour {
 				completionHandler (false, req);
 			}
 		}
+		Destroy(gameObject);
 	}
 
 	/// <summary>

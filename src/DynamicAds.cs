@@ -103,6 +103,14 @@ public class DynamicAds : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        if (hasStarted)
+        {
+            AVHouseAdManager.Manager.advertImageDownloaded -= AdvertImageDownloaded;
+        }
+    }
+
     private void AdvertImageDownloaded(string slotName)
     {
         // Events for other slots are ignored; only the slot this instance currently points at can
@@ -238,8 +246,8 @@ public class DynamicAds : MonoBehaviour
 
     public void Hide()
     {
-        // The collider is left enabled here, so the hidden advert can still take clicks.
         meshRender.enabled = false;
+        boxCollider.enabled = false;
 
         showAd = false;
 

@@ -14,7 +14,7 @@ namespace TorriRo
 		// Use this for initialization
 		void Start ()
 		{		
-			guiStyle = GUIStyle.none;
+			guiStyle = new GUIStyle();
 			guiStyle.normal.textColor = Color.white;
 			// Font size scales with screen height, 10 at 480 pixels. At 1080 it is 22.5, truncated
 			// to 22.

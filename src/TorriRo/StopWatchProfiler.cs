@@ -19,7 +19,7 @@ namespace TorriRo
 		public void Stop()
 		{
 			m_StopWatch.Stop();
-			Debug.Trace( "Profiler Stopping [" + m_Name + "]: " + (m_StopWatch.ElapsedTicks / 10000.0f) + " ms");
+			Debug.Trace( "Profiler Stopping [" + m_Name + "]: " + m_StopWatch.Elapsed.TotalMilliseconds + " ms");
 		}
 	}
 }
