@@ -9,9 +9,9 @@ public class DayPromoData : MonoBehaviour {
 	
 	public int dayAmount = 7;
 	
-	private static DateTime m_CurrentTimeStamp;
+	private DateTime m_CurrentTimeStamp;
 	
-	private static int m_NumberOfDaysCompleted;
+	private int m_NumberOfDaysCompleted;
 	
 	public void SaveData () {
 		// Clamped so a purchase or extra increments never store more than dayAmount days.
