@@ -41,9 +41,9 @@ public class DayPromoData : MonoBehaviour {
 			
 			if (m_NumberOfDaysCompleted == (dayAmount - 1)) {
 				
-				// Parses the start time only on the final day; the result is not used further and
-				// throws if the key is unset.
-				DateTime startTime = DateTime.Parse (PlayerPrefs.GetString("AnalyticsStart" + promoName));
+				// Parses the start time only on the final day; the result is not used further, and
+				// an unset key reads as now.
+				DateTime startTime = DateTime.Parse (PlayerPrefs.GetString("AnalyticsStart" + promoName, DateTime.Now.ToString()));
 				TimeSpan sinceLastCompletion = DateTime.Now.Date.Subtract (startTime);
 			}
 			
