@@ -215,7 +215,7 @@ public class AGDailyEvents : MonoBehaviour
     }
     void InitMondayOfferCharacters()
     {
-        // Covers keys 0 to 51 only, so week 53 has no Monday character.
+        // Keys are week of the year minus one, 0 to 52 as for Thursday.
         m_MultiplierCharacters = new Dictionary<int, AGCharacterData>();
         m_MultiplierCharacters.Add(0, AGCharacterData.Rozz_Alien);
         m_MultiplierCharacters.Add(1, AGCharacterData.Hotdog);
@@ -269,6 +269,7 @@ public class AGDailyEvents : MonoBehaviour
         m_MultiplierCharacters.Add(49, AGCharacterData.Julia_JudoGirl);
         m_MultiplierCharacters.Add(50, AGCharacterData.Dino);
         m_MultiplierCharacters.Add(51, AGCharacterData.Hippy);
+        m_MultiplierCharacters.Add(52, AGCharacterData.Wonder);
 
     }
 
