@@ -334,6 +334,11 @@ public class AGDailyEvents : MonoBehaviour
                 Init();
             }
         }
+        else
+        {
+            // With no event (none was found for the day) the day's event is looked up again.
+            Init();
+        }
     }
 
     public bool IsEventActive()
