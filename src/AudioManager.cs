@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Unity adds an AudioSource if missing, so GetComponent in Start finds one.
+/// Unity adds an AudioSource if missing, so GetComponent in Awake finds one.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class AudioManager : MonoBehaviour {
@@ -23,12 +23,8 @@ public class AudioManager : MonoBehaviour {
        // Last instance to wake becomes the static Manager; static helpers do nothing while it is
        // null.
        Manager = this;
-	}
-	
-	// Use this for initialization
-	void Start () {
-        // Fetched in Start, so PlaySound before Start would hit a null source.
-        m_AudioSource = GetComponent<AudioSource>();
+       // Fetched in Awake, so another object's Start can already play a sound.
+       m_AudioSource = GetComponent<AudioSource>();
 	}
     
     public void PlaySound(AudioClip clip)
