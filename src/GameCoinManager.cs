@@ -145,8 +145,9 @@ public class GameCoinManager : MonoBehaviour
 		//No inactive coins are available. Create a new one, then call this function again.
 		CreateCoins(1);
 		
-		// Recurses once after creating one coin. CoinsSpawnedThisRun is incremented again by the
-		// inner call, so each pool miss counts two spawns.
+		// Recurses once after creating one coin. The inner call counts this spawn again, so this
+		// call's count is taken back first.
+		CoinsSpawnedThisRun--;
 		return SpawnCoin(pos);
 	}
 	
