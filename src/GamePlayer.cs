@@ -692,7 +692,7 @@ public partial class GamePlayer : MonoBehaviour
 
 	void HandleM_InputManagerTouchEnded(object sender, Touch t) {
 		if (GameData.GameState == GameState.Playing) {
-			Rect resurrectionRect = new Rect(Screen.width - 80, Screen.height - 250 * DrawingSettings.HeightMultiplier, 120, 150 * DrawingSettings.HeightMultiplier);
+			Rect resurrectionRect = new Rect(Screen.width - 120, Screen.height - 250 * DrawingSettings.HeightMultiplier, 120, 150 * DrawingSettings.HeightMultiplier);
 
 			// Activation needs the touch to both begin and end inside the button area, so swipes
 			// passing over it do not trigger it.
