@@ -1218,9 +1218,9 @@ public class csGranRun : MonoBehaviour
 	
 	void CreateCoinsNormal(stCell cell)
 	{
-		// The int Range excludes its maximum, so this gives only lanes -1 or 0. Lane 1 appears
-		// only through the ledge rules below.
-		float lane = UnityEngine.Random.Range(-1,1);
+		// The int Range excludes its maximum, so this gives lane -1, 0 or 1. The ledge rules
+		// below override it.
+		float lane = UnityEngine.Random.Range(-1,2);
 		if(cell.CellType == enCellType.LedgeLeft)
 		{
 			// A ledge lane flips its sign with the direction: North and West use -1 for a left
@@ -1279,11 +1279,11 @@ public class csGranRun : MonoBehaviour
 	
 	void CreateCoinsDualLane(stCell cell)
 	{	
-		// Both draws can only be -1 or 0. If they match, eLane is pushed to 1 or -1, so the two
+		// Both draws are -1, 0 or 1. If they match, eLane is pushed to 1 or -1, so the two
 		// rows always use different lanes.
-		float sLane = UnityEngine.Random.Range(-1,1);
+		float sLane = UnityEngine.Random.Range(-1,2);
 		
-		float eLane = UnityEngine.Random.Range(-1,1);
+		float eLane = UnityEngine.Random.Range(-1,2);
 		
 		if(sLane == eLane)
 		{
