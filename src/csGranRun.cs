@@ -993,11 +993,9 @@ public class csGranRun : MonoBehaviour
 		int collectablesFound = MenuCollectables.GetCollectablesFound();
 		
 		// The first run of a new version has no wait, so a collectable can come right away. The
-		// flag is saved so this happens only once.
+		// flag is cleared and saved when that collectable spawns, so this happens only once.
 		if (isFirstPlayVersion)
 		{
-			PlayerPrefs.SetInt("PlayVersion" + GameConstants.VersionNumber, 1);
-			isFirstPlayVersion = false;
 			return 0;
 		}
 		
@@ -1094,6 +1092,8 @@ public class csGranRun : MonoBehaviour
 						// normal powerup roll below, not to the mystery token.
 						if(System.DateTime.Now <= monthlyCollectableCutOffDate)
 						{
+							PlayerPrefs.SetInt("PlayVersion" + GameConstants.VersionNumber, 1);
+							isFirstPlayVersion = false;
 							lastCollectableTime = Time.time;
 							GameData.collectableTokenDistance += UnityEngine.Random.Range(1500, 2000);
 							
