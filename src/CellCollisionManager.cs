@@ -23,9 +23,11 @@ public class CellCollisionManager : MonoBehaviour
 				Vector3 to = new Vector3(-area.LeanEnd, 0.6f, Mathf.Lerp(z_front, z_back, area.LengthEnd)) + transform.position;
 				to = RotateAroundPoint(to, transform.position, transform.rotation);
 				
-				// Picks a new random colour on every gizmo draw, so any colour set in the
-				// inspector is overwritten.
-				area.color = new Color(Random.Range(0f,1f), Random.Range(0f,1f), Random.Range(0f,1f));
+				// An area with no colour (alpha 0) gets a random one once; a colour set in the
+				// inspector is kept.
+				if(area.color.a == 0f){
+					area.color = new Color(Random.Range(0f,1f), Random.Range(0f,1f), Random.Range(0f,1f));
+				}
 				Gizmos.color = area.color;
 
 				// Edges are taken from the rotated corner points axis by axis, so on a rotated
