@@ -9,9 +9,9 @@ public class DayPromoData : MonoBehaviour {
 	
 	public int dayAmount = 7;
 	
-	private static DateTime m_CurrentTimeStamp;
+	private DateTime m_CurrentTimeStamp;
 	
-	private static int m_NumberOfDaysCompleted;
+	private int m_NumberOfDaysCompleted;
 	
 	public void SaveData () {
 		// Clamped so a purchase or extra increments never store more than dayAmount days.
@@ -41,9 +41,9 @@ public class DayPromoData : MonoBehaviour {
 			
 			if (m_NumberOfDaysCompleted == (dayAmount - 1)) {
 				
-				// Parses the start time only on the final day; the result is not used further and
-				// throws if the key is unset.
-				DateTime startTime = DateTime.Parse (PlayerPrefs.GetString("AnalyticsStart" + promoName));
+				// Parses the start time only on the final day; the result is not used further, and
+				// an unset key reads as now.
+				DateTime startTime = DateTime.Parse (PlayerPrefs.GetString("AnalyticsStart" + promoName, DateTime.Now.ToString()));
 				TimeSpan sinceLastCompletion = DateTime.Now.Date.Subtract (startTime);
 			}
 			
