@@ -8,7 +8,7 @@ public abstract class GoogleAnalytics
 
     private static GoogleAnalytics m_Instance;
     /// <summary>
-    /// Created lazily on first access, as the implementation of the platform built for.
+    /// Created lazily on first access, and always as the Android implementation.
     /// </summary>
     public static GoogleAnalytics Instance
     {
@@ -16,13 +16,7 @@ public abstract class GoogleAnalytics
         {
             if (m_Instance == null)
             {
-#if UNITY_IPHONE
-                m_Instance = new GoogleAnalyticsiOS();
-#elif UNITY_WP8 || UNITY_METRO
-                m_Instance = new GoogleAnalyticsWin();
-#else
                 m_Instance = new GoogleAnalyticsAndroid();
-#endif
             }
             return m_Instance;
         }
