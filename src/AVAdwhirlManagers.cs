@@ -47,7 +47,7 @@ public class AVAdwhirlManagerEditor : AVAdwhirlManager {
 	public override void ShowAdvertAtBase(BannerAdSlot slot) {
 		m_ShowingAdvert = true;
 		// Anchors the box to the bottom edge. On a 1920-high screen it spans y 1830 to 1920.
-		m_DrawRect = new Rect(0f, Screen.height - AdHeight, Screen.width, 90);
+		m_DrawRect = new Rect(0f, Screen.height - AdHeight, Screen.width, AdHeight);
 		// The texture is built on the first show and reused afterwards.
 		if (m_RedTexture == null) {
 			Construct();
@@ -55,7 +55,7 @@ public class AVAdwhirlManagerEditor : AVAdwhirlManager {
 	}
 	public override void ShowAdvertAtTop(BannerAdSlot slot) {
 		m_ShowingAdvert = true;
-		m_DrawRect = new Rect(0f, 0f, Screen.width, 90);
+		m_DrawRect = new Rect(0f, 0f, Screen.width, AdHeight);
 		if (m_RedTexture == null) {
 			Construct();
 		}
