@@ -12,8 +12,8 @@ public abstract class AVAdwhirlManager : MonoBehaviour {
 	public static AVAdwhirlManager Instance {
 		get{
 			if (m_Instance == null) {
-				GameObject obj_ = new GameObject();
-				m_Instance = obj_.AddComponent<AVAdwhirlManagerAndroid>();
+				GameObject go = new GameObject();
+				m_Instance = go.AddComponent<AVAdwhirlManagerAndroid>();
 				m_Instance.gameObject.name = "AVAdwhirlManager";
 			}
 			return m_Instance;
