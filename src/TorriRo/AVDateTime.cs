@@ -17,10 +17,9 @@ namespace TorriRo
 
         public static double DateTimeToUnixTimeStamp(DateTime dateTime)
         {
-            DateTime epochTime = dateTime;
             // dateTime is turned into UTC before it is measured against the epoch, so a local time,
             // as UnixTimeStampToDateTime returns it, keeps its own daylight saving offset.
-            return (epochTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc)).TotalSeconds;
+            return (dateTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc)).TotalSeconds;
         }
     }
 }
