@@ -18,8 +18,8 @@ namespace TorriRo
 			guiStyle.normal.textColor = Color.white;
 			// Font size scales with screen height, 10 at 480 pixels. At 1080 it is 22.5, truncated
 			// to 22.
-			float widthScale = 10.0f * (Screen.height / 480.0f);
-			guiStyle.fontSize = (int)widthScale;
+			float fontSize = 10.0f * (Screen.height / 480.0f);
+			guiStyle.fontSize = (int)fontSize;
 
 			string fileName = "AVBuildNumber.txt";
 
