@@ -476,14 +476,12 @@ public class AVFacebookManager : MonoBehaviour
     }
 
     /// <summary>
-    /// sortedList is the same list as facebookFriends, so this sorts the shared list in place by
-    /// descending Score. List.Sort is unstable, so equal scores may swap places.
+    /// Sorts the shared facebookFriends list in place by descending Score, and returns it.
+    /// List.Sort is unstable, so equal scores may swap places.
     /// </summary>
     public List<AVFacebookFriend> SortedFriendScores()
     {
-        List<AVFacebookFriend> sortedList = facebookFriends;
-
-        sortedList.Sort(delegate(AVFacebookFriend p1, AVFacebookFriend p2)
+        facebookFriends.Sort(delegate(AVFacebookFriend p1, AVFacebookFriend p2)
         {
             return p2.Score.CompareTo(p1.Score);
         });
