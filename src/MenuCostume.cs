@@ -99,8 +99,8 @@ public class MenuCostume : IMenu
         // Clones the first inspector dot until there is one dot per character. At least one dot
         // must exist. If there are already more dots than characters, the count is negative and
         // none are added.
-        int numSkinsToUnlock = m_OrderedCharacterData.Length - SelectionDots.Count;
-        for (int i = 0; i < numSkinsToUnlock; i++)
+        int dotsToAdd = m_OrderedCharacterData.Length - SelectionDots.Count;
+        for (int i = 0; i < dotsToAdd; i++)
         {
             GameObject newSelectionDot = Instantiate(SelectionDots[0].gameObject) as GameObject;
             newSelectionDot.transform.parent = SelectionDots[0].transform.parent;
@@ -884,9 +884,9 @@ public class MenuCostume : IMenu
         tokenObject.gameObject.SetActive(true);
         tokenObjects[costumeMysteryID].SetActive(true);
 
-        string x = ("      x " + characterAmount + "  (         )");
+        string amountLine = ("      x " + characterAmount + "  (         )");
 
-        SetCostumeAsLockedSpecial(x + Environment.NewLine + collectablesUnlocked + " / " + characterAmount);
+        SetCostumeAsLockedSpecial(amountLine + Environment.NewLine + collectablesUnlocked + " / " + characterAmount);
     }
 
     /// <summary>
@@ -930,41 +930,42 @@ public class MenuCostume : IMenu
 
     IEnumerator CycleCharacters(bool left, GameObject skinA, GameObject skinB, GameObject skinC, GameObject skinD)
     {
-        float i = 0;
-        // i advances by deltaTime * 5, so a cycle takes about 0.2 s, roughly 12 frames at 60 fps.
+        float progress = 0;
+        // progress advances by deltaTime * 5, so a cycle takes about 0.2 s, roughly 12 frames at
+        // 60 fps.
         float speed = 5;
         moving++;
 
-        while (i < 1)
+        while (progress < 1)
         {
             if (left)
             {
                 if (skinA != null)
                 {
-                    float scaleA = Mathf.Lerp(CharacterSelectSmallSize, 0.01f, i);
+                    float scaleA = Mathf.Lerp(CharacterSelectSmallSize, 0.01f, progress);
                     skinA.transform.localScale = new Vector3(scaleA, scaleA, scaleA);
                 }
                 if (skinB != null)
                 {
-                    float scaleB = Mathf.Lerp(CharacterSelectLargeSize, CharacterSelectSmallSize, i);
+                    float scaleB = Mathf.Lerp(CharacterSelectLargeSize, CharacterSelectSmallSize, progress);
                     skinB.transform.localScale = new Vector3(scaleB, scaleB, scaleB);
 
-                    float posX = Mathf.Lerp(0.01f, -190, i);
+                    float posX = Mathf.Lerp(0.01f, -190, progress);
                     skinB.transform.localPosition = new Vector3(posX, CharacterSelectHeight, CharacterSelectLargeSize);
                 }
                 if (skinC != null)
                 {
-                    float scaleC = Mathf.Lerp(CharacterSelectSmallSize, CharacterSelectLargeSize, i);
+                    float scaleC = Mathf.Lerp(CharacterSelectSmallSize, CharacterSelectLargeSize, progress);
                     skinC.transform.localScale = new Vector3(scaleC, scaleC, scaleC);
 
-                    float posX = Mathf.Lerp(CharacterSelectDistance, 0, i);
+                    float posX = Mathf.Lerp(CharacterSelectDistance, 0, progress);
                     // The entry moving to the centre uses z -100, so it is drawn in front of the
                     // side entries at z 1.
                     skinC.transform.localPosition = new Vector3(posX, CharacterSelectHeight, -100);
                 }
                 if (skinD != null)
                 {
-                    float scaleD = Mathf.Lerp(0.01f, CharacterSelectSmallSize, i);
+                    float scaleD = Mathf.Lerp(0.01f, CharacterSelectSmallSize, progress);
                     skinD.transform.localScale = new Vector3(scaleD, scaleD, scaleD);
                 }
             }
@@ -972,37 +973,37 @@ public class MenuCostume : IMenu
             {
                 if (skinA != null)
                 {
-                    float scaleA = Mathf.Lerp(CharacterSelectSmallSize, CharacterSelectLargeSize, i);
+                    float scaleA = Mathf.Lerp(CharacterSelectSmallSize, CharacterSelectLargeSize, progress);
                     skinA.transform.localScale = new Vector3(scaleA, scaleA, scaleA);
 
-                    float posX = Mathf.Lerp(-190, 0, i);
+                    float posX = Mathf.Lerp(-190, 0, progress);
                     skinA.transform.localPosition = new Vector3(posX, CharacterSelectHeight, -100);
                 }
                 if (skinB != null)
                 {
-                    float scaleB = Mathf.Lerp(CharacterSelectLargeSize, CharacterSelectSmallSize, i);
+                    float scaleB = Mathf.Lerp(CharacterSelectLargeSize, CharacterSelectSmallSize, progress);
                     skinB.transform.localScale = new Vector3(scaleB, scaleB, scaleB);
 
-                    float posX = Mathf.Lerp(0, CharacterSelectDistance, i);
+                    float posX = Mathf.Lerp(0, CharacterSelectDistance, progress);
                     skinB.transform.localPosition = new Vector3(posX, CharacterSelectHeight, CharacterSelectLargeSize);
                 }
                 if (skinC != null)
                 {
-                    float scaleC = Mathf.Lerp(CharacterSelectSmallSize, 0.01f, i);
+                    float scaleC = Mathf.Lerp(CharacterSelectSmallSize, 0.01f, progress);
                     skinC.transform.localScale = new Vector3(scaleC, scaleC, scaleC);
                 }
                 if (skinD != null)
                 {
-                    float scaleD = Mathf.Lerp(0.01f, CharacterSelectSmallSize, i);
+                    float scaleD = Mathf.Lerp(0.01f, CharacterSelectSmallSize, progress);
                     skinD.transform.localScale = new Vector3(scaleD, scaleD, scaleD);
                 }
             }
 
-            i += Time.deltaTime * speed;
+            progress += Time.deltaTime * speed;
             yield return new WaitForEndOfFrame();
         }
 
-        // The last Lerp step stops short of i = 1, so final scales and positions are set exactly
+        // The last Lerp step stops short of progress = 1, so final scales and positions are set exactly
         // here. The entry that left the view is also deactivated.
         if (left)
         {

@@ -214,16 +214,16 @@ public class MenuDailyTask : IMenu
 
             float currentRotation = 0f;
 
-            bool done = false;
+            bool shrinkStarted = false;
             while (currentRotation < 360f)
             {
                 currentRotation += 360f * Time.deltaTime;
 
-                // done makes the shrink tween start once, at the half turn, rather than every
-                // frame past 180 degrees.
-                if (currentRotation >= 180f && !done)
+                // shrinkStarted makes the shrink tween start once, at the half turn, rather than
+                // every frame past 180 degrees.
+                if (currentRotation >= 180f && !shrinkStarted)
                 {
-                    done = true;
+                    shrinkStarted = true;
                     TweenScale.Begin(GlintSprite.gameObject, 0.5f, new Vector3(0.01f, 0.01f, 0.01f));
                 }
 

@@ -594,31 +594,31 @@ public class MenuDayPromo : IMenu
             LabelTags[1].SetActive(false);
             yield break;
         }
-		Vector3 current = Vector3.one;
-		Vector3 version = Vector3.one;
+		Vector3 firstTagOffset = Vector3.one;
+		Vector3 secondTagOffset = Vector3.one;
 		
-		Vector3 altVersion = new Vector3(150f, 250f, 0f);
-		Vector3 increaseInSpeed = new Vector3(200f, 150f, 0f);
+		Vector3 secondTagVelocity = new Vector3(150f, 250f, 0f);
+		Vector3 firstTagVelocity = new Vector3(200f, 150f, 0f);
 		
 		Vector3 increaseInGravity = new Vector3(0f, -1750f, 0f);
 		
 		// Starting positions are captured once, so each frame places a tag at its start position
 		// plus the accumulated offset.
-		Vector3[] array = new Vector3[2]{LabelTags[0].transform.localPosition, LabelTags[1].transform.localPosition};
+		Vector3[] startPositions = new Vector3[2]{LabelTags[0].transform.localPosition, LabelTags[1].transform.localPosition};
 		
 		// Label 01
-		while (current.y > -1000f)
+		while (firstTagOffset.y > -1000f)
 		{
 			// Tag 01
-			current += increaseInSpeed * Time.deltaTime;
-			increaseInSpeed += increaseInGravity * Time.deltaTime;
+			firstTagOffset += firstTagVelocity * Time.deltaTime;
+			firstTagVelocity += increaseInGravity * Time.deltaTime;
 			
 			// Tag 02
-			version += altVersion * Time.deltaTime;
-			altVersion += increaseInGravity * Time.deltaTime;
+			secondTagOffset += secondTagVelocity * Time.deltaTime;
+			secondTagVelocity += increaseInGravity * Time.deltaTime;
 
-			LabelTags[0].transform.localPosition = array[0] + current;
-			LabelTags[1].transform.localPosition = array[1] + version;
+			LabelTags[0].transform.localPosition = startPositions[0] + firstTagOffset;
+			LabelTags[1].transform.localPosition = startPositions[1] + secondTagOffset;
 			
 			yield return new WaitForEndOfFrame();
 		}
