@@ -461,18 +461,18 @@ public class MenuDeath : IMenu
 
     public void UpdateNumUpgradesAvailable()
     {
-        int num = 0;
+        int upgradesAvailable = 0;
         // Levels run from 0 to 4 here, so each price array needs at least 5 entries. Level 5
         // counts as maxed and is never indexed.
-        if (GameData.TimeSlowlevel < 5 && GameData.CoinsToSpend >= PlayerData.TimeSlowPrices[GameData.TimeSlowlevel]) num++;
-        if (GameData.SprintLevel < 5 && GameData.CoinsToSpend >= PlayerData.SprintPrices[GameData.SprintLevel]) num++;
-        if (GameData.InvincibilityLevel < 5 && GameData.CoinsToSpend >= PlayerData.InvincibilityPrices[GameData.InvincibilityLevel]) num++;
-        if (GameData.CoinMultiplierLevel < 5 && GameData.CoinsToSpend >= PlayerData.CoinMultiplierPrices[GameData.CoinMultiplierLevel]) num++;
-        if (GameData.MagnetLevel < 5 && GameData.CoinsToSpend >= PlayerData.MagnetPrices[GameData.MagnetLevel]) num++;
-        if (GameData.TripleValueLevel < 5 && GameData.CoinsToSpend >= PlayerData.TripleValuePrices[GameData.TripleValueLevel]) num++;
-        if (num > 0)
+        if (GameData.TimeSlowlevel < 5 && GameData.CoinsToSpend >= PlayerData.TimeSlowPrices[GameData.TimeSlowlevel]) upgradesAvailable++;
+        if (GameData.SprintLevel < 5 && GameData.CoinsToSpend >= PlayerData.SprintPrices[GameData.SprintLevel]) upgradesAvailable++;
+        if (GameData.InvincibilityLevel < 5 && GameData.CoinsToSpend >= PlayerData.InvincibilityPrices[GameData.InvincibilityLevel]) upgradesAvailable++;
+        if (GameData.CoinMultiplierLevel < 5 && GameData.CoinsToSpend >= PlayerData.CoinMultiplierPrices[GameData.CoinMultiplierLevel]) upgradesAvailable++;
+        if (GameData.MagnetLevel < 5 && GameData.CoinsToSpend >= PlayerData.MagnetPrices[GameData.MagnetLevel]) upgradesAvailable++;
+        if (GameData.TripleValueLevel < 5 && GameData.CoinsToSpend >= PlayerData.TripleValuePrices[GameData.TripleValueLevel]) upgradesAvailable++;
+        if (upgradesAvailable > 0)
         {
-            StoreItemsAvailableLabel.text = num.ToString();
+            StoreItemsAvailableLabel.text = upgradesAvailable.ToString();
             StoreItemsAvailableParent.SetActive(true);
         }
         else
@@ -784,7 +784,7 @@ public class MenuDeath : IMenu
     {
         SocialTabCloseButton.gameObject.SetActive(true);
 
-        yield return new WaitForSeconds(CharacterSelectHeight); // pause before animating
+        yield return new WaitForSeconds(0.05f); // pause before animating
 
         SocialTabOpenButton.gameObject.SetActive(false);
 
@@ -804,7 +804,7 @@ public class MenuDeath : IMenu
     {
         SocialTabOpenButton.gameObject.SetActive(true);
 
-        yield return new WaitForSeconds(CharacterSelectHeight); // pause before animating
+        yield return new WaitForSeconds(0.05f); // pause before animating
 
         SocialTabCloseButton.gameObject.SetActive(false);
 
