@@ -83,10 +83,10 @@ public class MenuMain : IMenu
 		switch(VideoInterstitialManager.Adapter)
 		{
 		case VideoInterstitialManager.AdpaterType.UNITY_ADS:
-			m_VideoSlot = (UnityAdsVideoSlot)VideoInterstitialManager.Instance.CreateVideoSlot<UnityAdsVideoSlot>( "MainMenuGemButton", m_UnityAdsKeys, true );
+			m_VideoSlot = VideoInterstitialManager.Instance.CreateVideoSlot<UnityAdsVideoSlot>( "MainMenuGemButton", m_UnityAdsKeys, true );
 			break;
 		case VideoInterstitialManager.AdpaterType.ADMOB:
-			m_VideoSlot = (AdmobVideoSlot)VideoInterstitialManager.Instance.CreateVideoSlot<AdmobVideoSlot>( "MainMenuGemButton", m_AdmobKeys, true );
+			m_VideoSlot = VideoInterstitialManager.Instance.CreateVideoSlot<AdmobVideoSlot>( "MainMenuGemButton", m_AdmobKeys, true );
 			break;
 		}
 		
@@ -461,11 +461,11 @@ public class MenuMain : IMenu
 		SortPositions(rightCornerButtons);
 	}
 
-	void AddIfActive(GameObject obj, List<GameObject> iconsList)
+	void AddIfActive(GameObject button, List<GameObject> iconsList)
 	{
-		if(obj != null && obj.activeSelf)
+		if(button != null && button.activeSelf)
 		{
-			iconsList.Add(obj);
+			iconsList.Add(button);
 		}
 	}
 
@@ -651,9 +651,8 @@ public class MenuMain : IMenu
 	{
 		base.Show();
 		
-		// Cleared here after being read in TryShowInterstitial below? No: it is cleared before
-		// that call, so returning from a run does not itself trigger an interstitial here; only
-		// the launch flag does.
+		// Cleared before TryShowInterstitial below, so returning from a run does not itself
+		// trigger an interstitial here; only the launch flag does.
 		GameData.HasJustBeenInRun = false;
 		
 		bool skipOtherMenus = false;
@@ -704,7 +703,7 @@ public class MenuMain : IMenu
 			{
 				if(hasSetupXmas == false)
 				{
-					MenuDayPromo menu = NMenuManager.Manager.m_XmasMenu;
+					MenuDayPromo xmasMenu = NMenuManager.Manager.m_XmasMenu;
 					
 					hasSetupXmas = true;
 					
@@ -713,12 +712,12 @@ public class MenuMain : IMenu
 					
 					// The number of days left is shown only while it is zero or more and the
 					// Snowman is still locked.
-					int days = menu.promoDays - xmasPromoData.NumberDaysCompleted;
+					int days = xmasMenu.promoDays - xmasPromoData.NumberDaysCompleted;
 					
 					if(AGCharacterData.Snowman.IsUnlocked == false && days >= 0)
 					{
 						NGUITools.SetActive(btn_12DaysOfXmas.gameObject, true);
-						menu.daysRemainingLabelMainMenu.text = (days).ToString();
+						xmasMenu.daysRemainingLabelMainMenu.text = (days).ToString();
 					}
 					else
 					{
@@ -938,9 +937,9 @@ public class MenuMain : IMenu
 		// GalriTraUtils.THIS.
 		if(FindObjectOfType<GalriTraUtils>() == null)
 		{
-			GameObject temp = new GameObject("Singletons");
-			temp.AddComponent<GalriTraUtils>();
-			Instantiate(temp);
+			GameObject singletons = new GameObject("Singletons");
+			singletons.AddComponent<GalriTraUtils>();
+			Instantiate(singletons);
 		}
 	}
 

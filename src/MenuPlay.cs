@@ -111,20 +111,20 @@ public class MenuPlay : IMenu
 
     private void OnApplicationPause(bool pauseStatus)
     {
-        var startGameTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        double currentServerTimeSeconds = (DateTime.UtcNow - startGameTime).TotalSeconds;
+        var unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        double currentTimeSeconds = (DateTime.UtcNow - unixEpoch).TotalSeconds;
         if (pauseStatus)
         {
             // Stores the deadline (pause moment plus resetTimeInMin minutes) in seconds since the
             // Unix epoch, not the pause moment itself.
-            pauseTime = currentServerTimeSeconds + (resetTimeInMin * 60.0);
+            pauseTime = currentTimeSeconds + (resetTimeInMin * 60.0);
         }
         else
         {
             // Resumes after the deadline end the run rather than resuming it. With resetTimeInMin
             // = 0.1 the deadline is 6 seconds after the pause. pauseTime is -1 when no pause is
             // pending.
-            if (pauseTime > 0 && currentServerTimeSeconds > pauseTime)
+            if (pauseTime > 0 && currentTimeSeconds > pauseTime)
             {
                 var player = FindObjectOfType(typeof(GamePlayer)) as GamePlayer;
                 if (player != null && GameData.GameState == GameState.Playing)
@@ -902,14 +902,14 @@ public class MenuPlay : IMenu
     {
         CollectPanelLabel.text = NMenuManager.Manager.GetCollectablesMenu().GetAmountString();
 
-        string tempScoreThisRun = GameData.ScoreThisRun.ToString("N0");
+        string scoreText = GameData.ScoreThisRun.ToString("N0");
 
         // The score back panel is only measured again when the digit count changes. For example,
         // going from "999" to "1,000" adds separators and moves the panel, while a change in value
         // of the same length only swaps the text.
-        if (ScoreLabel.text.Length != tempScoreThisRun.Length)
+        if (ScoreLabel.text.Length != scoreText.Length)
         {
-            ScoreLabel.text = tempScoreThisRun;
+            ScoreLabel.text = scoreText;
 
             Bounds ScoreLabelBounds = NGUIMath.CalculateRelativeWidgetBounds(ScorePanelObject.transform, ScoreLabel.transform);
 
@@ -919,7 +919,7 @@ public class MenuPlay : IMenu
         }
         else
         {
-            ScoreLabel.text = tempScoreThisRun;
+            ScoreLabel.text = scoreText;
         }
         
         // The distance pop-up fires when the run distance is a nonzero multiple of 250.
@@ -1013,18 +1013,18 @@ public class MenuPlay : IMenu
 
     private void InitCollectableItem()
     {
-        var gameObj = FindObjectOfType<csGranRun>();
+        var gameRunner = FindObjectOfType<csGranRun>();
 
         // Expects a csGranRun in the scene with monthly pickup art. The spawned model is put on
         // the HUD's layer, along with its direct children, so the UI camera renders it.
-        var monthlyPrefab =
-            ((GameObject)Instantiate(gameObj.monthlyArt.PickupPrefabs.CollectablesCharacterPrefab));
-        monthlyPrefab.transform.parent = this.CollectableParentContainer.transform;
-        monthlyPrefab.layer = this.CollectableParentContainer.layer;
-        monthlyPrefab.transform.localPosition = Vector3.zero;
-        monthlyPrefab.transform.localRotation = Quaternion.identity;
-        monthlyPrefab.transform.localScale = Vector3.one;
-        foreach (Transform child in monthlyPrefab.transform)
+        var collectableModel =
+            ((GameObject)Instantiate(gameRunner.monthlyArt.PickupPrefabs.CollectablesCharacterPrefab));
+        collectableModel.transform.parent = this.CollectableParentContainer.transform;
+        collectableModel.layer = this.CollectableParentContainer.layer;
+        collectableModel.transform.localPosition = Vector3.zero;
+        collectableModel.transform.localRotation = Quaternion.identity;
+        collectableModel.transform.localScale = Vector3.one;
+        foreach (Transform child in collectableModel.transform)
             child.gameObject.layer = this.CollectableParentContainer.layer;
     }
 }
