@@ -188,7 +188,7 @@ public class DailyEventPopup : IDialog
             m_CharacterModel.transform.localScale = Vector3.one;
             // Throws if the prefab has no child named charBoughtSprite, because the null check
             // comes after the lookup.
-            var boughtSprite = (UISprite) m_CharacterModel.transform.FindChild("charBoughtSprite").GetComponent<UISprite>();
+            var boughtSprite = m_CharacterModel.transform.FindChild("charBoughtSprite").GetComponent<UISprite>();
             if (boughtSprite != null)
             {
                 boughtSprite.gameObject.SetActive(false);

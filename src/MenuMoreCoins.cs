@@ -371,7 +371,7 @@ public class MenuMoreCoins : IMenu
 		{
 			resourceNormal.SetActive(false);
 			resourcePro.SetActive(true);
-			((UIImageButton)this.ResourcesButton.GetComponent<UIImageButton>()).target = resourcePro.GetComponent<UISprite>();
+			this.ResourcesButton.GetComponent<UIImageButton>().target = resourcePro.GetComponent<UISprite>();
 			this.ResourcesButton.GetComponent<UIImageButton>().hoverSprite = "proResource2";
 			this.ResourcesButton.GetComponent<UIImageButton>().normalSprite = "proResource2";
 			this.ResourcesButton.GetComponent<UIImageButton>().pressedSprite = "proResource";
@@ -380,7 +380,7 @@ public class MenuMoreCoins : IMenu
 		{
 			resourceNormal.SetActive(true);
 			resourcePro.SetActive(false);
-			((UIImageButton)this.ResourcesButton.GetComponent<UIImageButton>()).target = resourceNormal.GetComponent<UISprite>();
+			this.ResourcesButton.GetComponent<UIImageButton>().target = resourceNormal.GetComponent<UISprite>();
 		}
 	}
 

@@ -140,7 +140,7 @@ public class MenuMysteryBox : IMenu
         {
             if (c == 3 && AGDailyEvents.Instance.IsEventActive() && AGDailyEvents.Instance.CurrentEvent.Type == AGEventType.JackpotChanceIncrease)
             {
-                totalAmount += (int)((float)chancesList[c] * AGDailyEvents.Instance.CurrentEvent.Multiplier);
+                totalAmount += (int)(chancesList[c] * AGDailyEvents.Instance.CurrentEvent.Multiplier);
             }
             else
             {
@@ -422,7 +422,7 @@ public class MenuMysteryBox : IMenu
         {
             // The percentage uses the running total over all calls, not just this batch, because
             // the dictionary and the counter are never reset.
-            float percentage = ((float)100 / m_TotalTests) * m_TestRewards[testResult];
+            float percentage = (100f / m_TotalTests) * m_TestRewards[testResult];
             sb.AppendLine(testResult + ": (" + percentage.ToString("N2") + "%)");
         }
     }

@@ -43,7 +43,7 @@ public class OfferWallSlot : MonoBehaviour
     {
         SetIconFromTexture2D(texture);
 
-        SetButtonInfo(title, info, (string)null, rType, amount);
+        SetButtonInfo(title, info, null, rType, amount);
     }
 
     public void SetButtonInfo(string title, string info, string iconTexture, eRewardType rType, int amount)
