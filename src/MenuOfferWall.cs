@@ -369,14 +369,12 @@ public class MenuOfferWall : IMenu
         }
     }
 
-	[System.Diagnostics.DebuggerHidden]
 	private IEnumerator DelayedReorderTable()
 	{
 		ScrollTable.repositionNow = true;
 		yield return new WaitForSeconds(0.01f);
 	}
 
-	[System.Diagnostics.DebuggerHidden]
 	private IEnumerator DelayedRewardCompletion(OfferWallSlot slot)
 	{
 		// The 2 second delay lets the opened store/app link take over before the tile is destroyed
@@ -532,7 +530,6 @@ public class MenuOfferWall : IMenu
 		ScrollPanel.transform.localPosition = new Vector3(-160, -ScrollPanel.GetComponent<UIPanel>().clipRange.y,0);
 	}
 
-	[System.Diagnostics.DebuggerHidden]
 	private IEnumerator AnimatedShow()
 	{
 		m_Animating = true;
@@ -559,7 +556,6 @@ public class MenuOfferWall : IMenu
 		ScrollAnimatorParent.transform.localPosition = new Vector3(NMenuManager.TabXOffscreenOffset, 0, 0);
 	}
 	
-	[System.Diagnostics.DebuggerHidden]
 	private IEnumerator AnimatedHide(Action finishAction)
 	{
 		musicSource.enabled = true;
