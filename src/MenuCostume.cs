@@ -639,7 +639,7 @@ public class MenuCostume : IMenu
                 NGUITools.SetActive(prevSkin, true);
             }
             SetCharacterTick(prevSkinID);
-            prevSkin.transform.localPosition = new Vector3(-190, CharacterSelectHeight, CharacterSelectLargeSize);
+            prevSkin.transform.localPosition = new Vector3(-CharacterSelectDistance, CharacterSelectHeight, CharacterSelectLargeSize);
             prevSkin.transform.localScale = new Vector3(CharacterSelectSmallSize, CharacterSelectSmallSize, CharacterSelectSmallSize);
         }
         if (currSkin != null)
@@ -671,7 +671,7 @@ public class MenuCostume : IMenu
             SetCharacterTick(skipSkinID);
             // The skip entry starts at scale 0.01, so it stays invisible until CycleCharacters
             // scales it up on the matching side.
-            skipSkin.transform.localPosition = new Vector3(left ? CharacterSelectDistance : -190, CharacterSelectHeight, CharacterSelectLargeSize);
+            skipSkin.transform.localPosition = new Vector3(left ? CharacterSelectDistance : -CharacterSelectDistance, CharacterSelectHeight, CharacterSelectLargeSize);
             skipSkin.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
         }
 
@@ -950,7 +950,7 @@ public class MenuCostume : IMenu
                     float scaleB = Mathf.Lerp(CharacterSelectLargeSize, CharacterSelectSmallSize, progress);
                     skinB.transform.localScale = new Vector3(scaleB, scaleB, scaleB);
 
-                    float posX = Mathf.Lerp(0.01f, -190, progress);
+                    float posX = Mathf.Lerp(0.01f, -CharacterSelectDistance, progress);
                     skinB.transform.localPosition = new Vector3(posX, CharacterSelectHeight, CharacterSelectLargeSize);
                 }
                 if (skinC != null)
@@ -976,7 +976,7 @@ public class MenuCostume : IMenu
                     float scaleA = Mathf.Lerp(CharacterSelectSmallSize, CharacterSelectLargeSize, progress);
                     skinA.transform.localScale = new Vector3(scaleA, scaleA, scaleA);
 
-                    float posX = Mathf.Lerp(-190, 0, progress);
+                    float posX = Mathf.Lerp(-CharacterSelectDistance, 0, progress);
                     skinA.transform.localPosition = new Vector3(posX, CharacterSelectHeight, -100);
                 }
                 if (skinB != null)
@@ -1011,7 +1011,7 @@ public class MenuCostume : IMenu
             NGUITools.SetActive(skinA, false);
 
             skinB.transform.localScale = new Vector3(CharacterSelectSmallSize, CharacterSelectSmallSize, CharacterSelectSmallSize);
-            skinB.transform.localPosition = new Vector3(-190, CharacterSelectHeight, CharacterSelectLargeSize);
+            skinB.transform.localPosition = new Vector3(-CharacterSelectDistance, CharacterSelectHeight, CharacterSelectLargeSize);
 
             skinC.transform.localScale = new Vector3(CharacterSelectLargeSize, CharacterSelectLargeSize, CharacterSelectLargeSize);
             skinC.transform.localPosition = new Vector3(0, CharacterSelectHeight, -100);
