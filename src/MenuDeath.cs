@@ -464,12 +464,12 @@ public class MenuDeath : IMenu
         int upgradesAvailable = 0;
         // Levels run from 0 to 4 here, so each price array needs at least 5 entries. Level 5
         // counts as maxed and is never indexed.
-        if (GameData.TimeSlowlevel < 5 && GameData.CoinsToSpend >= PlayerData.TimeSlowPrices[GameData.TimeSlowlevel]) upgradesAvailable++;
-        if (GameData.SprintLevel < 5 && GameData.CoinsToSpend >= PlayerData.SprintPrices[GameData.SprintLevel]) upgradesAvailable++;
-        if (GameData.InvincibilityLevel < 5 && GameData.CoinsToSpend >= PlayerData.InvincibilityPrices[GameData.InvincibilityLevel]) upgradesAvailable++;
-        if (GameData.CoinMultiplierLevel < 5 && GameData.CoinsToSpend >= PlayerData.CoinMultiplierPrices[GameData.CoinMultiplierLevel]) upgradesAvailable++;
-        if (GameData.MagnetLevel < 5 && GameData.CoinsToSpend >= PlayerData.MagnetPrices[GameData.MagnetLevel]) upgradesAvailable++;
-        if (GameData.TripleValueLevel < 5 && GameData.CoinsToSpend >= PlayerData.TripleValuePrices[GameData.TripleValueLevel]) upgradesAvailable++;
+        if (GameData.TimeSlowlevel < GameConstants.UpgradeMaxLevel && GameData.CoinsToSpend >= PlayerData.TimeSlowPrices[GameData.TimeSlowlevel]) upgradesAvailable++;
+        if (GameData.SprintLevel < GameConstants.UpgradeMaxLevel && GameData.CoinsToSpend >= PlayerData.SprintPrices[GameData.SprintLevel]) upgradesAvailable++;
+        if (GameData.InvincibilityLevel < GameConstants.UpgradeMaxLevel && GameData.CoinsToSpend >= PlayerData.InvincibilityPrices[GameData.InvincibilityLevel]) upgradesAvailable++;
+        if (GameData.CoinMultiplierLevel < GameConstants.UpgradeMaxLevel && GameData.CoinsToSpend >= PlayerData.CoinMultiplierPrices[GameData.CoinMultiplierLevel]) upgradesAvailable++;
+        if (GameData.MagnetLevel < GameConstants.UpgradeMaxLevel && GameData.CoinsToSpend >= PlayerData.MagnetPrices[GameData.MagnetLevel]) upgradesAvailable++;
+        if (GameData.TripleValueLevel < GameConstants.UpgradeMaxLevel && GameData.CoinsToSpend >= PlayerData.TripleValuePrices[GameData.TripleValueLevel]) upgradesAvailable++;
         if (upgradesAvailable > 0)
         {
             StoreItemsAvailableLabel.text = upgradesAvailable.ToString();
