@@ -332,7 +332,7 @@ public class MenuMysteryBox : IMenu
 
         // Runs after the swaps above, which never produce Coins, so only coins drawn directly from
         // the sheet are affected.
-        if ((int)objectType == 0 && rarityBox == 2)
+        if (objectType == RewardType.Coins && rarityBox == 2)
         {
             objectType = RewardType.Coins2;
         }
