@@ -117,7 +117,7 @@ public partial class GamePlayer : MonoBehaviour
 	private bool m_Playing = false;
 	private float PlayerUpdateTimeMultiplier = 1.0f;
 	private float m_BoostDistanceFraction;
-	private enCellDir newDirection = enCellDir.None;
+	private enCellDir yRotationDirection = enCellDir.None;
 	private bool hasDoubleSlid = false;
 	private float yRotation;
 	private float m_TiltMultiplier = 1.0f;
@@ -764,8 +764,8 @@ public partial class GamePlayer : MonoBehaviour
 	}
 
 	public void ChangeSkin() {
-		GameObject go = Resources.Load(GetSelectedCharacterResourcePath()) as GameObject;
-		m_PlayerObject = Instantiate(go,
+		GameObject characterPrefab = Resources.Load(GetSelectedCharacterResourcePath()) as GameObject;
+		m_PlayerObject = Instantiate(characterPrefab,
 			new Vector3(0.13f, -100.7f, -2.1f), Quaternion.Euler(0, 0, 0)) as GameObject;
 
 		// Populate some of our component cache
@@ -1400,9 +1400,9 @@ public partial class GamePlayer : MonoBehaviour
 
 
 		#region Rotate if neccessary
-		// yRotation is worked out only when the facing changes; newDirection holds the last facing
-		// converted.
-		if (m_PlayerDirection != newDirection) {
+		// yRotation is worked out only when the facing changes; yRotationDirection holds the last
+		// facing converted.
+		if (m_PlayerDirection != yRotationDirection) {
 			switch (m_PlayerDirection) {
 			case enCellDir.North:
 				yRotation = 0f;
@@ -1417,7 +1417,7 @@ public partial class GamePlayer : MonoBehaviour
 				yRotation = 270.0f;
 				break;
 			}
-			newDirection = m_PlayerDirection;
+			yRotationDirection = m_PlayerDirection;
 		}
 		#endregion
 
@@ -1551,15 +1551,15 @@ public partial class GamePlayer : MonoBehaviour
 				Chav myChav = m_ChavManager.Chavs[i];
 
 				if (myChav.gameObject.activeSelf) {
-					bool myBool = false;
+					bool runsNorthSouth = false;
 					// On north/south cells the attack trigger box is narrow on x and 0.75 long on
 					// z; on east/west cells the axes swap.
 					if (GameData.PlayerCurrentCell.CellDirection == enCellDir.North || GameData.PlayerCurrentCell.CellDirection == enCellDir.South) {
-						myBool = true;
+						runsNorthSouth = true;
 					}
 
-					if ((Mathf.Abs(playerPosition.x - myChav.Position.x)) < (myBool ? 0.1f : 0.75f)) {
-						if ((Mathf.Abs(playerPosition.z - myChav.Position.z)) < (myBool ? 0.75f : 0.1f) && (Mathf.Abs(playerPosition.y - myChav.Position.y)) < 0.15f) {
+					if ((Mathf.Abs(playerPosition.x - myChav.Position.x)) < (runsNorthSouth ? 0.1f : 0.75f)) {
+						if ((Mathf.Abs(playerPosition.z - myChav.Position.z)) < (runsNorthSouth ? 0.75f : 0.1f) && (Mathf.Abs(playerPosition.y - myChav.Position.y)) < 0.15f) {
 							if (myChav.AttackAnimationApplied == false) {
 								myChav.AttackAnimationApplied = true;
 
@@ -1707,10 +1707,10 @@ public partial class GamePlayer : MonoBehaviour
 	}
 
 	IEnumerator FlashMagnet(float time) {
-		Renderer shieldRenderer = m_PowerupBillboard.GetComponent<Renderer>();
+		Renderer magnetRenderer = m_PowerupBillboard.GetComponent<Renderer>();
 
-		while (m_MagnetFlashing == true && shieldRenderer != null) {
-			shieldRenderer.enabled = !shieldRenderer.enabled;
+		while (m_MagnetFlashing == true && magnetRenderer != null) {
+			magnetRenderer.enabled = !magnetRenderer.enabled;
 			yield return new WaitForSeconds(time);
 		}
 	}
