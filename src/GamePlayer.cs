@@ -170,9 +170,7 @@ public partial class GamePlayer : MonoBehaviour
 	// Instantiates an object and returns it
 	public static GameObject InstaniateObject(string stringName) {
 		print(stringName);
-		GameObject go = Instantiate(Resources.Load(stringName)) as GameObject;
-
-		return go;
+		return Instantiate(Resources.Load(stringName)) as GameObject;
 	}
 
 	// Destroys an object
@@ -1028,8 +1026,7 @@ public partial class GamePlayer : MonoBehaviour
 	}
 
 	bool CanUseResurrect() {
-		bool result = GameData.GameState == GameState.Playing && !GameData.IsResurrectionActive && !GameData.IsSuperResurrectionActive;
-		return result;
+		return GameData.GameState == GameState.Playing && !GameData.IsResurrectionActive && !GameData.IsSuperResurrectionActive;
 	}
 
 	public void UpdateResurrectionTimers(float dt) {
@@ -1632,13 +1629,13 @@ public partial class GamePlayer : MonoBehaviour
 				Mission.AddProgressToMissions(MissionType.Powerups, 1);
 				// Moving the pickup point back by the pet stat extends how long the power-up
 				// lasts, since duration is measured from this distance.
-				GameData.SprintDistancePickup = GameData.DistanceThisRun = GameData.DistanceThisRun - (int)Pet.GetStat("PowerupDistance");
+				GameData.SprintDistancePickup = GameData.DistanceThisRun = GameData.DistanceThisRun - Pet.GetStat("PowerupDistance");
 				SetPlayerAsPowered();
 				break;
 			case PowerUpType.Invincibility:
 				Mission.AddProgressToMissions(MissionType.PowerupInvincibility, 1);
 				Mission.AddProgressToMissions(MissionType.Powerups, 1);
-				GameData.InvincibilityDistancePickup = GameData.DistanceThisRun = GameData.DistanceThisRun - (int)Pet.GetStat("PowerupDistance");
+				GameData.InvincibilityDistancePickup = GameData.DistanceThisRun = GameData.DistanceThisRun - Pet.GetStat("PowerupDistance");
 				SetPlayerAsPowered();
 				break;
 			case PowerUpType.Magnet:
