@@ -434,12 +434,12 @@ public class csGranRun : MonoBehaviour
 				if(cell.m_Coins.Count > 0)
 				{
 					
-					for(int i2=cell.m_Coins.Count - 1; i2>=0; --i2)
+					for(int j=cell.m_Coins.Count - 1; j>=0; --j)
 					{
 						// Every coin still on a passed cell counts as missed before it is
 						// destroyed.
 						GameData.CoinsMissed++;
-						m_CoinManager.DestroyCoin(cell.m_Coins[i2], CoinDestroyReason.RECYCLING_TILE);
+						m_CoinManager.DestroyCoin(cell.m_Coins[j], CoinDestroyReason.RECYCLING_TILE);
 					}
 					cell.m_Coins.Clear();
 				}
@@ -2038,8 +2038,8 @@ public class csGranRun : MonoBehaviour
 			{
 				if (cell.CellDirectionSecondary == enCellDir.None)
 				{
-					bool randSign = false;
-					CreateCornerStreetModel(cell, new Vector3(0.0f, GetCornerCellRotation(cell, out randSign), 0.0f), randSign);
+					bool left = false;
+					CreateCornerStreetModel(cell, new Vector3(0.0f, GetCornerCellRotation(cell, out left), 0.0f), left);
 					cell.DeathReason = "Corner";
 				}
 				else
