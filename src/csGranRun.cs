@@ -195,7 +195,7 @@ public class csGranRun : MonoBehaviour
 
 		// Starts the collectable wait from load time, not from the start of the run.
 		lastCollectableTime = Time.time;
-		isFirstPlayVersion = (PlayerPrefs.GetInt("PlayVersion" + GameConstants.VersionNumber) == 0) ? true : false;
+		isFirstPlayVersion = PlayerPrefs.GetInt("PlayVersion" + GameConstants.VersionNumber) == 0;
 		
 		TorriRo.Debug.SetupUnityLogRouting();
 		InitAndroid();
@@ -764,7 +764,7 @@ public class csGranRun : MonoBehaviour
 			
 			if(m_cells[i].m_Powerups.Count > 0)
 			{
-				for(int j=m_cells[i].m_Powerups.Count-1,count=m_cells[i].m_Powerups.Count;j>=0;--j)
+				for(int j=m_cells[i].m_Powerups.Count-1;j>=0;--j)
 				{
 					PoolingManager.Recycle(m_cells[i].m_Powerups[j].mesh);
 				}
@@ -1255,7 +1255,7 @@ public class csGranRun : MonoBehaviour
 		}
 		else if (cell.CellType == enCellType.DuckJump)
 		{
-			jump = (UnityEngine.Random.Range(0.0f, 1.0f) >= 0.5f) ? true : false;
+			jump = UnityEngine.Random.Range(0.0f, 1.0f) >= 0.5f;
 		}
 		else
 		{
@@ -1301,8 +1301,8 @@ public class csGranRun : MonoBehaviour
 			}
 		}
 		
-		bool jump1 = (UnityEngine.Random.Range(0.0f, 1.0f) >= 0.5f) ? true : false;
-		bool jump2 = (UnityEngine.Random.Range(0.0f, 1.0f) >= 0.5f) ? true : false;
+		bool jump1 = UnityEngine.Random.Range(0.0f, 1.0f) >= 0.5f;
+		bool jump2 = UnityEngine.Random.Range(0.0f, 1.0f) >= 0.5f;
 		
 		if (cell.CellType == enCellType.JumpGap || cell.CellType == enCellType.JumpObstacle)
 		{
@@ -1500,7 +1500,7 @@ public class csGranRun : MonoBehaviour
 				// Corners never open a pass. A later cell turns when cellCount passes a random
 				// threshold of 1 (75%) or 2 (25%), with a further 90% chance. For example, the
 				// third cell in a pass (cellCount 2) can turn only if the threshold drawn was 1.
-				createCornerConnector = (cellCount > (UnityEngine.Random.Range(0.0f, 1.0f) > 0.25f ? 1 : 2) && (UnityEngine.Random.Range(0.0f, 1.0f) > 0.1f)) ? true : false;
+				createCornerConnector = cellCount > (UnityEngine.Random.Range(0.0f, 1.0f) > 0.25f ? 1 : 2) && (UnityEngine.Random.Range(0.0f, 1.0f) > 0.1f);
 			}
 			if(GameData.DistanceThisRun >= 1000)
 			{
@@ -1509,7 +1509,7 @@ public class csGranRun : MonoBehaviour
 					// Turns a corner into a junction about 95% of the time. This is allowed at
 					// most once per 30-second ThemeChangeTimer window, and the timer resets at
 					// once.
-					createJunction = (UnityEngine.Random.Range(0.0f, 1.0f) > 0.05f) ? true : false;
+					createJunction = UnityEngine.Random.Range(0.0f, 1.0f) > 0.05f;
 					GameData.ThemeChangeTimer = 30.0f;
 				}
 			}
@@ -2200,7 +2200,7 @@ public class csGranRun : MonoBehaviour
 	
 	void CreateLedge(stCell cell, bool left)
 	{
-		float rot = 180.0f + 0.0f;
+		float rot = 180.0f;
 		switch (cell.CellDirection)
 		{
 		case enCellDir.East:
