@@ -93,12 +93,7 @@ public class GameIcons : MonoBehaviour {
         List<int> iconIDs = new List<int>();
         for (int i = 0; i < gameSettings.Length; i++)
         {
-            string tempString = string.Empty;
-            
-            tempString = gameSettings[i].androidURL;
-            
-
-            if (!string.IsNullOrEmpty(tempString))
+            if (!string.IsNullOrEmpty(gameSettings[i].androidURL))
             {
                 iconIDs.Add(i);
             }
