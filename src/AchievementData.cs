@@ -385,20 +385,20 @@ public class AchievementData {
 	public static void CheckAchievements()
 	{
 		// time manipulator stuff
-		int combinedPower = PlayerData.TimeSlow;
+		int lowestPowerupLevel = PlayerData.TimeSlow;
 		// The lowest powerup level decides the upgrade achievements: all at level 1 or more, then
 		// all at 5 or more.
-		combinedPower = Mathf.Min (combinedPower, PlayerData.Sprint);
-		combinedPower = Mathf.Min (combinedPower, PlayerData.Invincibility);
-		combinedPower = Mathf.Min (combinedPower, PlayerData.CoinMultiplier);
-		combinedPower = Mathf.Min (combinedPower, PlayerData.Magnet);
-		combinedPower = Mathf.Min (combinedPower, PlayerData.TripleValue);
+		lowestPowerupLevel = Mathf.Min (lowestPowerupLevel, PlayerData.Sprint);
+		lowestPowerupLevel = Mathf.Min (lowestPowerupLevel, PlayerData.Invincibility);
+		lowestPowerupLevel = Mathf.Min (lowestPowerupLevel, PlayerData.CoinMultiplier);
+		lowestPowerupLevel = Mathf.Min (lowestPowerupLevel, PlayerData.Magnet);
+		lowestPowerupLevel = Mathf.Min (lowestPowerupLevel, PlayerData.TripleValue);
 		
-		if (combinedPower > 0) {
+		if (lowestPowerupLevel > 0) {
 			// Index 14 is Early Upgrades; index 25 is Wonder Gran.
 			Achievements[14].Progress = 1;
 			
-			if (combinedPower > 4) {
+			if (lowestPowerupLevel > 4) {
 				Achievements[25].Progress = 1;
 			}
 		}
@@ -441,13 +441,13 @@ public class AchievementData {
 				if (ach.Progress >= ach.Goal) {
 					
 					// only do if not already done for this user
-					string bingo = "AchSentToFB" + ach.GetFilename();
+					string sentKey = "AchSentToFB" + ach.GetFilename();
 					
 					// if 1, sent hence already done
-					if (PlayerPrefs.GetInt(bingo) == 0) {
+					if (PlayerPrefs.GetInt(sentKey) == 0) {
 						
 						// Marked sent before the call, so a failed send is not retried.
-						PlayerPrefs.SetInt (bingo, 1);
+						PlayerPrefs.SetInt (sentKey, 1);
 						
 						AVFacebookManager.Instance().SendAchivement (ach.GetFilename());
 					}

@@ -45,12 +45,12 @@ public class CarSceneryObjectManager : MonoBehaviour{
 	public void OnUpdate(){
 		if(m_CarMeshes != null){
 			for(int i = 0; i < m_CarMeshes.Length; i++){
-				CarSceneryObject e = m_CarMeshes[i];
-				e.Timer += e.Speed * Time.deltaTime;
-				SetCarPosition(e);
+				CarSceneryObject car = m_CarMeshes[i];
+				car.Timer += car.Speed * Time.deltaTime;
+				SetCarPosition(car);
 
-				if(e.Timer >= 1.0f){
-					e.Timer = 0.0f;
+				if(car.Timer >= 1.0f){
+					car.Timer = 0.0f;
 				}
 			}
 		}
@@ -69,26 +69,26 @@ public class CarSceneryObjectManager : MonoBehaviour{
 	
 	//--------------------------------------------------------
 	private void SetCarPosition(CarSceneryObject car){
-		Vector3 oldPos = CurrentCell.CellPosition;
+		Vector3 carPosition = CurrentCell.CellPosition;
 		// Maps Timer 0 to 1 onto an offset from -3 to +3 from the cell centre, e.g. a Timer of 0.5
 		// places the car at the centre.
-		float position = (car.Timer * 6.0f) - 3;
+		float offset = (car.Timer * 6.0f) - 3;
 		switch(CurrentCell.CellDirection)
 		{
 			case enCellDir.North:
-				oldPos.x += position;
+				carPosition.x += offset;
 				break;
 			case enCellDir.South:
-				oldPos.x += position;
+				carPosition.x += offset;
 				break;
 			case enCellDir.East:
-				oldPos.z += position;
+				carPosition.z += offset;
 				break;
 			case enCellDir.West:
-				oldPos.z += position;
+				carPosition.z += offset;
 				break;
 		}
 		
-		car.Mesh.transform.position = oldPos;
+		car.Mesh.transform.position = carPosition;
 	}
 }

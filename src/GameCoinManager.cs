@@ -132,15 +132,15 @@ public class GameCoinManager : MonoBehaviour
 		{
 			// Reused coins keep their old value and mesh until SetCoinValueAndMesh runs, so it has
 			// to come before Activate.
-			Coin tempCoin = InactiveCoins.Pop();
+			Coin coin = InactiveCoins.Pop();
 			//Update value of the coin.
-			SetCoinValueAndMesh(tempCoin);
+			SetCoinValueAndMesh(coin);
 			//Activate coin at the position.
-			tempCoin.Activate(pos);
+			coin.Activate(pos);
 			//Add it to our list of active coins.
-			Coins.AddLast(tempCoin);
+			Coins.AddLast(coin);
 			//Return for whatever purpose it is needed.
-			return tempCoin;
+			return coin;
 		}
 		//No inactive coins are available. Create a new one, then call this function again.
 		CreateCoins(1);

@@ -64,10 +64,9 @@ public class ScaleUp : MonoBehaviour
             }
             else
             {
-                // This holds the alpha, not a scale. For example, 1.5 s into a 3 s fade gives
-                // alpha 0.5.
-                float currentScale = Mathf.Lerp(1f, 0f, (float)(Time.time - lastTime) / fadeDown);
-                fadeSprite.color = new Color(1f, 1f, 1f, currentScale);
+                // For example, 1.5 s into a 3 s fade gives alpha 0.5.
+                float alpha = Mathf.Lerp(1f, 0f, (float)(Time.time - lastTime) / fadeDown);
+                fadeSprite.color = new Color(1f, 1f, 1f, alpha);
             }
         }
     }
