@@ -1029,9 +1029,7 @@ public class AGCharacterData
     /// </summary>
     private static void AddMonthlyCharacter(List<AGCharacterData> currentCharacters, AGTheme characterTheme)
     {
-        // Casting both sides to object forces a reference comparison, so this asks whether it is
-        // the same theme instance and bypasses any == operator the theme type might define.
-        if ((object)AGTheme.CurrentTheme != (object)characterTheme)
+        if (AGTheme.CurrentTheme != characterTheme)
         {
             AGCharacterData.AddIfUnlocked(currentCharacters, characterTheme.CollectableCharacter);
         }

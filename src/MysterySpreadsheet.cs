@@ -50,16 +50,16 @@ public class MysterySpreadsheet : MonoBehaviour
 				typeof(TextAsset)) as TextAsset;
 		LoadSpreadsheetInital(textAssetInital.text); 
 		TextAsset textAssetCommon = Resources.Load("MysteryBoxes/Common",
-				typeof(TextAsset)) as TextAsset;;
+				typeof(TextAsset)) as TextAsset;
 		LoadSpreadsheetRandom(textAssetCommon.text,commonObjectType,commonObjectValue,commonObjectChance,commonCharacterIDs);
 		TextAsset textAssetUnCommon = Resources.Load("MysteryBoxes/UnCommon",
-				typeof(TextAsset)) as TextAsset;;
+				typeof(TextAsset)) as TextAsset;
 		LoadSpreadsheetRandom(textAssetUnCommon.text,uncommonObjectType,uncommonObjectValue,uncommonObjectChance,uncommonCharacterIDs);
 		TextAsset texttAssetRare = Resources.Load("MysteryBoxes/Rare",
-				typeof(TextAsset)) as TextAsset;;
+				typeof(TextAsset)) as TextAsset;
 		LoadSpreadsheetRandom(texttAssetRare.text,rareObjectType,rareObjectValue,rareObjectChance,rareCharacterIDs);
 		TextAsset textAssetJackpot = Resources.Load("MysteryBoxes/Jackpot",
-				typeof(TextAsset)) as TextAsset;;
+				typeof(TextAsset)) as TextAsset;
 		LoadSpreadsheetRandom(textAssetJackpot.text,jackPotObjectType,jackPotObjectValue,jackPotObjectChance,jackPotCharacterIDs);
 
 	}
@@ -76,7 +76,7 @@ public class MysterySpreadsheet : MonoBehaviour
 		commonCharacterIDs.Clear();
 
 		TextAsset textAssetCommon = Resources.Load("MysteryBoxes/CommonUnlocked",
-				typeof(TextAsset)) as TextAsset;;
+				typeof(TextAsset)) as TextAsset;
 		LoadSpreadsheetRandom(textAssetCommon.text,commonObjectType,commonObjectValue,commonObjectChance,commonCharacterIDs);
 	}
 	

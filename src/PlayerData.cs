@@ -389,8 +389,7 @@ public class PlayerData
 	{
 		get
 		{
-			float value = PlayerPrefs.GetFloat("Sensitivity", DefaultSensitivity);
-			return value;
+			return PlayerPrefs.GetFloat("Sensitivity", DefaultSensitivity);
 		}
 		set
 		{
