@@ -877,15 +877,11 @@ public class AGCharacterData
     /// </summary>
     public static AGCharacterData GetDataForType(GranRunCharacters.CharacterNames type)
     {
-        using (List<AGCharacterData>.Enumerator enumerator = AGCharacterData.StaticList.GetEnumerator())
+        foreach (AGCharacterData current in AGCharacterData.StaticList)
         {
-            while (enumerator.MoveNext())
+            if (current.CharacterEnum == type)
             {
-                AGCharacterData current = enumerator.Current;
-                if (current.CharacterEnum == type)
-                {
-                    return current;
-                }
+                return current;
             }
         }
         throw new Exception("AGCharacterData.GetDataForType Exception: " + type);
@@ -897,15 +893,11 @@ public class AGCharacterData
     /// </summary>
     public static AGCharacterData GetDataForID(int ID)
     {
-        using (List<AGCharacterData>.Enumerator enumerator = AGCharacterData.StaticList.GetEnumerator())
+        foreach (AGCharacterData current in AGCharacterData.StaticList)
         {
-            while (enumerator.MoveNext())
+            if (current.ID == ID)
             {
-                AGCharacterData current = enumerator.Current;
-                if (current.ID == ID)
-                {
-                    return current;
-                }
+                return current;
             }
         }
         return null;
@@ -917,15 +909,11 @@ public class AGCharacterData
     /// </summary>
     public static AGCharacterData GetDataForName(string name)
     {
-        using (List<AGCharacterData>.Enumerator enumerator = AGCharacterData.StaticList.GetEnumerator())
+        foreach (AGCharacterData current in AGCharacterData.StaticList)
         {
-            while (enumerator.MoveNext())
+            if (current.Name == name)
             {
-                AGCharacterData current = enumerator.Current;
-                if (current.Name == name)
-                {
-                    return current;
-                }
+                return current;
             }
         }
         return null;
@@ -937,15 +925,11 @@ public class AGCharacterData
     /// </summary>
     public static int GetPriceForType(GranRunCharacters.CharacterNames type)
     {
-        using (List<AGCharacterData>.Enumerator enumerator = AGCharacterData.StaticList.GetEnumerator())
+        foreach (AGCharacterData current in AGCharacterData.StaticList)
         {
-            while (enumerator.MoveNext())
+            if (current.CharacterEnum == type)
             {
-                AGCharacterData current = enumerator.Current;
-                if (current.CharacterEnum == type)
-                {
-                    return current.Price;
-                }
+                return current.Price;
             }
         }
         return -1;
@@ -956,15 +940,11 @@ public class AGCharacterData
     /// </summary>
     public static bool GetIsSpecialCostume(GranRunCharacters.CharacterNames type)
     {
-        using (List<AGCharacterData>.Enumerator enumerator = AGCharacterData.StaticList.GetEnumerator())
+        foreach (AGCharacterData current in AGCharacterData.StaticList)
         {
-            while (enumerator.MoveNext())
+            if (current.CharacterEnum == type)
             {
-                AGCharacterData current = enumerator.Current;
-                if (current.CharacterEnum == type)
-                {
-                    return current.IsSpecial;
-                }
+                return current.IsSpecial;
             }
         }
         return false;
