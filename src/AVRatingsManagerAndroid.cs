@@ -18,7 +18,7 @@ public class AVRatingsManagerAndroid : AVRatingsManager
     public override bool HasRated()
     {
         // True once AskToRate has run on this device, whatever the player did at the prompt.
-        return PlayerData.AskedToRate == 1 ? true : false;	
+        return PlayerData.AskedToRate == 1;	
     }
 
     public override void AskToRate()

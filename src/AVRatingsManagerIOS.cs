@@ -13,7 +13,7 @@ public class AVRatingsManagerIOS : AVRatingsManager
 
     public override bool HasRated()
     {
-        return PlayerData.AskedToRate == 1 ? true : false;	
+        return PlayerData.AskedToRate == 1;	
     }
 
     public override void AskToRate()

@@ -16,7 +16,7 @@ public class AVRatingsManagerMac : AVRatingsManager
     /// </summary>
     public override bool HasRated()
     {
-        return PlayerData.AskedToRate == 1 ? true : false;
+        return PlayerData.AskedToRate == 1;
     }
 
     public override void AskToRate()
